@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class CZ_JumpController : MonoBehaviour
+{
+	void Start()
+	{
+	
+	}
+	
+	void Update()
+	{
+	}
+}
