@@ -128,7 +128,7 @@ public static class CSData
     /// <summary>
     /// 音を再生　clipNameはAudioClipの名称、volumnは0～1の間で指定
     /// </summary>
-	public static void playSound( string clipName, float volumn ) {
+	public static void playSound( string clipName, float volumn = 1f ) {
 		// settingInfo must be loaded first; with Sound off nothing plays.
 		if(CSData.settingInfo.Sound){
 			AudioManager.Instance.Play(Vars.soundSource.getSnd(clipName),volumn);

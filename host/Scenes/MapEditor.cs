@@ -1,0 +1,9 @@
+using UnityEngine;
+
+static partial class Scenes
+{
+	static void MapEditor()
+	{
+		Debug.LogError("This scene is not set up yet");
+	}
+}

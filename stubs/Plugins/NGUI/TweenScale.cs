@@ -1,0 +1,13 @@
+// Stand-in for NGUI's TweenScale: tweens the local scale from one value to another.
+using UnityEngine;
+
+public class TweenScale : UITweener
+{
+	public Vector3 from = Vector3.one;
+	public Vector3 to = Vector3.one;
+
+	protected override void Sample(float f)
+	{
+		transform.localScale = Lerp(from, to, f);
+	}
+}

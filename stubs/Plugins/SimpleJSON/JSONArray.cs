@@ -1,0 +1,45 @@
+// Stand-in for SimpleJSON's JSONArray: a JSON array, its values read by index.
+using System.Collections.Generic;
+using System.Text;
+
+namespace SimpleJSON
+{
+	public class JSONArray : JSONNode
+	{
+		readonly List<JSONNode> items = new List<JSONNode>();
+
+		internal void Add(JSONNode item)
+		{
+			items.Add(item);
+		}
+
+		public override JSONNode this[int aIndex]
+		{
+			get { return (aIndex >= 0 && aIndex < items.Count) ? items[aIndex] : new JSONNode(); }
+		}
+
+		public override int Count
+		{
+			get { return items.Count; }
+		}
+
+		public override string Value
+		{
+			get { return ""; }
+		}
+
+		internal override void Write(StringBuilder sb)
+		{
+			sb.Append('[');
+			for (int i = 0; i < items.Count; i++)
+			{
+				if (i > 0)
+				{
+					sb.Append(',');
+				}
+				items[i].Write(sb);
+			}
+			sb.Append(']');
+		}
+	}
+}

@@ -1,0 +1,34 @@
+// Stand-in for SimpleJSON's JSONData: a single JSON value (string, number, true, false or null) kept as its text.
+using System.Text;
+
+namespace SimpleJSON
+{
+	public class JSONData : JSONNode
+	{
+		readonly string text;
+		readonly bool isString;
+
+		internal JSONData(string text, bool isString)
+		{
+			this.text = text;
+			this.isString = isString;
+		}
+
+		public override string Value
+		{
+			get { return text; }
+		}
+
+		internal override void Write(StringBuilder sb)
+		{
+			if (isString)
+			{
+				Quote(sb, text);
+			}
+			else
+			{
+				sb.Append(text);
+			}
+		}
+	}
+}

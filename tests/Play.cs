@@ -1,0 +1,80 @@
+// Test helper: runs the built host as a separate process, as a player would, feeding it typed
+// commands, and returns everything it printed. Each run gets a fresh data folder unless given one.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public static class Play
+{
+	public static string NewData()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		return dir;
+	}
+
+	public static string Run(string commands, string data = null, params string[] env)
+	{
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"");
+		info.RedirectStandardInput = true;
+		info.RedirectStandardOutput = true;
+		info.RedirectStandardError = true;
+		info.UseShellExecute = false;
+		info.Environment["GAME_DATA"] = data ?? NewData();
+		info.Environment.Remove("WWW_HOST");
+		for (int i = 0; i + 1 < env.Length; i += 2) info.Environment[env[i]] = env[i + 1];
+		using (Process p = Process.Start(info))
+		{
+			System.Threading.Tasks.Task<string> err = p.StandardError.ReadToEndAsync();
+			System.Threading.Tasks.Task<string> output = p.StandardOutput.ReadToEndAsync();
+			p.StandardInput.Write(commands.Replace(";", "\n") + "\nquit\n");
+			p.StandardInput.Close();
+			if (!p.WaitForExit(300000)) { p.Kill(); throw new TimeoutException(commands); }
+			return output.Result + err.Result;
+		}
+	}
+
+	/// <summary>Runs and checks that no exception was logged.</summary>
+	public static string Clean(string commands, string data = null, params string[] env)
+	{
+		string output = Run(commands, data, env);
+		Assert.DoesNotContain("[EXCEPTION]", output);
+		return output;
+	}
+
+	/// <summary>The value of a "prefs KEY=value" or "state X=value" line.</summary>
+	public static string Value(string output, string line)
+	{
+		Match m = Regex.Match(output, "^" + Regex.Escape(line) + "=(.*)$", RegexOptions.Multiline);
+		Assert.True(m.Success, "no line " + line);
+		return m.Groups[1].Value.TrimEnd('\r');
+	}
+
+	/// <summary>The "show PATH: ..." block: the object line and its component lines.</summary>
+	public static string Show(string output, string path)
+	{
+		int at = output.LastIndexOf("show " + path + ":", StringComparison.Ordinal);
+		Assert.True(at >= 0, "no show " + path);
+		List<string> lines = new List<string>();
+		foreach (string line in output.Substring(at).Split('\n'))
+		{
+			if (lines.Count > 0 && !line.StartsWith("  ")) break;
+			lines.Add(line.TrimEnd('\r'));
+		}
+		return string.Join("\n", lines);
+	}
+
+	public static int FreePort()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
+	}
+}
