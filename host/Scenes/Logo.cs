@@ -45,6 +45,10 @@ static partial class Scenes
 		B.Add<GooglePlayController>(B.Path("GooglePlayGameManager"));
 		B.Add<GameCenterController>(B.Path("GameCenterManager"));
 
+		OpeningManagers();
+		WebManagers();
+		PlatformManagers();
+
 		GameObject network = B.Path("UI Root_Network");
 		B.Add<DontDestroyOnLoad>(network);
 		B.Off(B.Child(network, "Panel_Network/Error_Network"));

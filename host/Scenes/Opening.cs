@@ -1,9 +1,12 @@
+// 03_opening: the opening screen.
 using UnityEngine;
 
 static partial class Scenes
 {
 	static void Opening()
 	{
-		Debug.LogError("This scene is not set up yet");
+		GameObject uiRoot = B.Path("UI Root");
+		OpeningMap(uiRoot);
+		OpeningCross(uiRoot);
 	}
 }
