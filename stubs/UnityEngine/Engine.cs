@@ -678,6 +678,7 @@ namespace UnityEngine
 			Input.BeginFrame();
 			FlushPending();
 			Physics2D.Pointer();
+			foreach (MonoBehaviour mb in Runnable()) StartScript(mb);
 			if (Time.timeScale > 0f)
 			{
 				fixedAccumulator += FrameTime * Time.timeScale;
@@ -685,7 +686,8 @@ namespace UnityEngine
 				{
 					fixedAccumulator -= FixedTime;
 					Time.inFixed = true;
-					foreach (MonoBehaviour mb in Runnable()) Call(mb, "FixedUpdate", null, false);
+					foreach (MonoBehaviour mb in Runnable())
+						if (mb.started) Call(mb, "FixedUpdate", null, false);
 					try { Physics2D.Step(FixedTime); }
 					catch (Exception e) { LogException(e); }
 					Time.inFixed = false;
@@ -693,13 +695,8 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour mb in Runnable())
 			{
-				if (!mb.started)
-				{
-					mb.started = true;
-					Call(mb, "Start", null, false);
-					continue;
-				}
-				Call(mb, "Update", null, false);
+				StartScript(mb);
+				if (!mb.destroyed && mb._enabled && mb.gameObject.activeInHierarchy) Call(mb, "Update", null, false);
 			}
 			foreach (Behaviour b in engineParts.ToArray())
 				if (!b.destroyed && b.awoken && b._enabled && b.gameObject.live && b.gameObject.activeInHierarchy)
@@ -721,6 +718,13 @@ namespace UnityEngine
 				if (i.owner && i.owner.gameObject.activeInHierarchy) Call(i.owner, i.method, null, false);
 			}
 			EndOfFrame();
+		}
+
+		static void StartScript(MonoBehaviour mb)
+		{
+			if (mb.started) return;
+			mb.started = true;
+			Call(mb, "Start", null, false);
 		}
 
 		static IEnumerable<MonoBehaviour> Runnable()
