@@ -55,7 +55,7 @@ public class DataManager : MonoBehaviour
 			}
 		}
 		
-		return result;
+		return indexHeartFree = result;
 	}
 	
 	IEnumerator timerOn()

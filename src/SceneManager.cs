@@ -85,9 +85,9 @@ public class SceneManager : MonoBehaviour
 							GameObject.Find ("Opening/UIPanel/Buttons").SendMessage("OnCloseLack");
 						}else if(GameObject.Find ("Opening/UIPanel/Popup/Window").transform.FindChild ("Purchase").gameObject.activeSelf){
 							GameObject.Find ("Opening/UIPanel/Buttons").SendMessage("OnClosePurchase");
-						}else if(GameObject.Find ("UI Root/Opening/UIPanel/Popup/Window/CrossShockList").gameObject.activeSelf){
+						}else if(GameObject.Find ("UI Root/Opening/UIPanel/Popup/Window").transform.FindChild ("CrossShockList").gameObject.activeSelf){
 							GameObject.Find ("UI Root/Opening/UIPanel/Popup/Window/CrossShockList").SetActive(false);
-						}else if(GameObject.Find ("UI Root/Opening/UIPanel/Popup/Window/Error").gameObject.activeSelf){
+						}else if(GameObject.Find ("UI Root/Opening/UIPanel/Popup/Window").transform.FindChild ("Error").gameObject.activeSelf){
 							GameObject.Find ("UI Root/Opening/UIPanel/Popup/Window/Error").SetActive(false);
 						}else{
 							GameObject.Find ("Opening/UIPanel/Buttons").SendMessage("OnClickExitButton");

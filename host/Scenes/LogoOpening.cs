@@ -5,5 +5,10 @@ static partial class Scenes
 {
 	static void OpeningManagers()
 	{
+		B.Add<HotweenController>(B.Path("HotweenManager"));
+		GameObject ads = B.Path("ADManager");
+		B.Add<UnityAdsController>(ads);
+		B.Add<AdmobController>(ads);
+		B.Add<LoadAds>(ads);
 	}
 }
