@@ -193,6 +193,7 @@ static partial class Scenes
 		sc.openingCamera = openingCamera;
 		sc.mapCamera = mapCamera;
 		sc.storeCamera = storeCamera;
+		B.Add<Billing>(sc.gameObject);
 		B.Button(storePanel, "Close", sc.gameObject, "closeStore");
 
 		NguiExToggleList tabs = B.Add<NguiExToggleList>(B.Child(storePanel, "Tabs"));
