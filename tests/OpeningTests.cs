@@ -1,0 +1,247 @@
+// The opening screen through the host, as a player: the option menu, the info and exit windows,
+// the hearts display, the max-heart purchase, the store, the plus menu and the Earn ad.
+using System.Text;
+using Xunit;
+
+public class OpeningTests
+{
+	const string Start = "wait 15;";
+	const string Buttons = "UI Root/Opening/UIPanel/Buttons";
+	const string Window = "UI Root/Opening/UIPanel/Popup/Window";
+	const string Top = "UI Root/Opening/UIPanel/Top 1";
+	const string Plus = "UI Root/Opening/UIPanel/Button_Plus";
+	const string Store = "UI Root/Store/UIPanel/StorePanel";
+	const string StoreWindow = Store + "/Popup/Window";
+	// Store rows: Content 1 sells gold (Gold 10, Gold 55, Gold 120), Content 2 hearts for coins
+	// (Heart 1 for 100, Heart 5 for 450, Heart 10 for 800, 1Day Free for 3,000).
+	const string BuyGold120 = "click " + Top + "/goldBack/plus;click " + Store + "/Content 1/Item03/Button;click " + StoreWindow + "/Purchase/OK;click " + Store + "/Close;";
+
+	static bool Active(string output, string path)
+	{
+		return Play.Show(output, path).Contains("active=True");
+	}
+
+	static string Text(string output, string path)
+	{
+		string show = Play.Show(output, path);
+		int at = show.IndexOf("text=\"");
+		return show.Substring(at + 6, show.IndexOf('"', at + 6) - at - 6);
+	}
+
+	static string Sprite(string output, string path)
+	{
+		string show = Play.Show(output, path);
+		int at = show.IndexOf("spriteName=\"");
+		return show.Substring(at + 12, show.IndexOf('"', at + 12) - at - 12);
+	}
+
+	[Fact]
+	public void OptionMenuSwitchesSoundAndMusicOffForGood()
+	{
+		string data = Play.NewData();
+		string o = Play.Clean(Start + "click " + Buttons + "/Option;wait 1;show " + Buttons + "/Option/background/ico;"
+			+ "click " + Buttons + "/Sound;click " + Buttons + "/Music;wait 0.5;show Audio: bgm;"
+			+ "show " + Buttons + "/Sound/background/ico;show " + Buttons + "/Music/background;"
+			+ "click " + Buttons + "/Option;wait 1;show " + Buttons + "/Option/background/ico", data);
+		Assert.Contains("[LOG] Loaded scene 03_opening", o);
+		Assert.Equal("button_fx_off", Sprite(o, Buttons + "/Sound/background/ico"));
+		Assert.Equal("button_cf", Sprite(o, Buttons + "/Music/background"));
+		Assert.Contains("show Audio: bgm: none", o);
+		// Open shows the back sprite at the end of the menu clip, close the option sprite again.
+		Assert.Contains("spriteName=\"button_option\"", Play.Show(o, Buttons + "/Option/background/ico"));
+		Assert.Contains("spriteName=\"button_back\"", o);
+
+		// After a restart the menu shows both off, and no title music plays.
+		o = Play.Clean(Start + "show Audio: bgm;click " + Buttons + "/Option;wait 1;show " + Buttons + "/Sound/background/ico;show "
+			+ Buttons + "/Music/background/ico;click " + Buttons + "/Music;wait 0.5;show Audio: bgm", data);
+		Assert.Equal("button_fx_off", Sprite(o, Buttons + "/Sound/background/ico"));
+		Assert.Equal("button_bgm_off", Sprite(o, Buttons + "/Music/background/ico"));
+		Assert.Contains("show Audio: bgm: none", o);
+		Assert.Contains("isPlaying=True", Play.Show(o, "Audio: bgm"));
+	}
+
+	[Fact]
+	public void InfoAndExitWindowsOpenCloseAndQuit()
+	{
+		string o = Play.Clean(Start + "click " + Buttons + "/Info;show " + Window + "/Info;state;click " + Window + "/Info/OK;"
+			+ "show " + Window + "/Info/OK;click " + Buttons + "/ExitApp;click " + Window + "/Exit/Cancel;show " + Window + "/Exit/OK;"
+			+ "click " + Buttons + "/ExitApp;show " + Window + "/Exit;click " + Window + "/Exit/OK;state");
+		Assert.True(Active(o, Window + "/Info"));
+		Assert.Contains("timeScale=0", o);
+		Assert.False(Active(o, Window + "/Info/OK"));
+		Assert.False(Active(o, Window + "/Exit/OK"));
+		Assert.True(Active(o, Window + "/Exit"));
+		// OK quits: the program ends before the last state.
+		Assert.Contains("[LOG] Application.Quit", o);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(o, "state scene="));
+	}
+
+	[Fact]
+	public void HeartsGoldAndCoinShowTheSave()
+	{
+		string o = Play.Clean(Start + "show " + Top + "/heartBack/count/heart;show " + Top + "/heartBack/count/maxHeart;show "
+			+ Top + "/goldBack/gold;show " + Top + "/coinBack/coin;show " + Top + "/heartBack/icon;show " + Top + "/heartBack/timer24");
+		Assert.Equal("5", Text(o, Top + "/heartBack/count/heart"));
+		Assert.Equal("/5", Text(o, Top + "/heartBack/count/maxHeart"));
+		Assert.Equal("0", Text(o, Top + "/goldBack/gold"));
+		Assert.Equal("200", Text(o, Top + "/coinBack/coin"));
+		Assert.Equal("ui_heart", Sprite(o, Top + "/heartBack/icon"));
+		Assert.False(Active(o, Top + "/heartBack/timer24"));
+	}
+
+	[Fact]
+	public void MaxHeartIsBoughtWithGoldOrLackOpens()
+	{
+		string max = "click " + Top + "/heartBack/max;";
+		string o = Play.Clean(Start + max + "show " + Window + "/Purchase/Item/Price;click " + Window + "/Purchase/OK;show " + Window + "/Lack;"
+			+ "click " + Window + "/Lack/OK;" + BuyGold120 + max + "click " + Window + "/Purchase/OK;state;prefs;"
+			+ "show " + Top + "/heartBack/count/heart;show " + Top + "/heartBack/count/maxHeart;show " + Top + "/goldBack/gold");
+		Assert.Equal("-10", Text(o, Window + "/Purchase/Item/Price"));
+		Assert.True(Active(o, Window + "/Lack"));
+		Assert.Equal("6", Play.Value(o, "prefs maxHeart"));
+		Assert.Equal("6", Play.Value(o, "prefs heart"));
+		Assert.Equal("110", Play.Value(o, "prefs gold"));
+		Assert.Equal("200", Play.Value(o, "prefs coin"));
+		Assert.Equal("6", Text(o, Top + "/heartBack/count/heart"));
+		Assert.Equal("/6", Text(o, Top + "/heartBack/count/maxHeart"));
+		Assert.Equal("110", Text(o, Top + "/goldBack/gold"));
+		Assert.Contains("timeScale=1", o);
+	}
+
+	[Fact]
+	public void AtNinetyNineMaxHeartsLimitOpensAndTheButtonTurnsOff()
+	{
+		// 94 purchases of 10 gold take 5 to 99 max hearts; 8 x 120 gold pays for them.
+		StringBuilder c = new StringBuilder(Start);
+		for (int i = 0; i < 8; i++) c.Append(BuyGold120);
+		for (int i = 0; i < 94; i++) c.Append("click " + Top + "/heartBack/max;click " + Window + "/Purchase/OK;");
+		c.Append("prefs;show " + Top + "/heartBack/max;click " + Top + "/heartBack/max;show " + Window + "/Limit;show "
+			+ Window + "/Limit/Item/Price;show " + Window + "/Purchase;click " + Window + "/Limit/OK;show " + Window + "/Limit;state");
+		string o = Play.Clean(c.ToString());
+		Assert.Equal("99", Play.Value(o, "prefs maxHeart"));
+		Assert.Equal("20", Play.Value(o, "prefs gold"));
+		string maxButton = Play.Show(o, Top + "/heartBack/max");
+		Assert.Contains("spriteName=\"button_maxplus_off\"", maxButton);
+		Assert.Contains("BoxCollider center=(0,0,0) size=(1,1,1) enabled=False", maxButton);
+		Assert.Equal("-10", Text(o, Window + "/Limit/Item/Price"));
+		Assert.False(Active(o, Window + "/Purchase"));
+		Assert.Contains("timeScale=1", o);
+		Assert.Contains("show " + Window + "/Limit: active=True", o);
+		Assert.False(Active(o, Window + "/Limit"));
+	}
+
+	[Fact]
+	public void StoreSellsHeartsForCoinsGoldToBillingAndShowsLack()
+	{
+		string heart1 = "click " + Store + "/Content 2/Item01/Button;";
+		string o = Play.Clean(Start + "click " + Top + "/heartBack/plus;show UI Root/Store/Camera;show UI Root/Opening/Camera;"
+			+ heart1 + "show " + StoreWindow + "/Purchase/Item/Name;show " + StoreWindow + "/Purchase/Item/Image/heart_1;click " + StoreWindow + "/Purchase/OK;"
+			+ heart1 + "click " + StoreWindow + "/Purchase/OK;prefs heart;prefs coin;show " + Top + "/coinBack/coin;"
+			+ heart1 + "show " + StoreWindow + "/Lack;show " + StoreWindow + "/Lack/Item/Price;click " + StoreWindow + "/Lack/OK;show " + StoreWindow + "/Lack/Item/Image/heart_1;"
+			+ "click " + Store + "/Tabs/Gold;show " + Store + "/Attention;click " + Store + "/Content 1/Item01/Button;click " + StoreWindow + "/Purchase/OK;prefs gold;"
+			+ "click " + Store + "/Close;show UI Root/Store/Camera;show UI Root/Opening/Camera");
+		Assert.Contains("show UI Root/Store/Camera: active=True", o);
+		Assert.Contains("show UI Root/Opening/Camera: active=False", o);
+		Assert.Equal("Heart 1", Text(o, StoreWindow + "/Purchase/Item/Name"));
+		Assert.True(Active(o, StoreWindow + "/Purchase/Item/Image/heart_1"));
+		// 200 coins buy two hearts of 100 exactly; the third opens Lack.
+		Assert.Equal("7", Play.Value(o, "prefs heart"));
+		Assert.Equal("0", Play.Value(o, "prefs coin"));
+		Assert.Equal("0", Text(o, Top + "/coinBack/coin"));
+		Assert.Equal("100", Text(o, StoreWindow + "/Lack/Item/Price"));
+		Assert.False(Active(o, StoreWindow + "/Lack/Item/Image/heart_1"));
+		Assert.True(Active(o, Store + "/Attention"));
+		// The gold purchase goes to the billing stand-in, which answers unpaid; the first
+		// commit's crediting stays.
+		Assert.Contains("[Billing] callBilling", o);
+		Assert.Equal("10", Play.Value(o, "prefs gold"));
+		Assert.False(Active(o, "UI Root/Store/Camera"));
+		Assert.True(Active(o, "UI Root/Opening/Camera"));
+	}
+
+	[Fact]
+	public void OneDayFreeHeartIsKeptAsAnOwnedItem()
+	{
+		string data = Play.NewData();
+		string o = Play.Clean(Start + BuyGold120 + "click " + Top + "/heartBack/plus;click " + Store + "/Content 2/Item04/Button;"
+			+ "show " + StoreWindow + "/Purchase/Item/Name;click " + StoreWindow + "/Purchase/OK;prefs gold;prefs coin;prefs heart;prefs ownItems", data);
+		Assert.Equal("1Day Free", Text(o, StoreWindow + "/Purchase/Item/Name"));
+		// 120 gold and 200 coin less 3,000 coin: the spend merges both units.
+		Assert.Equal("117", Play.Value(o, "prefs gold"));
+		Assert.Equal("200", Play.Value(o, "prefs coin"));
+		Assert.Equal("5", Play.Value(o, "prefs heart"));
+		Assert.NotEmpty(Play.Value(o, "prefs ownItems"));
+	}
+
+	[Fact]
+	public void PlusMenuOpensClosesAndQuickStartsOrShowsLackCoin()
+	{
+		string o = Play.Clean(Start + "click " + Plus + "/Plus;wait 1.5;show " + Plus + "/Play;show " + Plus + "/ItemGroup/Item01;show " + Plus + "/Plus;"
+			+ "click " + Plus + "/Plus;wait 1;show " + Plus + "/Play;show " + Plus + "/ItemGroup;show " + Plus + "/Plus;"
+			+ "click " + Plus + "/Plus;wait 1.5;click " + Plus + "/ItemGroup/Item02;show " + Window + "/LackCoin;state;"
+			+ "click " + Window + "/LackCoin/OK;click " + Plus + "/ItemGroup/Item01;wait 0.5;state;prefs coin;prefs PlayCount");
+		Assert.Contains(Plus + "/Play: active=True self=True tag=Untagged layer=0 position=(-2,-0.46,0)", o);
+		Assert.Contains("position=(-1.165,-0.46,0)", Play.Show(o, Plus + "/ItemGroup/Item01"));
+		Assert.Contains("position=(0.925,-0.223,0)", o);
+		Assert.Contains("position=(0,-0.46,0)", Play.Show(o, Plus + "/Play"));
+		Assert.Contains("position=(0.575,-0.463,0)", Play.Show(o, Plus + "/Plus"));
+		Assert.Contains("show " + Plus + "/ItemGroup: active=False", o);
+		// 250 coins for stage 15 are more than 200: LackCoin pauses; 100 coins start stage 41.
+		Assert.True(Active(o, Window + "/LackCoin"));
+		Assert.Contains("timeScale=0", o);
+		Assert.Contains("[LOG] Loaded scene 04_game", o);
+		Assert.Contains("state CSData.currStage=41", o);
+		Assert.Equal("100", Play.Value(o, "prefs coin"));
+		Assert.Equal("1", Play.Value(o, "prefs PlayCount"));
+	}
+
+	[Fact]
+	public void QuickStartSpendsFromGoldAndCoinMerged()
+	{
+		string o = Play.Clean(Start + BuyGold120 + "click " + Plus + "/Plus;wait 1.5;click " + Plus + "/ItemGroup/Item03;wait 0.5;prefs gold;prefs coin;state");
+		// 120 gold and 200 coin less 750 coin leave 119 gold and 450 coin.
+		Assert.Equal("119", Play.Value(o, "prefs gold"));
+		Assert.Equal("450", Play.Value(o, "prefs coin"));
+		Assert.Equal("30", Play.Value(o, "state CSData.currStage"));
+	}
+
+	[Fact]
+	public void EscapeClosesTheTopmostWindowElseAsksToExit()
+	{
+		string o = Play.Clean(Start + "click " + Top + "/heartBack/max;key Escape;show " + Window + "/Purchase;"
+			+ "click " + Top + "/heartBack/max;click " + Window + "/Purchase/OK;key Escape;show " + Window + "/Lack;"
+			+ "key Escape;show " + Window + "/Exit;key Escape;show " + Window + "/Exit/OK;state");
+		Assert.False(Active(o, Window + "/Purchase"));
+		Assert.False(Active(o, Window + "/Lack"));
+		Assert.True(Active(o, Window + "/Exit"));
+		Assert.False(Active(o, Window + "/Exit/OK"));
+		Assert.Contains("timeScale=1", o);
+	}
+
+	[Fact]
+	public void EarnPlaysAReadyAdAndCountsIt()
+	{
+		string o = Play.Clean(Start + "wait 2;show " + Buttons + "/Earn;click " + Buttons + "/Earn;show UI Root/Opening/Camera;wait 1;"
+			+ "show UI Root/Opening/Camera;show " + Buttons + "/Earn;prefs ADCount;prefs ADCountMain;prefs ADCountMap;state", null, "GAME_ADS", "finished");
+		Assert.Contains("position=(2000,0,0)", o);
+		Assert.Contains("position=(0,0,0)", Play.Show(o, "UI Root/Opening/Camera"));
+		Assert.False(Active(o, Buttons + "/Earn"));
+		Assert.Equal("1", Play.Value(o, "prefs ADCount"));
+		Assert.Equal("1", Play.Value(o, "prefs ADCountMain"));
+		Assert.Equal("0", Play.Value(o, "prefs ADCountMap"));
+		Assert.Equal("True", Play.Value(o, "state CSData.ISShowingUnityAD"));
+	}
+
+	[Fact]
+	public void EarnIsOfferedOnlyForAReadyAdAndCountsOnlyAFinishedOne()
+	{
+		string o = Play.Clean(Start + "wait 2;show " + Buttons + "/Earn");
+		Assert.False(Active(o, Buttons + "/Earn"));
+
+		o = Play.Clean(Start + "wait 2;click " + Buttons + "/Earn;wait 1;prefs ADCount;prefs ADCountMain;show UI Root/Opening/Camera", null, "GAME_ADS", "skipped");
+		Assert.Contains("[UnityAds] Show rewardedVideoZone: Skipped", o);
+		Assert.Equal("0", Play.Value(o, "prefs ADCount"));
+		Assert.Equal("0", Play.Value(o, "prefs ADCountMain"));
+		Assert.Contains("position=(0,0,0)", Play.Show(o, "UI Root/Opening/Camera"));
+	}
+}
