@@ -244,4 +244,78 @@ public class OpeningTests
 		Assert.Equal("0", Play.Value(o, "prefs ADCountMain"));
 		Assert.Contains("position=(0,0,0)", Play.Show(o, "UI Root/Opening/Camera"));
 	}
+
+	// The rules below are the game's own arithmetic that no opening button reaches (coins are
+	// earned in the game), so they call the code in-process on a data folder of their own.
+	static void InProcessData()
+	{
+		if (System.Environment.GetEnvironmentVariable("GAME_DATA") == null)
+			System.Environment.SetEnvironmentVariable("GAME_DATA", Play.NewData());
+	}
+
+	[Fact]
+	public void CoinsTurnIntoGoldAtAThousandAndSpendsMergeBoth()
+	{
+		InProcessData();
+		lock (typeof(CSData))
+		{
+			SecurityPlayerPrefs.SetInt("gold", 0);
+			SecurityPlayerPrefs.SetInt("coin", 900);
+			CSData.calculateCoin(true, 1200);
+			// One conversion per call: 2100 coin become 1 gold and 1100 coin.
+			Assert.Equal(1, SecurityPlayerPrefs.GetInt("gold", 0));
+			Assert.Equal(1100, SecurityPlayerPrefs.GetInt("coin", 0));
+			CSData.calculateCoin(true, 50);
+			Assert.Equal(2, SecurityPlayerPrefs.GetInt("gold", 0));
+			Assert.Equal(150, SecurityPlayerPrefs.GetInt("coin", 0));
+			Assert.True(CSData.checkGold(2150));
+			Assert.False(CSData.checkGold(2151));
+			CSData.calculateCoin(false, 300);
+			Assert.Equal(1, SecurityPlayerPrefs.GetInt("gold", 0));
+			Assert.Equal(850, SecurityPlayerPrefs.GetInt("coin", 0));
+		}
+	}
+
+	[Fact]
+	public void FreeHeartItemHoldsForItsValidityAndTwentyAdsShowFree()
+	{
+		InProcessData();
+		lock (typeof(CSData))
+		{
+			UnityEngine.GameObject go = new UnityEngine.GameObject("DataManager");
+			go.SetActive(false);
+			DataManager dm = go.AddComponent<DataManager>();
+			dm._heartSprite = new UISprite[0];
+			dm._timer24 = new UILabel[0];
+			dm._timer = new UILabel[0];
+			dm._gold = new UILabel[0];
+			dm._coin = new UILabel[0];
+			dm._heart = new[] { new UnityEngine.GameObject("heart").AddComponent<UILabel>() };
+			dm._heart[0].transform.SetParent(new UnityEngine.GameObject("count").transform);
+			dm._maxHeart = new[] { new UnityEngine.GameObject("maxHeart").AddComponent<UILabel>() };
+			CSData.currScene = SceneName.GAME;
+			CSData.gameMode = GameMode.NORMAL;
+			go.SetActive(true);
+
+			CSData.ownItems.Clear();
+			CSData.ownItems.Add(new CSData.Item { id = "b0005", validity = CSData.checkCurrentTime() + 30 });
+			go.SendMessage("isHeartFreeState");
+			Assert.Equal(0, dm.indexHeartFree);
+			CSData.ownItems[0] = new CSData.Item { id = "b0005", validity = CSData.checkCurrentTime() };
+			go.SendMessage("isHeartFreeState");
+			Assert.Equal(-1, dm.indexHeartFree);
+			Assert.Empty(CSData.ownItems);
+
+			SecurityPlayerPrefs.SetInt("heart", 3);
+			SecurityPlayerPrefs.SetInt("ADCount", 19);
+			go.SendMessage("updateData");
+			Assert.Equal("3", dm._heart[0].text);
+			SecurityPlayerPrefs.SetInt("ADCount", 20);
+			go.SendMessage("updateData");
+			Assert.Equal("FR", dm._heart[0].text);
+			Assert.Equal("EE", dm._maxHeart[0].text);
+			SecurityPlayerPrefs.SetInt("ADCount", 0);
+			UnityEngine.Object.Destroy(go);
+		}
+	}
 }
