@@ -78,7 +78,8 @@ static partial class Scenes
 		{
 			GameObject strip = B.At(B.Child(panel, "Background/BG0" + (i + 1)), i * 1280f, 0f);
 			B.Sprite(panel, "Background/BG0" + (i + 1), "bg_sky");
-			B.Add<BG_Move>(strip);
+			// The root is not scaled to the screen here, so the speed is in the strips' pixels.
+			B.Add<BG_Move>(strip).speed = -36f;
 		}
 	}
 
