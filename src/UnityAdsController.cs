@@ -71,9 +71,9 @@ public class UnityAdsController : MonoBehaviour {
 			Log.Write("Ad finished. Rewarding player.heart +3..replay current stage.");
 			SecurityPlayerPrefs.SetInt("heart",SecurityPlayerPrefs.GetInt("heart",5) + 3);
 			GameObject.Find("DataManager").SendMessage("updateData");
-			GameObject.Find ("Window/Replay").SetActive(false);
+			GameObject.Find ("UI Root/Panel/Popup/Window").transform.FindChild ("Replay").gameObject.SetActive(false);
 			// The current stage object is destroyed before LevelController.init runs.
-			Destroy(GameObject.Find ("Stage"+CSData.nextlevel).gameObject);
+			Destroy(GameObject.Find ("Stage"+CSData.nextlevel));
 			GameObject.Find("LevelManager").GetComponent<LevelController>().init();
 			GameObject.Find ("UI Root/Camera").transform.localPosition = Vector3.zero;
 		break;
