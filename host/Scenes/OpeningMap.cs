@@ -1,9 +1,116 @@
-// 03_opening: the stage map view.
+// 03_opening: the stage map view ("UI Root/Map"), shown by its camera when the opening's Play
+// button is pressed: nine pages of twelve stage buttons, the page label, the paging buttons and
+// swipe area, the star gauge with its bonus button, and the map's popup windows.
+using NguiExtend;
 using UnityEngine;
 
 static partial class Scenes
 {
 	static void OpeningMap(GameObject uiRoot)
 	{
+		// The opening's button list comes first, so a plain Find("Buttons") keeps finding it.
+		B.Child(uiRoot, "Opening/UIPanel/Buttons");
+
+		GameObject map = B.Child(uiRoot, "Map");
+		map.tag = "map";
+		B.Add<Camera>(B.Off(B.Child(map, "Camera")));
+		GameObject panel = B.Child(map, "UIPanel");
+		B.Add<UIPanel>(panel);
+
+		GameObject buttons = B.Child(panel, "Buttons");
+		B.Add<ButtonController>(buttons);
+		NguiExButtonList list = B.Add<NguiExButtonList>(buttons);
+		MapButton(list, buttons, "Next", 300);
+		MapButton(list, buttons, "Prev", 301);
+		MapButton(list, buttons, "Back", 302);
+		GameObject max = MapButton(list, buttons, "max", 12);
+		B.Sprite(buttons, "max", "button_maxplus");
+		B.Add<TweenScale>(max).enabled = false;
+		MapButton(list, buttons, "Recorder", 6);
+		B.Sprite(buttons, "Recorder/Background", "button_record").alpha = 0f;
+
+		B.Label(panel, "Page", "1/9");
+		B.Add<PageController>(B.Button(panel, "Swipe", null, null));
+
+		for (int i = 1; i <= 9; i++)
+		{
+			GameObject page = B.Child(panel, "Page" + i.ToString("00"));
+			for (int j = 1; j <= 12; j++)
+			{
+				GameObject item = B.Child(page, "List_Stage" + j.ToString("00"));
+				B.Sprite(page, item.name, "stage_nbg_off");
+				ListStageController stage = B.Add<ListStageController>(item);
+				stage._stage = B.Label(item, "Stage", "").gameObject;
+				B.Button(page, item.name, item, "OnPlayGame");
+				GameObject star = B.Off(B.Child(item, "Star"));
+				B.Off(B.Sprite(star, "Hole", "stage_star_hole").gameObject);
+				for (int k = 1; k <= 3; k++) B.Off(B.Sprite(star, "Star" + k.ToString("00"), "stage_star").gameObject);
+			}
+		}
+
+		GameObject gauge = B.Child(panel, "SubPanel/StarGauge");
+		StarGaugeController gaugeController = B.Add<StarGaugeController>(gauge);
+		gaugeController._gauge = B.Sprite(gauge, "Gauge", "gauge_star");
+		gaugeController._gaugeText = B.Label(gauge, "Text", "( 0/36 )");
+		gaugeController._getGoldButton = B.Off(MapButton(list, gauge, "GetGold", 305));
+		B.Sprite(gaugeController._getGoldButton, "background", "button_bonus");
+
+		GameObject window = B.Child(panel, "Popup/Window");
+		MapButton(list, B.Off(B.Child(window, "CheckStage")), "Close", 304);
+		MapButton(list, B.Off(B.Child(window, "LackHeart")), "Close", 303);
+		GameObject purchase = B.Off(B.Child(window, "Purchase"));
+		B.Label(purchase, "Item/Price", "-10");
+		MapButton(list, purchase, "OK", 13);
+		MapButton(list, purchase, "Cancel", 14);
+		MapButton(list, B.Off(B.Child(window, "Lack")), "OK", 15);
+		GameObject limit = B.Off(B.Child(window, "Limit"));
+		B.Label(limit, "Item/Price", "-10");
+		MapButton(list, limit, "OK", 16);
+		B.Off(B.Child(panel, "Popup/Loading"));
+
+		OpeningStandIn(uiRoot);
+	}
+
+	/// <summary>A tappable entry of the map's button list, sending its id to ButtonController.OnBtnMsg.</summary>
+	static GameObject MapButton(NguiExButtonList list, GameObject parent, string path, int id)
+	{
+		GameObject go = B.Button(parent, path, null, null);
+		NguiExButtonListObject btn = B.Add<NguiExButtonListObject>(go);
+		btn._id = id;
+		list._buttonList.Add(new NguiExButtonList.Button { btn_ = btn });
+		return go;
+	}
+
+	/// <summary>TEMPORARY: the least of the opening the map needs, until the opening's setup lands.</summary>
+	static void OpeningStandIn(GameObject uiRoot)
+	{
+		if (GameObject.Find("HotweenManager") == null) B.Add<HotweenController>(B.Path("HotweenManager"));
+		if (GameObject.Find("ADManager") == null)
+		{
+			GameObject ad = B.Path("ADManager");
+			B.Add<LoadAds>(ad);
+			B.Add<DontDestroyOnLoad>(ad);
+		}
+		GameObject opening = B.Child(uiRoot, "Opening");
+		opening.tag = "opening";
+		B.Add<Camera>(B.Child(opening, "Camera"));
+		GameObject buttons = B.Child(opening, "UIPanel/Buttons");
+		B.Add<ButtonController>(buttons);
+		NguiExButtonList list = B.Add<NguiExButtonList>(buttons);
+		MapButton(list, buttons, "Play", 1);
+		B.Off(B.Child(buttons, "Earn"));
+		B.Child(opening, "UIPanel/Popup/Window");
+		GameObject top = B.Child(opening, "UIPanel/Top 1/heartBack");
+		B.Sprite(top, "max", "button_maxplus");
+		B.Add<BoxCollider>(top.transform.Find("max").gameObject);
+		B.Add<TweenScale>(top.transform.Find("max").gameObject).enabled = false;
+		DataManager data = B.Add<DataManager>(B.Obj("DataManager", null));
+		data._heartSprite = new UISprite[0];
+		data._timer24 = new UILabel[0];
+		data._heart = new UILabel[0];
+		data._maxHeart = new UILabel[] { B.Label(top, "heart/maxHeart", "/5") };
+		data._gold = new UILabel[0];
+		data._coin = new UILabel[0];
+		data._timer = new UILabel[0];
 	}
 }
