@@ -1,0 +1,134 @@
+// Tests of the stage map inside 03_opening (jobs 13 and 14): pages, unlocked stages and stars
+// from the save, paging by button and swipe, the star gauge and its bonus, starting a stage.
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Text.Json;
+using UnityEngine;
+using Xunit;
+
+public class MapTests
+{
+	const string Map = "UI Root/Map/UIPanel";
+	const string Open = "wait 15;click UI Root/Opening/UIPanel/Buttons/Play;wait 0.5";
+	static readonly object Saving = new object();
+
+	/// <summary>A seeded save (first launch), then the given keys written through the game's own save calls.</summary>
+	static string SaveWith(params object[] pairs)
+	{
+		string data = Play.NewData();
+		Play.Clean("wait 1", data);
+		string file = Path.Combine(data, "prefs.json");
+		Dictionary<string, string> prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
+		lock (Saving)
+		{
+			for (int i = 0; i + 1 < pairs.Length; i += 2)
+			{
+				string key = (string)pairs[i];
+				if (pairs[i + 1] is int) SecurityPlayerPrefs.SetInt(key, (int)pairs[i + 1]);
+				else SecurityPlayerPrefs.SetString(key, (string)pairs[i + 1]);
+				prefs[key] = PlayerPrefs.StandInAll()[key];
+				PlayerPrefs.DeleteKey(key);
+			}
+		}
+		File.WriteAllText(file, JsonSerializer.Serialize(prefs));
+		return data;
+	}
+
+	/// <summary>StarScore: per stage its three-digit number and its star digit; stars[i] for stage i+1, 0 beyond.</summary>
+	static string Stars(params int[] stars)
+	{
+		StringBuilder s = new StringBuilder();
+		for (int i = 0; i < 108; i++)
+			s.AppendFormat("{0}{1:000}{2}", i == 0 ? "" : ",", i + 1, i < stars.Length ? stars[i] : 0);
+		return s.ToString();
+	}
+
+	/// <summary>Runs the steps in one host run; part k holds what step k printed.</summary>
+	static string[] Steps(string data, params string[] steps)
+	{
+		StringBuilder all = new StringBuilder();
+		for (int k = 0; k < steps.Length; k++) all.Append(steps[k]).Append(";show #").Append(k).Append(';');
+		string o = Play.Clean(all.ToString(), data);
+		string[] parts = new string[steps.Length];
+		int from = 0;
+		for (int k = 0; k < steps.Length; k++)
+		{
+			int at = o.IndexOf("show #" + k + ": none", from);
+			parts[k] = o.Substring(from, at - from);
+			from = at;
+		}
+		return parts;
+	}
+
+	/// <summary>show commands for paths under the map panel.</summary>
+	static string Shows(params string[] paths)
+	{
+		return "show " + Map + "/" + string.Join(";show " + Map + "/", paths);
+	}
+
+	static string Show(string part, string path)
+	{
+		return Play.Show(part, Map + "/" + path);
+	}
+
+	static void Active(string part, string path, bool active)
+	{
+		Assert.Contains("active=" + active + " ", Show(part, path));
+	}
+
+	static string Text(string part, string path)
+	{
+		string block = Show(part, path);
+		int at = block.IndexOf("text=\"") + 6;
+		return block.Substring(at, block.IndexOf('"', at) - at);
+	}
+
+	[Fact]
+	public void Job13_PagesStarsPagingAndGaugeBonus()
+	{
+		// Stages 1-14 played: page 1 all three stars, stage 13 two stars, stage 14 none yet.
+		string data = SaveWith("PlayStage", 14, "StarScore", Stars(3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 2));
+		string g = "SubPanel/StarGauge/";
+		string[] p = Steps(data,
+			Open + ";" + Shows("Page", "Page01/List_Stage12", "Page01/List_Stage12/Star/Star03", g + "Text", g + "Gauge", g + "GetGold") + ";prefs gold",
+			"click " + Map + "/" + g + "GetGold;" + Shows(g + "GetGold") + ";prefs gold;prefs ObtainBonus",
+			"click " + Map + "/Buttons/Next;wait 1.5;" + Shows("Page", "Page01", "Page02", g + "Text", "Page02/List_Stage01/Stage",
+				"Page02/List_Stage01/Star/Star02", "Page02/List_Stage01/Star/Star03", "Page02/List_Stage02", "Page02/List_Stage02/Star", "Page02/List_Stage03"),
+			"drag " + Map + "/Swipe 40 0;wait 1.5;" + Shows("Page", "Page01", g + "Text", g + "GetGold"),
+			"drag " + Map + "/Swipe -40 0;wait 1.5;" + Shows("Page"),
+			"click " + Map + "/Buttons/Prev;wait 1.5;" + Shows("Page", "Buttons/Prev"));
+
+		Assert.Equal("1/9", Text(p[0], "Page"));
+		Assert.Contains("stage_nbg_on", Show(p[0], "Page01/List_Stage12"));
+		Active(p[0], "Page01/List_Stage12/Star/Star03", true);
+		Assert.Equal("( 36/36 )", Text(p[0], g + "Text"));
+		Assert.Contains("fillAmount=1 ", Show(p[0], g + "Gauge"));
+		Active(p[0], g + "GetGold", true);
+		Assert.Equal("0", Play.Value(p[0], "prefs gold"));
+
+		Active(p[1], g + "GetGold", false);
+		Assert.Equal("2", Play.Value(p[1], "prefs gold"));
+		Assert.Equal("11,20,30,40,50,60,70,80,90", Play.Value(p[1], "prefs ObtainBonus"));
+
+		Assert.Equal("2/9", Text(p[2], "Page"));
+		Assert.Contains("position=(-4,0,0)", Show(p[2], "Page01"));
+		Assert.Contains("position=(0,0,0)", Show(p[2], "Page02"));
+		Assert.Equal("( 2/36 )", Text(p[2], g + "Text"));
+		Assert.Equal("13", Text(p[2], "Page02/List_Stage01/Stage"));
+		Active(p[2], "Page02/List_Stage01/Star/Star02", true);
+		Active(p[2], "Page02/List_Stage01/Star/Star03", false);
+		Assert.Contains("stage_nbg_on", Show(p[2], "Page02/List_Stage02"));
+		Active(p[2], "Page02/List_Stage02/Star", false);
+		Assert.Contains("stage_nbg_off", Show(p[2], "Page02/List_Stage03"));
+
+		// A swipe right goes back to page 1, whose bonus is taken; a swipe left to page 2; Prev to page 1.
+		Assert.Equal("1/9", Text(p[3], "Page"));
+		Assert.Contains("position=(0,0,0)", Show(p[3], "Page01"));
+		Assert.Equal("( 36/36 )", Text(p[3], g + "Text"));
+		Active(p[3], g + "GetGold", false);
+		Assert.Equal("2/9", Text(p[4], "Page"));
+		Assert.Equal("1/9", Text(p[5], "Page"));
+		Active(p[5], "Buttons/Prev", false);
+	}
+}
