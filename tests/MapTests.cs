@@ -131,4 +131,97 @@ public class MapTests
 		Assert.Equal("1/9", Text(p[5], "Page"));
 		Active(p[5], "Buttons/Prev", false);
 	}
+
+	[Fact]
+	public void Job14_NewUserStartsStageOneNotStageTwo_BackReturns()
+	{
+		const string Cam = "show UI Root/Map/Camera;show UI Root/Opening/Camera;state";
+		string[] p = Steps(Play.NewData(),
+			Open + ";" + Shows("Page", "Page01/List_Stage01", "Page01/List_Stage01/Stage", "Page01/List_Stage02", "Buttons/Next", "Buttons/Prev") + ";" + Cam,
+			"click " + Map + "/Page01/List_Stage02;" + Shows("Popup/Window/CheckStage") + ";state",
+			"click " + Map + "/Popup/Window/CheckStage/Close;" + Shows("Popup/Window/CheckStage"),
+			"click " + Map + "/Buttons/Back;wait 0.5;" + Cam,
+			"click UI Root/Opening/UIPanel/Buttons/Play;wait 0.5;key Escape;wait 0.5;" + Cam,
+			"click UI Root/Opening/UIPanel/Buttons/Play;wait 0.5;click " + Map + "/Page01/List_Stage01;wait 0.5;state;prefs PlayCount;prefs LastPlayPage");
+
+		Assert.Equal("1/9", Text(p[0], "Page"));
+		Assert.Contains("stage_nbg_on", Show(p[0], "Page01/List_Stage01"));
+		Assert.Equal("1", Text(p[0], "Page01/List_Stage01/Stage"));
+		Assert.Contains("stage_nbg_off", Show(p[0], "Page01/List_Stage02"));
+		Active(p[0], "Buttons/Next", true);
+		Active(p[0], "Buttons/Prev", false);
+		Assert.Contains("active=True", Play.Show(p[0], "UI Root/Map/Camera"));
+		Assert.Contains("active=False", Play.Show(p[0], "UI Root/Opening/Camera"));
+		Assert.Equal("MAP", Play.Value(p[0], "state CSData.currScene"));
+
+		Active(p[1], "Popup/Window/CheckStage", true);
+		Assert.Equal("03_opening", Play.Value(p[1], "state scene"));
+		Active(p[2], "Popup/Window/CheckStage", false);
+
+		for (int k = 3; k <= 4; k++)
+		{
+			Assert.Contains("active=False", Play.Show(p[k], "UI Root/Map/Camera"));
+			Assert.Contains("active=True", Play.Show(p[k], "UI Root/Opening/Camera"));
+			Assert.Equal("OPENING", Play.Value(p[k], "state CSData.currScene"));
+		}
+
+		Assert.Contains("Loaded scene 04_game", p[5]);
+		Assert.Equal("04_game", Play.Value(p[5], "state scene"));
+		Assert.Equal("1", Play.Value(p[5], "state CSData.nextlevel"));
+		Assert.Equal("NORMAL", Play.Value(p[5], "state CSData.gameMode"));
+		Assert.Equal("1", Play.Value(p[5], "prefs PlayCount"));
+		Assert.Equal("1", Play.Value(p[5], "prefs LastPlayPage"));
+	}
+
+	[Fact]
+	public void PlayStageAtTwelveFillsPageTwo_BonusFlagPerPage_EndPages_StartRefillsHearts()
+	{
+		// PlayStage 24 (a multiple of 12): page 3 is the play page, yet stages 1-24 are open and
+		// none of page 3. Pages 1 and 2 are full; page 2's bonus is taken ("21"), page 1's not.
+		int[] full = new int[24];
+		for (int i = 0; i < 24; i++) full[i] = 3;
+		string data = SaveWith("PlayStage", 24, "LastPlayPage", 2, "StarScore", Stars(full),
+			"ObtainBonus", "10,21,30,40,50,60,70,80,90", "heart", 1, "maxHeart", 7, "PlayCount", "107");
+		string g = "SubPanel/StarGauge/";
+		string next = ";click " + Map + "/Buttons/Next", prev = ";click " + Map + "/Buttons/Prev";
+		string[] p = Steps(data,
+			Open + ";state;" + Shows("Page", "Page01", "Page02", "Page03", "Page02/List_Stage12", "Page02/List_Stage12/Stage",
+				"Page03/List_Stage01", g + "Text", g + "GetGold", "Buttons/Next", "Buttons/Prev"),
+			prev + ";wait 1.5;click " + Map + "/" + g + "GetGold;prefs gold;prefs ObtainBonus",
+			next + next + next + next + next + next + next + next + ";wait 1.5;drag " + Map + "/Swipe -40 0;wait 1.5;" + Shows("Page", "Page09", "Buttons/Next", "Buttons/Prev"),
+			prev + prev + prev + prev + prev + prev + prev + prev + ";wait 1.5;drag " + Map + "/Swipe 40 0;wait 1.5;" + Shows("Page", "Page01", "Buttons/Next", "Buttons/Prev"),
+			next + ";wait 1.5;click " + Map + "/Page02/List_Stage03;wait 0.5;state;prefs PlayCount;prefs LastPlayPage;prefs heart");
+
+		Assert.Equal("3", Play.Value(p[0], "state CSData.playStagePage"));
+		Assert.Equal("2/9", Text(p[0], "Page"));
+		Assert.Contains("local=(-1600,0,0)", Show(p[0], "Page01"));
+		Assert.Contains("local=(0,0,0)", Show(p[0], "Page02"));
+		Assert.Contains("local=(1600,0,0)", Show(p[0], "Page03"));
+		Assert.Contains("stage_nbg_on", Show(p[0], "Page02/List_Stage12"));
+		Assert.Equal("24", Text(p[0], "Page02/List_Stage12/Stage"));
+		Assert.Contains("stage_nbg_off", Show(p[0], "Page03/List_Stage01"));
+		Assert.Equal("( 36/36 )", Text(p[0], g + "Text"));
+		Active(p[0], g + "GetGold", false);
+		Active(p[0], "Buttons/Next", true);
+		Active(p[0], "Buttons/Prev", true);
+
+		Assert.Equal("2", Play.Value(p[1], "prefs gold"));
+		Assert.Equal("11,21,30,40,50,60,70,80,90", Play.Value(p[1], "prefs ObtainBonus"));
+
+		Assert.Equal("9/9", Text(p[2], "Page"));
+		Assert.Contains("position=(0,0,0)", Show(p[2], "Page09"));
+		Active(p[2], "Buttons/Next", false);
+		Active(p[2], "Buttons/Prev", true);
+		Assert.Equal("1/9", Text(p[3], "Page"));
+		Assert.Contains("position=(0,0,0)", Show(p[3], "Page01"));
+		Active(p[3], "Buttons/Next", true);
+		Active(p[3], "Buttons/Prev", false);
+
+		// No ad can be shown: the hearts are refilled to the maximum; the 108th play is counted.
+		Assert.Equal("15", Play.Value(p[4], "state CSData.nextlevel"));
+		Assert.Equal("04_game", Play.Value(p[4], "state scene"));
+		Assert.Equal("108", Play.Value(p[4], "prefs PlayCount"));
+		Assert.Equal("2", Play.Value(p[4], "prefs LastPlayPage"));
+		Assert.Equal("7", Play.Value(p[4], "prefs heart"));
+	}
 }
