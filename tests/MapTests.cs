@@ -10,7 +10,7 @@ using Xunit;
 public class MapTests
 {
 	const string Map = "UI Root/Map/UIPanel";
-	const string Open = "wait 15;click UI Root/Opening/UIPanel/Buttons/Play;wait 0.5";
+	const string Open = "wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5";
 	static readonly object Saving = new object();
 
 	/// <summary>A seeded save (first launch), then the given keys written through the game's own save calls.</summary>
@@ -141,8 +141,8 @@ public class MapTests
 			"click " + Map + "/Page01/List_Stage02;" + Shows("Popup/Window/CheckStage") + ";state",
 			"click " + Map + "/Popup/Window/CheckStage/Close;" + Shows("Popup/Window/CheckStage"),
 			"click " + Map + "/Buttons/Back;wait 0.5;" + Cam,
-			"click UI Root/Opening/UIPanel/Buttons/Play;wait 0.5;key Escape;wait 0.5;" + Cam,
-			"click UI Root/Opening/UIPanel/Buttons/Play;wait 0.5;click " + Map + "/Page01/List_Stage01;wait 0.5;state;prefs PlayCount;prefs LastPlayPage");
+			"click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;key Escape;wait 0.5;" + Cam,
+			"click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click " + Map + "/Page01/List_Stage01;wait 0.5;state;prefs PlayCount;prefs LastPlayPage");
 
 		Assert.Equal("1/9", Text(p[0], "Page"));
 		Assert.Contains("stage_nbg_on", Show(p[0], "Page01/List_Stage01"));

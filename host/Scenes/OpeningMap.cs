@@ -13,7 +13,8 @@ static partial class Scenes
 
 		GameObject map = B.Child(uiRoot, "Map");
 		map.tag = "map";
-		B.Add<Camera>(B.Off(B.Child(map, "Camera")));
+		GameObject camera = B.Off(B.Child(map, "Camera"));
+		if (camera.GetComponent<Camera>() == null) B.Add<Camera>(camera);
 		GameObject panel = B.Child(map, "UIPanel");
 		B.Add<UIPanel>(panel);
 
@@ -29,6 +30,7 @@ static partial class Scenes
 		MapButton(list, buttons, "Recorder", 6);
 		B.Sprite(buttons, "Recorder/Background", "button_record").alpha = 0f;
 
+		MapTop(panel, buttons);
 		B.Label(panel, "Page", "1/9");
 		B.Add<PageController>(B.Button(panel, "Swipe", null, null));
 
@@ -71,6 +73,30 @@ static partial class Scenes
 		OpeningStandIn(uiRoot);
 	}
 
+	// Hearts, gold and coin as on the opening (DataManager fills both), and the store's entries.
+	static void MapTop(GameObject panel, GameObject buttons)
+	{
+		GameObject top = B.Child(panel, "Top");
+		B.Button(top, "heartBack/plus", buttons, "OpenStoreHeart");
+		B.Button(top, "goldBack/plus", buttons, "OpenStoreGold");
+		GameObject found = GameObject.Find("DataManager");
+		DataManager dm = found != null ? found.GetComponent<DataManager>() : null;
+		if (dm == null) return;
+		dm._heartSprite = Append(dm._heartSprite, B.Sprite(top, "heartBack/icon", "ui_heart"));
+		dm._heart = Append(dm._heart, B.Label(top, "heartBack/count/heart", "5"));
+		dm._maxHeart = Append(dm._maxHeart, B.Label(top, "heartBack/count/maxHeart", "/5"));
+		dm._gold = Append(dm._gold, B.Label(top, "goldBack/gold", "0"));
+		dm._coin = Append(dm._coin, B.Label(top, "coinBack/coin", "0"));
+	}
+
+	static T[] Append<T>(T[] items, T item)
+	{
+		T[] all = new T[(items == null ? 0 : items.Length) + 1];
+		if (items != null) items.CopyTo(all, 0);
+		all[all.Length - 1] = item;
+		return all;
+	}
+
 	/// <summary>A tappable entry of the map's button list, sending its id to ButtonController.OnBtnMsg.</summary>
 	static GameObject MapButton(NguiExButtonList list, GameObject parent, string path, int id)
 	{
@@ -84,6 +110,7 @@ static partial class Scenes
 	/// <summary>TEMPORARY: the least of the opening the map needs, until the opening's setup lands.</summary>
 	static void OpeningStandIn(GameObject uiRoot)
 	{
+		if (GameObject.Find("DataManager") != null) return;
 		if (GameObject.Find("HotweenManager") == null) B.Add<HotweenController>(B.Path("HotweenManager"));
 		if (GameObject.Find("ADManager") == null)
 		{
@@ -97,7 +124,7 @@ static partial class Scenes
 		GameObject buttons = B.Child(opening, "UIPanel/Buttons");
 		B.Add<ButtonController>(buttons);
 		NguiExButtonList list = B.Add<NguiExButtonList>(buttons);
-		MapButton(list, buttons, "Play", 1);
+		MapButton(list, B.Child(opening, "UIPanel/Button_Plus"), "Play", 1);
 		B.Off(B.Child(buttons, "Earn"));
 		B.Child(opening, "UIPanel/Popup/Window");
 		GameObject top = B.Child(opening, "UIPanel/Top 1/heartBack");
