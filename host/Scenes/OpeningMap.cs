@@ -8,9 +8,6 @@ static partial class Scenes
 {
 	static void OpeningMap(GameObject uiRoot)
 	{
-		// The opening's button list comes first, so a plain Find("Buttons") keeps finding it.
-		B.Child(uiRoot, "Opening/UIPanel/Buttons");
-
 		GameObject map = B.Child(uiRoot, "Map");
 		map.tag = "map";
 		GameObject camera = B.Off(B.Child(map, "Camera"));
@@ -25,10 +22,12 @@ static partial class Scenes
 		MapButton(list, buttons, "Prev", 301);
 		MapButton(list, buttons, "Back", 302);
 		GameObject max = MapButton(list, buttons, "max", 12);
-		B.Sprite(buttons, "max", "button_maxplus");
-		B.Add<TweenScale>(max).enabled = false;
+		B.Sprite(buttons, "max", "button_maxplus_on");
+		TweenScale beat = B.Add<TweenScale>(max);
+		beat.to = new Vector3(1.1f, 1.1f, 1.1f);
+		beat.enabled = false;
 		MapButton(list, buttons, "Recorder", 6);
-		B.Sprite(buttons, "Recorder/Background", "button_record").alpha = 0f;
+		B.Sprite(buttons, "Recorder/Background", "button_rec");
 
 		MapTop(panel, buttons);
 		B.Label(panel, "Page", "1/9");
