@@ -1,6 +1,6 @@
 // 03_opening: the stage map view ("UI Root/Map"), shown by its camera when the opening's Play
 // button is pressed: nine pages of twelve stage buttons, the page label, the paging buttons and
-// swipe area, the star gauge with its bonus button, and the map's popup windows.
+// swipe area, the star gauge with its bonus button, hearts, gold and coin, and the map's popups.
 using NguiExtend;
 using UnityEngine;
 
