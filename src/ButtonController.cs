@@ -108,8 +108,8 @@ public class ButtonController : MonoBehaviour {
             Log.Write ("[click]Event1ButtonOK");
             // The list is hidden first, then its generated entries are destroyed so that the next
             // open rebuilds them without duplicates.
-            GameObject.Find ("UI Root/Opening/UIPanel/Popup/Window/CrossShockList").SetActive (false);
 			Transform item = GameObject.Find ("UI Root/Opening/UIPanel/Popup/Window/CrossShockList/Vertical/Scroll View/UIWrap Content").transform;
+            GameObject.Find ("UI Root/Opening/UIPanel/Popup/Window/CrossShockList").SetActive (false);
             for (int i = 0; i < item.childCount; i++)
             {
                 Destroy(item.GetChild(i).gameObject);
