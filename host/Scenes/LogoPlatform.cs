@@ -21,5 +21,15 @@ static partial class Scenes
 		B.Add<DontDestroyOnLoad>(log);
 		B.Add<LogRegisterLogCallBack>(log);
 		B.Add<Resolution>(B.Path("Resolution"));
+
+		// The other logo fader (INTRO, a 4 s fade, then nextSceneName): it would fade the same
+		// logo sprites and load the title before Panel_Logo_DravaLix does at about 6 s, so it
+		// stays switched off beside it, as a component unchecked in the scene.
+		GameObject panel = B.Path("UI Root/Panel_Logo_DravaLix");
+		LogoController fader = B.Add<LogoController>(panel);
+		fader.logo = new UISprite[10];
+		for (int i = 0; i < 10; i++) fader.logo[i] = B.Child(panel, "logo_" + (i + 1)).GetComponent<UISprite>();
+		fader.nextSceneName = "02_title";
+		fader.enabled = false;
 	}
 }
