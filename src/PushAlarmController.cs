@@ -84,7 +84,7 @@ public class PushAlarmController : MonoBehaviour {
 		CSData.chargeTime = ((SecurityPlayerPrefs.GetInt("maxHeart",5) - SecurityPlayerPrefs.GetInt ("heart",0)) * CSData.chargeUnitTime);
 		if(timeSpanInSecond >= CSData.chargeTime){
 			
-			if(SecurityPlayerPrefs.GetInt ("heart",0) < PlayerPrefs.GetInt ("maxHeart",5) )
+			if(SecurityPlayerPrefs.GetInt ("heart",0) < SecurityPlayerPrefs.GetInt ("maxHeart",5) )
 				SecurityPlayerPrefs.SetInt ("heart",SecurityPlayerPrefs.GetInt("maxHeart",5));
 			
 			
