@@ -36,6 +36,59 @@ public class PlatformTests
 		return (int)(DateTime.UtcNow - Epoch).TotalSeconds - seconds;
 	}
 
+	const string Buttons = "UI Root/Opening/UIPanel/Buttons/";
+	const string FirstPlay = "click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click UI Root/Map/UIPanel/Page01/List_Stage01;wait 0.2";
+
+	[Fact]
+	public void GooglePlaySignInSwapsTheButtonAndTheFirstPlayUnlocksAnAchievement()
+	{
+		string data = Play.NewData();
+		string output = Play.Clean("wait 15;click " + Buttons + "GoogleLogin;wait 1.5;show " + Buttons
+			+ "GoogleLogin;show " + Buttons + "Google;prefs isFistGoogleLogin;click " + Buttons + "Google/Achievement;click "
+			+ Buttons + "Google/Leaderboard;" + FirstPlay + ";prefs Score", data, "GAME_PLATFORM", "Android");
+		Assert.DoesNotContain("[HOST] no", output);
+		Assert.Contains("[GooglePlay] connected as Player", output);
+		Assert.Contains("active=False", Play.Show(output, Buttons + "GoogleLogin"));
+		Assert.Contains("active=True", Play.Show(output, Buttons + "Google"));
+		Assert.Equal("100", Play.Value(output, "prefs isFistGoogleLogin"));
+		Assert.Contains("[GooglePlay] achievements shown", output);
+		Assert.Contains("[GooglePlay] leaderboard YOUR_LEADERBOARD2_ID shown", output);
+		Assert.Contains("[GooglePlay] achievement YOUR_ACHIEVEMENT1_ID unlocked", output);
+		Assert.Contains("[GooglePlay] score 10 submitted to YOUR_LEADERBOARD_ID", output);
+		Assert.Equal("10", Play.Value(output, "prefs Score"));
+
+		// The next start signs in by itself; the second play unlocks nothing.
+		output = Play.Clean("wait 15;show " + Buttons + "Google;" + FirstPlay, data, "GAME_PLATFORM", "Android");
+		Assert.True(output.IndexOf("[GooglePlay] connected") < output.IndexOf("Loaded scene 02_title"));
+		Assert.Contains("active=True", Play.Show(output, Buttons + "Google"));
+		Assert.DoesNotContain("unlocked", output);
+	}
+
+	[Fact]
+	public void GameCenterSignInSwapsTheButtonAndTheFirstPlayReportsProgress()
+	{
+		string data = Play.NewData();
+		string output = Play.Clean("wait 15;click " + Buttons + "GameCenterLogin;wait 1.5;show " + Buttons + "GameCenterLogin;show "
+			+ Buttons + "GameCenter;prefs isFistGameCenterLogin;click " + Buttons + "GameCenter/Achievement;" + FirstPlay,
+			data, "GAME_PLATFORM", "IPhonePlayer");
+		Assert.DoesNotContain("[HOST] no", output);
+		Assert.Contains("[Social] signed in as Player", output);
+		Assert.Contains("active=False", Play.Show(output, Buttons + "GameCenterLogin"));
+		Assert.Contains("active=True", Play.Show(output, Buttons + "GameCenter"));
+		Assert.Equal("100", Play.Value(output, "prefs isFistGameCenterLogin"));
+		Assert.Contains("[Social] achievements shown", output);
+		Assert.Contains("[Social] achievement YOUR_ACHIEVEMENT_ID_01 progress 100", output);
+		Assert.DoesNotContain("[GooglePlay]", output);
+
+		output = Play.Clean("wait 15;show " + Buttons + "GameCenter", data, "GAME_PLATFORM", "IPhonePlayer");
+		Assert.True(output.IndexOf("[Social] signed in") < output.IndexOf("Loaded scene 02_title"));
+		Assert.Contains("active=True", Play.Show(output, Buttons + "GameCenter"));
+
+		// Signed out, the first play's progress is not reported.
+		output = Play.Clean("wait 15;" + FirstPlay, null, "GAME_PLATFORM", "IPhonePlayer");
+		Assert.DoesNotContain("[Social] achievement", output);
+	}
+
 	[Fact]
 	public void PauseSchedulesTheReminderAndResumeRechargesHearts()
 	{
