@@ -221,9 +221,10 @@ public class OpeningTests
 	[Fact]
 	public void EarnPlaysAReadyAdAndCountsIt()
 	{
-		string o = Play.Clean(Start + "wait 2;show " + Buttons + "/Earn;click " + Buttons + "/Earn;show UI Root/Opening/Camera;wait 1;"
+		string o = Play.Clean(Start + "wait 2;show " + Buttons + "/Earn;click " + Buttons + "/Earn;wait 1;"
 			+ "show UI Root/Opening/Camera;show " + Buttons + "/Earn;prefs ADCount;prefs ADCountMain;prefs ADCountMap;state", null, "GAME_ADS", "finished");
-		Assert.Contains("position=(2000,0,0)", o);
+		Assert.True(Active(o, Buttons + "/Earn") == false && o.Contains("show " + Buttons + "/Earn: active=True"));
+		Assert.Contains("[UnityAds] Show rewardedVideoZone: Finished", o);
 		Assert.Contains("position=(0,0,0)", Play.Show(o, "UI Root/Opening/Camera"));
 		Assert.False(Active(o, Buttons + "/Earn"));
 		Assert.Equal("1", Play.Value(o, "prefs ADCount"));

@@ -179,8 +179,10 @@ static partial class Scenes
 		GameObject error = B.Off(B.Child(window, "Error"));
 		B.Label(error, "Text", "");
 		OpeningListButton(list, error, "OK", 30);
-		// The back key looks at the cross-promotion list (OpeningCross fills it in) before Error.
+		// The back key looks at the cross-promotion list (OpeningCross fills it in) before Error;
+		// its OK button is one of the opening's list buttons.
 		B.Off(B.Child(window, "CrossShockList"));
+		OpeningListButton(list, window, "CrossShockList/OK", 29);
 	}
 
 	static readonly string[,] OpeningGoldItems = { { "Gold 10", "$0.99", "gold_10" }, { "Gold 55", "$4.99", "gold_55" }, { "Gold 120", "$9.99", "gold_120" } };
