@@ -1,4 +1,5 @@
 // 03_opening: the cross-promotion window.
+using NguiExtend;
 using UnityEngine;
 
 static partial class Scenes
@@ -10,6 +11,9 @@ static partial class Scenes
 		// The list, hidden until ButtonController 28 opens it; its entries are made from the
 		// prefab each time it is shown, and filled through UIWrapContent.onInitializeItem.
 		GameObject list = B.Off(B.Child(window, "CrossShockList"));
+		// Its OK button (ButtonController 29) hides it and clears its entries.
+		NguiExButtonList buttons = B.Child(uiRoot, "Opening/UIPanel/Buttons").GetComponent<NguiExButtonList>();
+		OpeningListButton(buttons, list, "OK", 29);
 		B.Add<UIScrollView>(B.Child(list, "Vertical/Scroll View"));
 		GameObject wrap = B.Child(list, "Vertical/Scroll View/UIWrap Content");
 		B.Add<UIWrapContent>(wrap);
