@@ -19,7 +19,7 @@ public class StartTests
 	[Fact]
 	public void TitleCountsUpAndLoadsTheOpening()
 	{
-		string output = Play.Run("wait 10;show UI Root/Panel/Percent;state;wait 6;state");
+		string output = Play.Clean("wait 10;show UI Root/Panel/Percent;state;wait 6;state");
 		Assert.Matches("text=\"\\d+%\"", Play.Show(output, "UI Root/Panel/Percent"));
 		Assert.Contains("state CSData.currScene=TITLE", output);
 		Assert.Equal("03_opening", Regex.Matches(output, "^state scene=(\\S+)", RegexOptions.Multiline)[1].Groups[1].Value);
@@ -40,8 +40,11 @@ public class StartTests
 		Assert.Equal("1080", stars[107]);
 		Assert.Equal("10,20,30,40,50,60,70,80,90", Play.Value(first, "prefs ObtainBonus"));
 		Assert.DoesNotContain("\"i:200\"", System.IO.File.ReadAllText(System.IO.Path.Combine(data, "prefs.json")));
+		Play.Clean("wait 15;click UI Root/Opening/UIPanel/Top 1/heartBack/plus;click UI Root/Store/UIPanel/StorePanel/Content 2/Item01/Button;click UI Root/Store/UIPanel/StorePanel/Popup/Window/Purchase/OK", data);
 		string second = Play.Clean("wait 1;prefs", data);
 		Assert.Equal(Play.Value(first, "prefs StarScore"), Play.Value(second, "prefs StarScore"));
 		Assert.Equal("100", Play.Value(second, "prefs isFirstGame"));
+		Assert.Equal("6", Play.Value(second, "prefs heart"));
+		Assert.NotEqual("200", Play.Value(second, "prefs coin"));
 	}
 }
