@@ -43,8 +43,7 @@ public class BackgroundController : MonoBehaviour {
 		_stage.SetActive (true);
 		makeStage ();
 		_controls.SetActive (true);
-		// Looks up the object by the name "LevelManger" exactly as written.
-		GameObject.Find ("LevelManger").GetComponent<LevelController> ().isShowText = true;
+		GameObject.Find ("LevelManager").GetComponent<LevelController> ().isShowText = true;
 	}
 
 	public void makeStage(){

@@ -41,7 +41,7 @@ public class LevelController : MonoBehaviour {
 		isLoadingMap = true;
 
 		level = CSData.nextlevel;
-		GameObject.Find ("UI Root/Panel/Buttons/Exit").SetActive (true);
+		GameObject.Find ("UI Root/Panel/Buttons").transform.FindChild ("Exit").gameObject.SetActive (true);
 		// Time stays frozen while a tutorial is shown; makeStageMap restores it to 1 when the
 		// stage is built.
 		Time.timeScale = 0;

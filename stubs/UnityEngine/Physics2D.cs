@@ -1,6 +1,6 @@
-// Stand-in for the engine's 2D physics, kept plain: bodies fall with gravity, axis-aligned boxes and
-// circles (treated as boxes when pushing out) stop them, triggers and first contacts are reported as
-// messages to both objects, and OverlapCircle/Raycast query the colliders by layer mask. Also the
+// Stand-in for the engine's 2D physics, kept plain: bodies fall with gravity, axis-aligned boxes stop
+// them (a body's circle rolls off a box's edge; everything else is pushed out as boxes), triggers
+// and first contacts are reported as messages to both objects, and OverlapCircle/Raycast query the colliders by layer mask. Also the
 // pointer: OnMouseOver goes every frame to the colliders under the pointer the host set.
 using System;
 using System.Collections.Generic;
@@ -193,24 +193,41 @@ namespace UnityEngine
 					float ox = ae.x + be.x - Math.Abs(a.x - b.x);
 					float oy = ae.y + be.y - Math.Abs(a.y - b.y);
 					if (ox < -1e-4f || oy < -1e-4f) continue;
+					Vector2 push;
+					if (!Separation(mine, other, ox, oy, out push)) continue;
 					newContacts.Add((mine, other));
-					if (ox <= 1e-4f || oy <= 1e-4f) continue;
-					if (delta.x != 0f)
-					{
-						float push = a.x < b.x ? -ox : ox;
-						if (Math.Sign(push) == Math.Sign(delta.x)) continue;
-						body.transform.position += new Vector3(push, 0f, 0f);
-						body.velocity = new Vector2(0f, body.velocity.y);
-					}
-					else if (delta.y != 0f)
-					{
-						float push = a.y < b.y ? -oy : oy;
-						if (Math.Sign(push) == Math.Sign(delta.y)) continue;
-						body.transform.position += new Vector3(0f, push, 0f);
-						body.velocity = new Vector2(body.velocity.x, 0f);
-					}
+					if (push.magnitude <= 1e-4f) continue;
+					// Pushed out along the shortest way, and the velocity into the other collider dropped.
+					body.transform.position += (Vector3)push;
+					Vector2 n = push.normalized;
+					float into = body.velocity.x * n.x + body.velocity.y * n.y;
+					if (into < 0f) body.velocity -= n * into;
 				}
 			}
+		}
+
+		/// <summary>
+		/// How far to move a collider out of another: boxes along the axis of least overlap; a circle
+		/// off a box along the line from the box's nearest point, so it rolls off an edge.
+		/// </summary>
+		static bool Separation(Collider2D mine, Collider2D other, float ox, float oy, out Vector2 push)
+		{
+			Vector2 a = mine.Center, b = other.Center, be = other.Extents;
+			CircleCollider2D circle = mine as CircleCollider2D;
+			if (circle != null)
+			{
+				Vector2 near = new Vector2(Math.Max(b.x - be.x, Math.Min(a.x, b.x + be.x)), Math.Max(b.y - be.y, Math.Min(a.y, b.y + be.y)));
+				Vector2 d = a - near;
+				float r = mine.Extents.x, dist = d.magnitude;
+				if (dist > 1e-5f)
+				{
+					push = dist < r ? d * ((r - dist) / dist) : Vector2.zero;
+					return dist <= r + 1e-4f;
+				}
+			}
+			if (ox <= oy) push = new Vector2(a.x < b.x ? -ox : ox, 0f);
+			else push = new Vector2(0f, a.y < b.y ? -oy : oy);
+			return true;
 		}
 
 		static void Collide(Collider2D a, Collider2D b)
