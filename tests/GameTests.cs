@@ -1,0 +1,67 @@
+// Tests of the game scene 04_game (jobs 15 to 19), driven through the host as a player would: the
+// stage map starts stage 1, the axis steers the hero over the placeholder stage, spikes and the
+// border kill, the Exit window replays or leaves, the challenge runs with one life.
+using System.Globalization;
+using Xunit;
+
+public class GameTests
+{
+	const string Stage1 = "wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click UI Root/Map/UIPanel/Page01/List_Stage01;wait 1";
+	const string CloseTutorial = "click UI Root/Panel/Tutorial/Tutorial_s01-1/Close;click UI Root/Panel/Tutorial/Tutorial_s01-2/Close";
+	const string Window = "UI Root/Panel/Popup/Window/";
+	// Holding left this long from the spawn rolls the hero into the pit; longer lands it on the spikes.
+	const string ToPit = "wait 1;axis Horizontal -1;wait 0.7;axis Horizontal 0;wait 4";
+	const string ToSpikes = "wait 1;axis Horizontal -1;wait 2;axis Horizontal 0";
+	// Holding right carries the hero over the coins and the blocks to the goal.
+	const string ToGoal = "axis Horizontal 1;wait 6;axis Horizontal 0";
+
+	static float Y(string output, string path)
+	{
+		string line = Play.Show(output, path).Split('\n')[0];
+		string pos = line.Substring(line.IndexOf("position=(") + 10);
+		return float.Parse(pos.Split(',')[1], CultureInfo.InvariantCulture);
+	}
+
+	static float X(string output, string path)
+	{
+		string line = Play.Show(output, path).Split('\n')[0];
+		string pos = line.Substring(line.IndexOf("position=(") + 10);
+		return float.Parse(pos.Split(',')[0], CultureInfo.InvariantCulture);
+	}
+
+	static bool Active(string output, string path)
+	{
+		return Play.Show(output, path).Contains("active=True");
+	}
+
+	/// <summary>The output up to the first line that starts with marker.</summary>
+	static string Before(string output, string marker)
+	{
+		return output.Substring(0, output.IndexOf("\n" + marker) + 1);
+	}
+
+	[Fact]
+	public void PlayAndClearStage1()
+	{
+		string o = Play.Clean(Stage1 + ";show UI Root/Panel/Tutorial/Tutorial_s01-1;show Player(Clone);" + CloseTutorial
+			+ ";wait 0.7;tree Stage;show Player(Clone);prefs Tutorial;wait 0.3;show Player(Clone);prefs PlayCount;" + ToGoal
+			+ ";show Player(Clone);wait 1;show SuccessCamera/Success;show SuccessCamera/Success/Score/Star3;prefs coin;wait 2;state;prefs");
+		Assert.True(Active(o, "UI Root/Panel/Tutorial/Tutorial_s01-1"));
+		Assert.Contains("show Player(Clone): none", o);
+		Assert.Contains("tree   Stage1", o);
+		string a = Before(o, "prefs Tutorial="), b = Before(o, "prefs PlayCount=");
+		Assert.Equal(0f, X(a, "Player(Clone)"));
+		Assert.NotEqual(Y(a, "Player(Clone)"), Y(b, "Player(Clone)"));
+		string success = Before(o, "prefs coin=");
+		Assert.True(X(success, "Player(Clone)") > 12f);
+		Assert.True(Active(success, "SuccessCamera/Success"));
+		Assert.True(Active(success, "SuccessCamera/Success/Score/Star3"));
+		Assert.Equal("200", Play.Value(o, "prefs coin"));
+		Assert.Equal("04_game", Play.Value(o, "state scene"));
+		Assert.Equal("2", Play.Value(o, "state CSData.nextlevel"));
+		Assert.Equal("2", Play.Value(o, "prefs PlayStage"));
+		Assert.Equal("1", Play.Value(o, "prefs Tutorial"));
+		Assert.StartsWith("0013,0020,", Play.Value(o, "prefs StarScore"));
+		Assert.Equal("230", Play.Value(o.Substring(o.IndexOf("state scene")), "prefs coin"));
+	}
+}
