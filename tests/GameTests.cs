@@ -64,4 +64,26 @@ public class GameTests
 		Assert.StartsWith("0013,0020,", Play.Value(o, "prefs StarScore"));
 		Assert.Equal("230", Play.Value(o.Substring(o.IndexOf("state scene")), "prefs coin"));
 	}
+
+	[Fact]
+	public void DieByBorderAndSpikesUntilGameOver()
+	{
+		string spike = ";" + ToSpikes + ";show Player(Clone)/Sprite;wait 3;prefs heart";
+		string o = Play.Clean(Stage1 + ";" + CloseTutorial + ";" + ToPit + ";prefs heart;prefs DieCount;tree Stage" + spike + ";prefs DieCount;show Player(Clone)"
+			+ spike + spike + spike + ";show " + Window + "GameOver;show " + Window + "GameOver/TextGroup/Text_Pelmeni;click " + Window + "GameOver/Button/ExitButton;wait 1;state;prefs heart");
+		Assert.Equal("4", Play.Value(o, "prefs heart"));
+		Assert.Equal("1", Play.Value(o, "prefs DieCount"));
+		Assert.Contains("tree   Stage1", o);
+		string second = o.Substring(o.IndexOf("show Player(Clone)/Sprite"));
+		Assert.Contains("sprite=<hero_ghost>", Play.Show(second, "Player(Clone)/Sprite"));
+		Assert.Equal("3", Play.Value(second, "prefs heart"));
+		Assert.Equal("2", Play.Value(second, "prefs DieCount"));
+		Assert.Equal(0f, X(second, "Player(Clone)"));
+		string last = o.Substring(o.LastIndexOf("show Player(Clone)/Sprite"));
+		Assert.Equal("0", Play.Value(last, "prefs heart"));
+		Assert.True(Active(last, Window + "GameOver"));
+		Assert.Contains("text=\"0\"", Play.Show(last, Window + "GameOver/TextGroup/Text_Pelmeni"));
+		Assert.Equal("03_opening", Play.Value(last, "state scene"));
+		Assert.Equal("5", Play.Value(last.Substring(last.IndexOf("state scene")), "prefs heart"));
+	}
 }
