@@ -86,4 +86,44 @@ public class GameTests
 		Assert.Equal("03_opening", Play.Value(last, "state scene"));
 		Assert.Equal("5", Play.Value(last.Substring(last.IndexOf("state scene")), "prefs heart"));
 	}
+
+	[Fact]
+	public void ExitWindowReplaysAndLeaves()
+	{
+		string o = Play.Clean(Stage1 + ";" + CloseTutorial + ";wait 1;click UI Root/Panel/Buttons/Exit;wait 0.5;show " + Window + "Exit;show " + Window
+			+ "Exit/Button/ReplayButton/Background;state;click " + Window + "Exit/Button/ReplayButton;wait 1;show " + Window + "Exit;tree Stage;prefs heart;prefs Tutorial"
+			+ ";click UI Root/Panel/Buttons/Exit;click " + Window + "Exit/Button/ExitButton;wait 2;state;prefs heart");
+		string open = Before(o, "state scene=");
+		Assert.True(Active(open, Window + "Exit"));
+		Assert.Contains("spriteName=\"button_replay3\"", Play.Show(open, Window + "Exit/Button/ReplayButton/Background"));
+		Assert.Equal("0", Play.Value(o, "state time=" + Play.Value(o, "state time").Split(' ')[0] + " timeScale"));
+		string replayed = o.Substring(o.IndexOf("state scene="));
+		Assert.False(Active(replayed, Window + "Exit"));
+		Assert.Contains("tree     respawn", replayed);
+		Assert.Contains("tree       Player(Clone)", replayed);
+		Assert.Equal("5", Play.Value(replayed, "prefs heart"));
+		string left = o.Substring(o.LastIndexOf("state scene="));
+		Assert.Equal("03_opening", Play.Value(left, "state scene"));
+		Assert.Equal("4", Play.Value(left, "prefs heart"));
+	}
+
+	[Fact]
+	public void ChallengeRunsWithOneLife()
+	{
+		string o = Play.Clean("wait 15;click UI Root/Opening/UIPanel/Button_Plus/Plus;wait 1;click UI Root/Opening/UIPanel/Button_Plus/ItemGroup/Item04;wait 1.5;state;"
+			+ "show UI Root/Panel/Tutorial/Tutorial_s01-1;" + ToGoal + ";wait 4;prefs PlayChallengeStage;state;" + ToSpikes + ";wait 4;show " + Window + "GameOver_Challenge;show "
+			+ Window + "GameOver_Challenge/TextGroup/Text_Stage;show " + Window + "GameOver_Challenge/TextGroup/Text_Best;prefs ChallengeDieCount;prefs heart;show UI Root/Panel/Top/Heart/Count");
+		Assert.Equal("CHALLENGE", Play.Value(o, "state CSData.gameMode"));
+		Assert.False(Active(o, "UI Root/Panel/Tutorial/Tutorial_s01-1"));
+		Assert.Equal("1", Play.Value(o, "prefs PlayChallengeStage"));
+		string next = o.Substring(o.IndexOf("prefs PlayChallengeStage"));
+		Assert.Equal("2", Play.Value(next, "state CSData.nextlevel"));
+		Assert.Equal("04_game", Play.Value(next, "state scene"));
+		Assert.True(Active(o, Window + "GameOver_Challenge"));
+		Assert.Contains("text=\"1\"", Play.Show(o, Window + "GameOver_Challenge/TextGroup/Text_Stage"));
+		Assert.Contains("text=\"1\"", Play.Show(o, Window + "GameOver_Challenge/TextGroup/Text_Best"));
+		Assert.Equal("1", Play.Value(o, "prefs ChallengeDieCount"));
+		Assert.Equal("5", Play.Value(o, "prefs heart"));
+		Assert.Contains("text=\"0\"", Play.Show(o, "UI Root/Panel/Top/Heart/Count"));
+	}
 }
