@@ -147,7 +147,7 @@ static class Commands
 		if (v is Vector2) return Vec((Vector2)v);
 		if (v is Color) { Color c = (Color)v; return string.Format(Inv, "({0:0.##},{1:0.##},{2:0.##},{3:0.##})", c.r, c.g, c.b, c.a); }
 		UnityEngine.Object uo = v as UnityEngine.Object;
-		if (!ReferenceEquals(uo, null)) return uo ? "<" + uo.name + ">" : null;
+		if (!ReferenceEquals(uo, null)) return uo ? "<" + (uo is Component ? ((Component)uo).gameObject.name : uo.name) + ">" : null;
 		return null;
 	}
 
@@ -179,7 +179,7 @@ static class Commands
 			string s = v is DateTime ? ((DateTime)v).ToString("yyyy-MM-dd HH:mm:ss", Inv) : Value(v);
 			if (s != null && !f.IsLiteral) Console.WriteLine("state CSData." + f.Name + "=" + s);
 		}
-		Console.WriteLine("state CSData.eatenItem=" + string.Join(",", CSData.eatenItem));
+		Console.WriteLine("state CSData.eatenItem=" + (CSData.eatenItem == null ? "null" : string.Join(",", CSData.eatenItem)));
 		Console.WriteLine("state TimeServerController.currTime=" + TimeServerController.currTime.ToString("yyyy-MM-dd HH:mm:ss", Inv));
 	}
 
