@@ -69,7 +69,6 @@ static partial class Scenes
 		MapButton(list, limit, "OK", 16);
 		B.Off(B.Child(panel, "Popup/Loading"));
 
-		OpeningStandIn(uiRoot);
 	}
 
 	// Hearts, gold and coin as on the opening (DataManager fills both), and the store's entries.
@@ -78,9 +77,8 @@ static partial class Scenes
 		GameObject top = B.Child(panel, "Top");
 		B.Button(top, "heartBack/plus", buttons, "OpenStoreHeart");
 		B.Button(top, "goldBack/plus", buttons, "OpenStoreGold");
-		GameObject found = GameObject.Find("DataManager");
-		DataManager dm = found != null ? found.GetComponent<DataManager>() : null;
-		if (dm == null) return;
+		// The opening's DataManager is built before the map.
+		DataManager dm = GameObject.Find("DataManager").GetComponent<DataManager>();
 		dm._heartSprite = Append(dm._heartSprite, B.Sprite(top, "heartBack/icon", "ui_heart"));
 		dm._heart = Append(dm._heart, B.Label(top, "heartBack/count/heart", "5"));
 		dm._maxHeart = Append(dm._maxHeart, B.Label(top, "heartBack/count/maxHeart", "/5"));
@@ -90,9 +88,9 @@ static partial class Scenes
 
 	static T[] Append<T>(T[] items, T item)
 	{
-		T[] all = new T[(items == null ? 0 : items.Length) + 1];
-		if (items != null) items.CopyTo(all, 0);
-		all[all.Length - 1] = item;
+		T[] all = new T[items.Length + 1];
+		items.CopyTo(all, 0);
+		all[items.Length] = item;
 		return all;
 	}
 
@@ -104,39 +102,5 @@ static partial class Scenes
 		btn._id = id;
 		list._buttonList.Add(new NguiExButtonList.Button { btn_ = btn });
 		return go;
-	}
-
-	/// <summary>TEMPORARY: the least of the opening the map needs, until the opening's setup lands.</summary>
-	static void OpeningStandIn(GameObject uiRoot)
-	{
-		if (GameObject.Find("DataManager") != null) return;
-		if (GameObject.Find("HotweenManager") == null) B.Add<HotweenController>(B.Path("HotweenManager"));
-		if (GameObject.Find("ADManager") == null)
-		{
-			GameObject ad = B.Path("ADManager");
-			B.Add<LoadAds>(ad);
-			B.Add<DontDestroyOnLoad>(ad);
-		}
-		GameObject opening = B.Child(uiRoot, "Opening");
-		opening.tag = "opening";
-		B.Add<Camera>(B.Child(opening, "Camera"));
-		GameObject buttons = B.Child(opening, "UIPanel/Buttons");
-		B.Add<ButtonController>(buttons);
-		NguiExButtonList list = B.Add<NguiExButtonList>(buttons);
-		MapButton(list, B.Child(opening, "UIPanel/Button_Plus"), "Play", 1);
-		B.Off(B.Child(buttons, "Earn"));
-		B.Child(opening, "UIPanel/Popup/Window");
-		GameObject top = B.Child(opening, "UIPanel/Top 1/heartBack");
-		B.Sprite(top, "max", "button_maxplus");
-		B.Add<BoxCollider>(top.transform.Find("max").gameObject);
-		B.Add<TweenScale>(top.transform.Find("max").gameObject).enabled = false;
-		DataManager data = B.Add<DataManager>(B.Obj("DataManager", null));
-		data._heartSprite = new UISprite[0];
-		data._timer24 = new UILabel[0];
-		data._heart = new UILabel[0];
-		data._maxHeart = new UILabel[] { B.Label(top, "heart/maxHeart", "/5") };
-		data._gold = new UILabel[0];
-		data._coin = new UILabel[0];
-		data._timer = new UILabel[0];
 	}
 }
