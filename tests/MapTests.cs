@@ -45,11 +45,11 @@ public class MapTests
 	}
 
 	/// <summary>Runs the steps in one host run; part k holds what step k printed.</summary>
-	static string[] Steps(string data, params string[] steps)
+	static string[] Steps(string data, string[] env, params string[] steps)
 	{
 		StringBuilder all = new StringBuilder();
 		for (int k = 0; k < steps.Length; k++) all.Append(steps[k]).Append(";show #").Append(k).Append(';');
-		string o = Play.Clean(all.ToString(), data);
+		string o = Play.Clean(all.ToString(), data, env);
 		string[] parts = new string[steps.Length];
 		int from = 0;
 		for (int k = 0; k < steps.Length; k++)
@@ -90,7 +90,7 @@ public class MapTests
 		// Stages 1-14 played: page 1 all three stars, stage 13 two stars, stage 14 none yet.
 		string data = SaveWith("PlayStage", 14, "StarScore", Stars(3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 2));
 		string g = "SubPanel/StarGauge/";
-		string[] p = Steps(data,
+		string[] p = Steps(data, new string[0],
 			Open + ";" + Shows("Page", "Page01/List_Stage12", "Page01/List_Stage12/Star/Star03", g + "Text", g + "Gauge", g + "GetGold") + ";prefs gold",
 			"click " + Map + "/" + g + "GetGold;" + Shows(g + "GetGold") + ";prefs gold;prefs ObtainBonus",
 			"click " + Map + "/Buttons/Next;wait 1.5;" + Shows("Page", "Page01", "Page02", g + "Text", "Page02/List_Stage01/Stage",
@@ -136,7 +136,7 @@ public class MapTests
 	public void Job14_NewUserStartsStageOneNotStageTwo_BackReturns()
 	{
 		const string Cam = "show UI Root/Map/Camera;show UI Root/Opening/Camera;state";
-		string[] p = Steps(Play.NewData(),
+		string[] p = Steps(Play.NewData(), new string[0],
 			Open + ";" + Shows("Page", "Page01/List_Stage01", "Page01/List_Stage01/Stage", "Page01/List_Stage02", "Buttons/Next", "Buttons/Prev") + ";" + Cam,
 			"click " + Map + "/Page01/List_Stage02;" + Shows("Popup/Window/CheckStage") + ";state",
 			"click " + Map + "/Popup/Window/CheckStage/Close;" + Shows("Popup/Window/CheckStage"),
@@ -184,7 +184,7 @@ public class MapTests
 			"ObtainBonus", "10,21,30,40,50,60,70,80,90", "heart", 1, "maxHeart", 7, "PlayCount", "107");
 		string g = "SubPanel/StarGauge/";
 		string next = ";click " + Map + "/Buttons/Next", prev = ";click " + Map + "/Buttons/Prev";
-		string[] p = Steps(data,
+		string[] p = Steps(data, new[] { "GAME_PLATFORM", "Android" },
 			Open + ";state;" + Shows("Page", "Page01", "Page02", "Page03", "Page02/List_Stage12", "Page02/List_Stage12/Stage",
 				"Page03/List_Stage01", g + "Text", g + "GetGold", "Buttons/Next", "Buttons/Prev"),
 			prev + ";wait 1.5;click " + Map + "/" + g + "GetGold;prefs gold;prefs ObtainBonus",
@@ -218,10 +218,23 @@ public class MapTests
 		Active(p[3], "Buttons/Prev", false);
 
 		// No ad can be shown: the hearts are refilled to the maximum; the 108th play is counted.
+		Assert.Contains("achievement YOUR_ACHIEVEMENT5_ID unlocked", p[4]);
 		Assert.Equal("15", Play.Value(p[4], "state CSData.nextlevel"));
 		Assert.Equal("04_game", Play.Value(p[4], "state scene"));
 		Assert.Equal("108", Play.Value(p[4], "prefs PlayCount"));
 		Assert.Equal("2", Play.Value(p[4], "prefs LastPlayPage"));
 		Assert.Equal("7", Play.Value(p[4], "prefs heart"));
+	}
+
+	[Fact]
+	public void OneHeartAndAnAdReady_TheAdGivesThreeHeartsAndStartsTheStage()
+	{
+		string data = SaveWith("heart", 1);
+		string[] p = Steps(data, new[] { "GAME_ADS", "finished" },
+			Open + ";click " + Map + "/Page01/List_Stage01;wait 1;state;prefs heart;prefs PlayCount");
+
+		Assert.Equal("04_game", Play.Value(p[0], "state scene"));
+		Assert.Equal("4", Play.Value(p[0], "prefs heart"));
+		Assert.Equal("1", Play.Value(p[0], "prefs PlayCount"));
 	}
 }
