@@ -11,7 +11,6 @@ public class MapTests
 {
 	const string Map = "UI Root/Map/UIPanel";
 	const string Open = "wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5";
-	static readonly object Saving = new object();
 
 	/// <summary>A seeded save (first launch), then the given keys written through the game's own save calls.</summary>
 	static string SaveWith(params object[] pairs)
@@ -20,7 +19,7 @@ public class MapTests
 		Play.Clean("wait 1", data);
 		string file = Path.Combine(data, "prefs.json");
 		Dictionary<string, string> prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
-		lock (Saving)
+		lock (typeof(CSData))
 		{
 			for (int i = 0; i + 1 < pairs.Length; i += 2)
 			{
@@ -28,7 +27,6 @@ public class MapTests
 				if (pairs[i + 1] is int) SecurityPlayerPrefs.SetInt(key, (int)pairs[i + 1]);
 				else SecurityPlayerPrefs.SetString(key, (string)pairs[i + 1]);
 				prefs[key] = PlayerPrefs.StandInAll()[key];
-				PlayerPrefs.DeleteKey(key);
 			}
 		}
 		File.WriteAllText(file, JsonSerializer.Serialize(prefs));
