@@ -17,18 +17,25 @@ public class PlatformTests
 	/// <summary>A fresh data folder holding these saved ints, written through the game's save.</summary>
 	static string Saved(params object[] keyValues)
 	{
-		List<string> keys = new List<string>();
-		for (int i = 0; i + 1 < keyValues.Length; i += 2)
-		{
-			SecurityPlayerPrefs.SetInt((string)keyValues[i], (int)keyValues[i + 1]);
-			keys.Add((string)keyValues[i]);
-		}
-		Dictionary<string, string> all = PlayerPrefs.StandInAll();
+		InProcessData();
 		Dictionary<string, string> mine = new Dictionary<string, string>();
-		foreach (string k in keys) mine[k] = all[k];
+		lock (typeof(CSData))
+		{
+			for (int i = 0; i + 1 < keyValues.Length; i += 2)
+			{
+				SecurityPlayerPrefs.SetInt((string)keyValues[i], (int)keyValues[i + 1]);
+				mine[(string)keyValues[i]] = PlayerPrefs.StandInAll()[(string)keyValues[i]];
+			}
+		}
 		string data = Play.NewData();
 		File.WriteAllText(Path.Combine(data, "prefs.json"), JsonSerializer.Serialize(mine));
 		return data;
+	}
+
+	static void InProcessData()
+	{
+		if (Environment.GetEnvironmentVariable("GAME_DATA") == null)
+			Environment.SetEnvironmentVariable("GAME_DATA", Play.NewData());
 	}
 
 	static int SecondsAgo(int seconds)
@@ -90,6 +97,27 @@ public class PlatformTests
 	}
 
 	[Fact]
+	public void BackKeyInTheLogoTitleAndGame()
+	{
+		// Logo and title only note the key; the flow goes on.
+		string output = Play.Clean("key Escape;wait 7.5;key Escape;state");
+		Assert.Equal("02_title", Play.Value(output, "state scene"));
+
+		// In the game: the tutorial windows close one by one, then the exit window opens and closes.
+		const string Tutorial = "UI Root/Panel/Tutorial/Tutorial_s01-";
+		const string Exit = "UI Root/Panel/Popup/Window/Exit";
+		output = Play.Clean("wait 15;" + FirstPlay + ";wait 0.8;key Escape;show " + Tutorial + "1;show " + Tutorial + "2;key Escape;show "
+			+ Tutorial + "2;wait 1;key Escape;wait 0.5;show " + Exit + ";key Escape;wait 0.5;show " + Exit + ";state");
+		string[] shows = output.Split("show ");
+		Assert.Contains("Tutorial_s01-1: active=False", shows[1]);
+		Assert.Contains("Tutorial_s01-2: active=True", shows[2]);
+		Assert.Contains("Tutorial_s01-2: active=False", shows[3]);
+		Assert.Contains("Exit: active=True", shows[4]);
+		Assert.Contains("Exit: active=False", shows[5]);
+		Assert.Equal("04_game", Play.Value(output, "state scene"));
+	}
+
+	[Fact]
 	public void PauseSchedulesTheReminderAndResumeRechargesHearts()
 	{
 		// 25 s away at 10 s a heart: 2 + 2 hearts; the reminder is cancelled, then a pause
@@ -148,6 +176,13 @@ public class PlatformTests
 
 	[Fact]
 	public void LogFileRecorderAndExceptionHandlerFollowTheirSwitches()
+	{
+		InProcessData();
+		lock (typeof(CSData))
+			LogFileRecorderAndExceptionHandler();
+	}
+
+	static void LogFileRecorderAndExceptionHandler()
 	{
 		// Log.Write: nothing while logOn is off; on, a line in the desktop log folder.
 		string file = Path.Combine("c:/Log", "Log.dat");
