@@ -126,4 +126,62 @@ public class GameTests
 		Assert.Equal("5", Play.Value(o, "prefs heart"));
 		Assert.Contains("text=\"0\"", Play.Show(o, "UI Root/Panel/Top/Heart/Count"));
 	}
+
+	static string Field(string output, string path, string name)
+	{
+		string show = Play.Show(output, path);
+		int at = show.IndexOf(" " + name + "=");
+		return show.Substring(at + name.Length + 2).Split(' ', '\n')[0];
+	}
+
+	/// <summary>
+	/// The block kinds the goal run passes by, met one by one with the axis and Space: the gourd's
+	/// flight to the left wall, the cannons that send the hero over to each other, then (replayed)
+	/// the fading jump pad, the double-jump item and its Space dash, the spring under its ceiling and
+	/// the jump pad, then (replayed) the fading block over the moving block.
+	/// </summary>
+	[Fact]
+	public void MeetsEveryBlockKind()
+	{
+		const string P = "show Player(Clone);show Player(Clone)/Sprite";
+		const string Replay = ";click UI Root/Panel/Buttons/Exit;click " + Window + "Exit/Button/ReplayButton;";
+		const string Step = "axis Horizontal 1;wait 0.4;axis Horizontal 0;wait 0.74;";
+		string o = Play.Clean(Stage1 + ";" + CloseTutorial + ";axis Horizontal 1;wait 3.85;frames 6;axis Horizontal 0;frames 6;" + P
+			+ ";wait 2.7;" + P + ";frames 4;" + P + ";wait 1.4;axis Horizontal 1;wait 0.4;axis Horizontal 0;wait 1;" + P + ";wait 0.6;" + P
+			+ ";show Stage1/BlockLJ" + Replay + "axis Horizontal 1;wait 2.05;axis Horizontal 0;wait 1.27;axis Horizontal 1;wait 0.5;axis Horizontal 0;wait 0.7;"
+			+ P + ";show Stage1/BlockFJ;axis Horizontal 1;wait 0.64;axis Horizontal 0;wait 1.4;" + P + ";key Space;frames 3;" + P + ";show Items/BloodA1"
+			+ ";wait 0.5;axis Horizontal 1;wait 0.4;axis Horizontal 0;wait 0.8;show Stage1/BlockSPB;wait 0.2;axis Horizontal -1;wait 0.7;axis Horizontal 0;wait 1.4;" + P
+			+ Replay + "wait 0.45;" + Step + Step + "axis Horizontal 1;wait 0.55;axis Horizontal 0;wait 1.3;" + P + ";show Stage1/BlockF;show Stage1/BlockMV;wait 1;show Stage1/BlockMV");
+		string[] at = o.Split("\nshow Player(Clone): ");
+		for (int i = 1; i < at.Length; i++) at[i] = "show Player(Clone): " + at[i];
+		// The gourd holds the hero in its place, turned left, and its flight runs level to the left wall.
+		Assert.StartsWith("(8.5,0.2,0)", Field(at[1], "Player(Clone)", "position"));
+		Assert.Equal("True", Field(at[1], "Player(Clone)", "isJumpFlying"));
+		Assert.Equal("False", Field(at[2], "Player(Clone)", "facingRight"));
+		// Past the spikes it drops on the cannon BlockRJ, hidden while it loads, then flies right.
+		Assert.Equal("(0,0,0)", Field(at[2], "Player(Clone)", "scale"));
+		Assert.Equal("(7,0,0)", Field(at[3], "Player(Clone)", "velocity"));
+		Assert.Equal("<hero_blood_cling>", Field(at[3], "Player(Clone)/Sprite", "sprite"));
+		// Stopped by the other cannon, it bounces; a short step lands on BlockLJ, which sends it left.
+		Assert.Equal("(-7,0,0)", Field(at[4], "Player(Clone)", "velocity"));
+		Assert.Equal("True", Field(at[4], "Player(Clone)", "isFlying"));
+		Assert.Equal(-6.1f, X(at[5], "Player(Clone)"), 2);
+		Assert.Equal("<block_lj_2>", Field(at[5], "Stage1/BlockLJ", "sprite"));
+		// Replayed: the fading jump pad throws the hero high and fades; the item it falls through arms Space.
+		Assert.Equal("(0,10.6,0)", Field(at[6], "Player(Clone)", "velocity"));
+		Assert.Equal("<block_fj_2>", Field(at[6], "Stage1/BlockFJ", "sprite"));
+		Assert.Equal("<hero_blood>", Field(at[7], "Player(Clone)/Sprite", "sprite"));
+		Assert.Equal("(25.6,-0.74,0)", Field(at[8], "Player(Clone)", "velocity"));
+		Assert.Equal("True", Field(at[8], "Player(Clone)", "isDoubleJump"));
+		Assert.Contains("show Items/BloodA1: none", at[8]);
+		// The dash ends past the gourd; the spring under its ceiling plays, and the jump pad throws high.
+		Assert.Equal("<block_spb_3>", Field(at[8], "Stage1/BlockSPB", "sprite"));
+		Assert.True(Y(at[9], "Player(Clone)") > 3f);
+		Assert.Equal(10.2f, X(at[9], "Player(Clone)"), 1);
+		// Replayed: three steps land on the fading BlockF; the hero drops through onto the moving block,
+		// which the springs turn back and forth.
+		Assert.Contains("show Stage1/BlockF: none", at[10]);
+		Assert.True(Y(at[10], "Player(Clone)") < -2f);
+		Assert.NotEqual(Field(at[10], "Stage1/BlockMV", "position"), Field(at[10].Substring(0, at[10].LastIndexOf("show Stage1/BlockMV")), "Stage1/BlockMV", "position"));
+	}
 }

@@ -174,9 +174,10 @@ static partial class Scenes
 	/// <summary>
 	/// The placeholder stage. A row of 1x1 blocks at y = -2; the hero spawns at (0, 0). Right of it:
 	/// coins, the fading BlockF and the fading jump pad BlockFJ over a moving block that runs between
-	/// two springs, the double-jump item, the gourd bottle, the ButtonZone, the jump pad Block2J, the
-	/// spring BlockSPB under a ceiling, and the goal before a wall. Left of it, with gaps between:
-	/// the cannons BlockLJ and BlockRJ, then spikes and a wall. The Border lies below everything.
+	/// two springs, the double-jump item, the gourd bottle under two blocks, the ButtonZone, the jump
+	/// pad Block2J, the spring BlockSPB under a ceiling, and the goal before a wall. Left of it: a pit,
+	/// spikes, the cannons BlockRJ and BlockLJ facing each other one step up over pits, and a wall.
+	/// The Border lies below everything.
 	/// </summary>
 	static GameObject StagePrefab()
 	{
@@ -184,25 +185,30 @@ static partial class Scenes
 		return Engine.Prefab("StagePlaceholder", stage =>
 		{
 			GameObject blocks = B.Child(stage, "Blocks");
-			foreach (int x in new[] { -1, 0, 1, 2, 4, 6, 7, 8, 9, 11, 12, 13 })
+			foreach (int x in new[] { -6, -1, 0, 1, 2, 4, 6, 7, 8, 9, 11, 12, 13 })
 				Block(blocks, "BlockN" + (x + 10).ToString("00"), "Untagged", x, -2f, "block_n");
 			for (int y = -1; y <= 2; y++)
 			{
 				Block(blocks, "WallL" + (y + 2), "Untagged", -8f, y, "block_n");
 				Block(blocks, "WallR" + (y + 2), "Untagged", 15f, y, "block_n");
 			}
+			// The spring's flight ends where the hero's head meets a block: this one.
 			Block(blocks, "Ceiling", "Untagged", 12f, 3f, "block_n");
-			// The gourd bottle's flight ends where the hero stops rising: under this block.
-			for (int x = 7; x <= 10; x++)
-				Block(blocks, "GourdCeiling" + x, "Untagged", x + 0.5f, 2.2f, "block_n");
+			// The gourd keeps the hero's rise with gravity off until its head meets a block, so a
+			// rise needs these; entered while falling, the level flight starts at once.
+			Block(blocks, "GourdCeiling1", "Untagged", 8f, 2.5f, "block_n");
+			Block(blocks, "GourdCeiling2", "Untagged", 9f, 2.5f, "block_n");
 
 			GameObject spikes = B.Child(stage, "Spikes");
 			Block(spikes, "BlockT1", "BlockT", -3f, -2f, "block_t");
 			Block(spikes, "BlockT2", "BlockT", -4f, -2f, "block_t");
 
-			csCannonBlock lj = Block(stage, "BlockLJ", "BlockLJ", -5f, -2f, "block_lj_0").AddComponent<csCannonBlock>();
+			// The cannons face each other one step up over pits, past the spikes (the hero, hidden while
+			// a cannon loads, falls into the pit and is set back on it): each sends the hero flying
+			// level over the gap to the other.
+			csCannonBlock lj = Block(stage, "BlockLJ", "BlockLJ", -5f, -1f, "block_lj_0").AddComponent<csCannonBlock>();
 			lj._cannon = Arts("block_lj", 4);
-			csCannonBlock rj = Block(stage, "BlockRJ", "BlockRJ", -7f, -2f, "block_rj_0").AddComponent<csCannonBlock>();
+			csCannonBlock rj = Block(stage, "BlockRJ", "BlockRJ", -7f, -1f, "block_rj_0").AddComponent<csCannonBlock>();
 			rj._cannon = Arts("block_rj", 4);
 
 			GameObject f = Block(stage, "BlockF", "BlockF", 3f, -2f, "block_f_0");
@@ -221,6 +227,7 @@ static partial class Scenes
 
 			// The moving block runs under the fading blocks, turned by the springs at its ends.
 			GameObject mv = Block(stage, "BlockMV", "BlockMV", 4f, -3.6f, "block_mv");
+			mv.GetComponent<BoxCollider2D>().size = new Vector2(3f, 1f);
 			Rigidbody2D mvBody = mv.AddComponent<Rigidbody2D>();
 			mvBody.gravityScale = 0f;
 			mv.AddComponent<csMoveBlock>().speed = 1f;
