@@ -77,9 +77,10 @@ public class LoadAds : MonoBehaviour
 			break;
 
 		case SceneName.GAME:
-			// UnityAdsController's handler replays the stage with 3 hearts, or leaves the game.
+			// UnityAdsController's handler replays the stage with 3 hearts and refreshes the data
+			// itself, or leaves the game, whose scene is then on its way out.
 			SendMessage("AdCallbackHandler", result);
-			break;
+			return;
 
 		case SceneName.MAP_EDIT:
 			if(result == ShowResult.Finished)

@@ -1,7 +1,11 @@
 // Tests of the game scene 04_game (jobs 15 to 19), driven through the host as a player would: the
 // stage map starts stage 1, the axis steers the hero over the placeholder stage, spikes and the
 // border kill, the Exit window replays or leaves, the challenge runs with one life.
+using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Text.Json;
+using UnityEngine;
 using Xunit;
 
 public class GameTests
@@ -43,10 +47,13 @@ public class GameTests
 	[Fact]
 	public void PlayAndClearStage1()
 	{
-		string o = Play.Clean(Stage1 + ";show UI Root/Panel/Tutorial/Tutorial_s01-1;show Player(Clone);" + CloseTutorial
+		string o = Play.Clean(Stage1 + ";show Audio: bgm;show UI Root/Panel/Tutorial/Tutorial_s01-1;show Player(Clone);" + CloseTutorial
 			+ ";wait 0.7;tree Stage;show Player(Clone);prefs Tutorial;wait 0.3;show Player(Clone);prefs PlayCount;" + ToGoal
 			+ ";show Player(Clone);wait 1;show SuccessCamera/Success;show SuccessCamera/Success/Score/Star3;prefs coin;wait 2;state;prefs");
 		Assert.True(Active(o, "UI Root/Panel/Tutorial/Tutorial_s01-1"));
+		// The music plays on at half volume in the game (music is on by default).
+		Assert.Contains("isPlaying=True", Play.Show(o, "Audio: bgm"));
+		Assert.Contains(" volume=0.5 ", Play.Show(o, "Audio: bgm"));
 		Assert.Contains("show Player(Clone): none", o);
 		Assert.Contains("tree   Stage1", o);
 		string a = Before(o, "prefs Tutorial="), b = Before(o, "prefs PlayCount=");
@@ -183,5 +190,122 @@ public class GameTests
 		Assert.Contains("show Stage1/BlockF: none", at[10]);
 		Assert.True(Y(at[10], "Player(Clone)") < -2f);
 		Assert.NotEqual(Field(at[10], "Stage1/BlockMV", "position"), Field(at[10].Substring(0, at[10].LastIndexOf("show Stage1/BlockMV")), "Stage1/BlockMV", "position"));
+	}
+
+	/// <summary>
+	/// Stage 1 three times: cleared after a death (one star, the tutorial shown), then with no death
+	/// and every coin (three stars; no tutorial the second time), then with no death and a coin
+	/// missed (two stars shown, the saved three kept).
+	/// </summary>
+	[Fact]
+	public void StarsByDeathsAndCoinsAndTheBestKept()
+	{
+		const string Stars = "show SuccessCamera/Success/Score/Star1;show SuccessCamera/Success/Score/Star2;show SuccessCamera/Success/Score/Star3;";
+		const string Again = ";click UI Root/Panel/Buttons/Exit;click " + Window + "Exit/Button/ExitButton;wait 2;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;"
+			+ "click UI Root/Map/UIPanel/Page01/List_Stage01;wait 1;show UI Root/Panel/Tutorial/Tutorial_s01-1;";
+		string o = Play.Clean(Stage1 + ";" + CloseTutorial + ";" + ToSpikes + ";wait 3;" + ToGoal + ";wait 1;" + Stars + "wait 2;prefs StarScore"
+			+ Again + "wait 0.8;axis Horizontal 1;wait 5.5;axis Horizontal 0;wait 1.5;" + Stars + "wait 2.5;prefs StarScore"
+			+ Again + "wait 0.4;axis Horizontal 1;wait 5.5;axis Horizontal 0;wait 1.5;" + Stars + "wait 2.5;prefs StarScore");
+		string[] play = o.Split("\nprefs StarScore=");
+		Assert.True(Active(play[0], "SuccessCamera/Success/Score/Star1"));
+		Assert.False(Active(play[0], "SuccessCamera/Success/Score/Star2"));
+		Assert.StartsWith("0011,0020,", play[1]);
+		Assert.False(Active(play[1], "UI Root/Panel/Tutorial/Tutorial_s01-1"));
+		Assert.True(Active(play[1], "SuccessCamera/Success/Score/Star3"));
+		Assert.StartsWith("0013,0020,", play[2]);
+		Assert.True(Active(play[2], "SuccessCamera/Success/Score/Star2"));
+		Assert.False(Active(play[2], "SuccessCamera/Success/Score/Star3"));
+		Assert.StartsWith("0013,0020,", play[3]);
+	}
+
+	/// <summary>A save after the first launch with these ints written through the game's own save calls.</summary>
+	static string SaveWith(params object[] pairs)
+	{
+		string data = Play.NewData();
+		Play.Clean("wait 1", data);
+		string file = Path.Combine(data, "prefs.json");
+		Dictionary<string, string> prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
+		lock (prefs.GetType())
+		{
+			for (int i = 0; i + 1 < pairs.Length; i += 2)
+			{
+				SecurityPlayerPrefs.SetInt((string)pairs[i], (int)pairs[i + 1]);
+				prefs[(string)pairs[i]] = PlayerPrefs.StandInAll()[(string)pairs[i]];
+				PlayerPrefs.DeleteKey((string)pairs[i]);
+			}
+		}
+		File.WriteAllText(file, JsonSerializer.Serialize(prefs));
+		return data;
+	}
+
+	/// <summary>
+	/// The last stage cleared: the Exit button fades instead of the buttons going, its stars are saved
+	/// at stage 108, PlayStage stays 108 and the game leaves for the opening (a heart spent).
+	/// </summary>
+	[Fact]
+	public void LastStageClearedReturnsToTheOpening()
+	{
+		string data = SaveWith("PlayStage", 108, "LastPlayPage", 9);
+		string o = Play.Clean("wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click UI Root/Map/UIPanel/Page09/List_Stage12;wait 1;state;"
+			+ ToGoal + ";show UI Root/Panel/Buttons;show UI Root/Panel/Buttons/Exit/background;wait 4;state;prefs", data);
+		Assert.Equal("108", Play.Value(o, "state CSData.nextlevel"));
+		Assert.True(Active(o, "UI Root/Panel/Buttons"));
+		Assert.Contains("alpha=0 ", Play.Show(o, "UI Root/Panel/Buttons/Exit/background"));
+		string end = o.Substring(o.LastIndexOf("state scene="));
+		Assert.Equal("03_opening", Play.Value(end, "state scene"));
+		Assert.Equal("108", Play.Value(end, "state CSData.nextlevel"));
+		Assert.Equal("108", Play.Value(end, "prefs PlayStage"));
+		Assert.EndsWith(",1070,1083", Play.Value(end, "prefs StarScore"));
+		Assert.Equal("4", Play.Value(end, "prefs heart"));
+	}
+
+	/// <summary>
+	/// With an ad ready the exit window's replay costs a heart while more than one is left; at the
+	/// last heart it offers the ad instead, whose finished result gives 3 hearts and replays.
+	/// </summary>
+	[Fact]
+	public void ReplayCostsAHeartUntilTheLastThenAnAd()
+	{
+		string spike = ";" + ToSpikes + ";wait 3";
+		string replay = ";click UI Root/Panel/Buttons/Exit;show " + Window + "Exit/Button/ReplayButton/Background;click " + Window + "Exit/Button/ReplayButton;wait 1;prefs heart;tree Stage";
+		string o = Play.Clean(Stage1 + ";" + CloseTutorial + spike + spike + spike + ";prefs heart" + replay + replay + ";prefs ADCount;state;show " + Window + "Exit",
+			null, "GAME_ADS", "finished");
+		string[] at = o.Split("\nshow " + Window + "Exit/Button/ReplayButton/Background");
+		Assert.Equal("2", Play.Value(at[0], "prefs heart"));
+		Assert.Contains("spriteName=\"button_replay1\"", at[1]);
+		Assert.Equal("1", Play.Value(at[1], "prefs heart"));
+		Assert.Contains("tree       Player(Clone)", at[1]);
+		Assert.Contains("spriteName=\"button_replay2\"", at[2]);
+		Assert.Contains("[UnityAds] Show rewardedVideoZone: Finished", at[2]);
+		Assert.Equal("4", Play.Value(at[2], "prefs heart"));
+		Assert.Equal("1", Play.Value(at[2], "prefs ADCount"));
+		Assert.Contains("tree       Player(Clone)", at[2]);
+		Assert.False(Active(at[2], Window + "Exit"));
+		Assert.Equal("1", Play.Value(at[2], "state time=" + Play.Value(at[2], "state time").Split(' ')[0] + " timeScale"));
+	}
+
+	/// <summary>
+	/// A challenge lost with a rewarded ad ready opens the Replay window; its ad, finished, gives 3
+	/// hearts and replays the stage; the next loss ends in the game-over window.
+	/// </summary>
+	[Fact]
+	public void ChallengeLostReplaysAfterAFinishedAd()
+	{
+		string o = Play.Clean("wait 15;click UI Root/Opening/UIPanel/Button_Plus/Plus;wait 1;click UI Root/Opening/UIPanel/Button_Plus/ItemGroup/Item04;wait 1.5;" + ToSpikes
+			+ ";wait 4;show " + Window + "Replay;show " + Window + "Replay/TextGroup/Text_Stage;click " + Window + "Replay/Button/AdButton;wait 1;show " + Window
+			+ "Replay;tree Stage;show UI Root/Camera;prefs heart;prefs ADCount;state;" + ToSpikes + ";wait 4;show " + Window + "GameOver_Challenge",
+			null, "GAME_ADS", "finished");
+		string lost = Before(o, "[LOG] [UnityAds] Show");
+		Assert.True(Active(lost, Window + "Replay"));
+		Assert.Contains("text=\"0\"", Play.Show(lost, Window + "Replay/TextGroup/Text_Stage"));
+		string after = o.Substring(o.IndexOf("[UnityAds] Show"));
+		Assert.Contains("rewardedVideoZone: Finished", after);
+		Assert.False(Active(after, Window + "Replay"));
+		Assert.Contains("tree       Player(Clone)", after);
+		Assert.Contains("local=(0,0,0)", Play.Show(after, "UI Root/Camera"));
+		Assert.Equal("8", Play.Value(after, "prefs heart"));
+		Assert.Equal("1", Play.Value(after, "prefs ADCount"));
+		Assert.Equal("True", Play.Value(after, "state CSData.IsShowingUnityADOnGame"));
+		Assert.True(Active(after, Window + "GameOver_Challenge"));
 	}
 }
