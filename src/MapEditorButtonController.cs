@@ -191,7 +191,7 @@ public class MapEditorButtonController : MonoBehaviour
                 GameObject.Find("Stage").GetComponent<MapEditorStageController>().blockState = MapEditBlockState.BlockLJ;
                 // Copies the chosen variant's scale onto the palette icon, so the icon shows which
                 // way the LJ/RJ block faces.
-                GameObject.Find("Grid/BlockLJ/Image").transform.localScale = GameObject.Find("Grid/BlockLJ/BlockLJSub/BlockLJ").transform.localScale;
+                GameObject.Find("Grid/BlockLJ/Image").transform.localScale = transform.FindChild("ScrollView/Grid/BlockLJ/BlockLJSub/BlockLJ").transform.localScale;
                 transform.FindChild("ScrollView/Grid/BlockLJ/BlockLJSub").gameObject.SetActive(false);
                 GameObject.Find("Stage").transform.FindChild("Collider").gameObject.SetActive(false);
                 break;
@@ -199,7 +199,7 @@ public class MapEditorButtonController : MonoBehaviour
                 InitToggle("All");
                 GameObject.Find("Grid/BlockLJ/Slot").GetComponent<UISprite>().alpha = 1.0f;
                 GameObject.Find("Stage").GetComponent<MapEditorStageController>().blockState = MapEditBlockState.BlockRJ;
-                GameObject.Find("Grid/BlockLJ/Image").transform.localScale = GameObject.Find("Grid/BlockLJ/BlockLJSub/BlockRJ").transform.localScale;
+                GameObject.Find("Grid/BlockLJ/Image").transform.localScale = transform.FindChild("ScrollView/Grid/BlockLJ/BlockLJSub/BlockRJ").transform.localScale;
                 transform.FindChild("ScrollView/Grid/BlockLJ/BlockLJSub").gameObject.SetActive(false);
                 GameObject.Find("Stage").transform.FindChild("Collider").gameObject.SetActive(false);
                 break;
@@ -225,8 +225,8 @@ public class MapEditorButtonController : MonoBehaviour
                 GameObject.Find("Grid/BlockT/Slot").GetComponent<UISprite>().alpha = 1.0f;
                 // The T variants differ by rotation and scale, so both are copied onto the palette
                 // icon.
-                GameObject.Find("Grid/BlockT/Image").transform.localRotation = GameObject.Find("Grid/BlockT/BlockTSub/BlockUT").transform.localRotation;
-                GameObject.Find("Grid/BlockT/Image").transform.localScale = GameObject.Find("Grid/BlockT/BlockTSub/BlockUT").transform.localScale;
+                GameObject.Find("Grid/BlockT/Image").transform.localRotation = transform.FindChild("ScrollView/Grid/BlockT/BlockTSub/BlockUT").transform.localRotation;
+                GameObject.Find("Grid/BlockT/Image").transform.localScale = transform.FindChild("ScrollView/Grid/BlockT/BlockTSub/BlockUT").transform.localScale;
                 GameObject.Find("Stage").GetComponent<MapEditorStageController>().blockState = MapEditBlockState.BlockUT;
                 transform.FindChild("ScrollView/Grid/BlockT/BlockTSub").gameObject.SetActive(false);
                 GameObject.Find("Stage").transform.FindChild("Collider").gameObject.SetActive(false);
@@ -234,8 +234,8 @@ public class MapEditorButtonController : MonoBehaviour
             case 16:
                 InitToggle("All");
                 GameObject.Find("Grid/BlockT/Slot").GetComponent<UISprite>().alpha = 1.0f;
-                GameObject.Find("Grid/BlockT/Image").transform.localRotation = GameObject.Find("Grid/BlockT/BlockTSub/BlockDT").transform.localRotation;
-                GameObject.Find("Grid/BlockT/Image").transform.localScale = GameObject.Find("Grid/BlockT/BlockTSub/BlockDT").transform.localScale;
+                GameObject.Find("Grid/BlockT/Image").transform.localRotation = transform.FindChild("ScrollView/Grid/BlockT/BlockTSub/BlockDT").transform.localRotation;
+                GameObject.Find("Grid/BlockT/Image").transform.localScale = transform.FindChild("ScrollView/Grid/BlockT/BlockTSub/BlockDT").transform.localScale;
                 GameObject.Find("Stage").GetComponent<MapEditorStageController>().blockState = MapEditBlockState.BlockDT;
                 transform.FindChild("ScrollView/Grid/BlockT/BlockTSub").gameObject.SetActive(false);
                 GameObject.Find("Stage").transform.FindChild("Collider").gameObject.SetActive(false);
@@ -243,8 +243,8 @@ public class MapEditorButtonController : MonoBehaviour
             case 17:
                 InitToggle("All");
                 GameObject.Find("Grid/BlockT/Slot").GetComponent<UISprite>().alpha = 1.0f;
-                GameObject.Find("Grid/BlockT/Image").transform.localRotation = GameObject.Find("Grid/BlockT/BlockTSub/BlockRT").transform.localRotation;
-                GameObject.Find("Grid/BlockT/Image").transform.localScale = GameObject.Find("Grid/BlockT/BlockTSub/BlockRT").transform.localScale;
+                GameObject.Find("Grid/BlockT/Image").transform.localRotation = transform.FindChild("ScrollView/Grid/BlockT/BlockTSub/BlockRT").transform.localRotation;
+                GameObject.Find("Grid/BlockT/Image").transform.localScale = transform.FindChild("ScrollView/Grid/BlockT/BlockTSub/BlockRT").transform.localScale;
                 GameObject.Find("Stage").GetComponent<MapEditorStageController>().blockState = MapEditBlockState.BlockRT;
                 transform.FindChild("ScrollView/Grid/BlockT/BlockTSub").gameObject.SetActive(false);
                 GameObject.Find("Stage").transform.FindChild("Collider").gameObject.SetActive(false);
@@ -252,8 +252,8 @@ public class MapEditorButtonController : MonoBehaviour
             case 18:
                 InitToggle("All");
                 GameObject.Find("Grid/BlockT/Slot").GetComponent<UISprite>().alpha = 1.0f;
-                GameObject.Find("Grid/BlockT/Image").transform.localRotation = GameObject.Find("Grid/BlockT/BlockTSub/BlockLT").transform.localRotation;
-                GameObject.Find("Grid/BlockT/Image").transform.localScale = GameObject.Find("Grid/BlockT/BlockTSub/BlockLT").transform.localScale;
+                GameObject.Find("Grid/BlockT/Image").transform.localRotation = transform.FindChild("ScrollView/Grid/BlockT/BlockTSub/BlockLT").transform.localRotation;
+                GameObject.Find("Grid/BlockT/Image").transform.localScale = transform.FindChild("ScrollView/Grid/BlockT/BlockTSub/BlockLT").transform.localScale;
                 GameObject.Find("Stage").GetComponent<MapEditorStageController>().blockState = MapEditBlockState.BlockLT;
                 transform.FindChild("ScrollView/Grid/BlockT/BlockTSub").gameObject.SetActive(false);
                 GameObject.Find("Stage").transform.FindChild("Collider").gameObject.SetActive(false);

@@ -101,7 +101,7 @@ public class MapStoreButtonController : MonoBehaviour {
 	private void OnClickOrderByPlayCount() {
 		Log.Write("OnClickOrderByPlayCount");
 		GameObject.Find("UI Root/MapStorePanel/Vertical/Scroll View/UIWrap Content").GetComponent<UIWrapContent>().ClearScrollView();
-		GameObject.Find("UI Root/MapStorePanel/Vertical").transform.FindChild("Play").gameObject.SetActive(false);
+		GameObject.Find("UI Root/MapStorePanel/Vertical").transform.FindChild("Preview").gameObject.SetActive(false);
 		
 		GameObject.Find("Stage").GetComponent<CustomMapDataController>().LoadBlockDataByPlayCount();
 	}
@@ -109,7 +109,7 @@ public class MapStoreButtonController : MonoBehaviour {
 	private void OnClickOrderByRatingCount() {
 		Log.Write("OnClickOrderByRatingCount");
 		GameObject.Find("UI Root/MapStorePanel/Vertical/Scroll View/UIWrap Content").GetComponent<UIWrapContent>().ClearScrollView();
-		GameObject.Find("UI Root/MapStorePanel/Vertical").transform.FindChild("Play").gameObject.SetActive(false);
+		GameObject.Find("UI Root/MapStorePanel/Vertical").transform.FindChild("Preview").gameObject.SetActive(false);
 		
 		
 		GameObject.Find("Stage").GetComponent<CustomMapDataController>().LoadBlockDataByRatingCount();

@@ -124,6 +124,29 @@ static partial class Scenes
 		return Engine.Prefab("Player", player =>
 		{
 			player.tag = "Player";
+			Rigidbody2D body = B.Add<Rigidbody2D>(player);
+			body.mass = 0.25f;
+			B.Add<CircleCollider2D>(player).radius = 0.3f;
+			SpriteRenderer sprite = B.Add<SpriteRenderer>(B.Child(player, "Sprite"));
+			sprite.sprite = B.Art("cz_0");
+			B.Add<SpriteRenderer>(B.Child(player, "Shadow")).sprite = B.Art("shadow");
+			PlayerMovement move = B.Add<PlayerMovement>(player);
+			move.dirRight = true;
+			move.facingRight = true;
+			move.ground = 1 << MapGroundLayer();
+			move.CZ = new[] { B.Art("cz_0"), B.Art("cz_1"), B.Art("cz_2"), B.Art("cz_3") };
+			move.groundcheck = B.At(B.Child(player, "groundcheck"), 0f, -0.35f).transform;
+			move.lGroundcheck = B.At(B.Child(player, "lGroundcheck"), -0.25f, -0.35f).transform;
+			move.rGroundcheck = B.At(B.Child(player, "rGroundcheck"), 0.25f, -0.35f).transform;
+			move.rightcheck = B.At(B.Child(player, "rightcheck"), 0.35f, 0f).transform;
+			move.leftcheck = B.At(B.Child(player, "leftcheck"), -0.35f, 0f).transform;
+			move.upcheck = B.At(B.Child(player, "upcheck"), 0f, 0.35f).transform;
+			PlayerJump jump = B.Add<PlayerJump>(player);
+			jump.groundcheck = move.groundcheck;
+			jump.ground = move.ground;
+			GhostController ghost = B.Add<GhostController>(player);
+			ghost.ghost_spr = B.Art("ghost");
+			ghost._sr = sprite;
 		});
 	}
 }
