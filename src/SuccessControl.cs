@@ -47,8 +47,8 @@ public class SuccessControl : MonoBehaviour {
 		// Freezing time stops gameplay behind the result window; whatever closes it has to restore
 		// the time scale.
 		Time.timeScale = 0f;
-		showStars();
 		GameObject.Find("UI Root_Result/Popup").transform.FindChild("ResultWindow").gameObject.SetActive(true);
+		showStars();
 		GameObject.Find("UI Root_Result/Popup").transform.FindChild("ResultWindow/ResultTitle").GetComponent<UILabel>().text = "Game Clear !";
 		GameObject.Find("UI Root_Result/Popup").transform.FindChild("ResultWindow/PlayCount/Count").GetComponent<UILabel>().text = (CSData.selectedCustomMapItem.PlayCount > 0) ? CSData.selectedCustomMapItem.PlayCount.ToString( "( #,### )" ) : "( 0 )";
 		GameObject.Find("UI Root_Result/Popup").transform.FindChild("ResultWindow/LikeCount/Count").GetComponent<UILabel>().text = (CSData.selectedCustomMapItem.LikeCount > 0) ? CSData.selectedCustomMapItem.LikeCount.ToString( "#,###" ) : "0";
