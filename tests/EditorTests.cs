@@ -162,6 +162,7 @@ public class EditorTests : IDisposable
 		Assert.DoesNotContain("tree   02", trees[1]);
 		Assert.Equal("03_opening", Play.Value(output, "state scene"));
 	}
+
 	[Fact]
 	public void PreviewShowsTheMapsBlocksNamesCountsAndMyStarsAndMarksAFavourite()
 	{
@@ -187,22 +188,21 @@ public class EditorTests : IDisposable
 		Assert.Contains("tree   Star03 (inactive)", output);
 		Assert.Equal(" ,000001", Play.Value(output, "prefs Favorate"));
 		Assert.Contains("alpha=1 ", Play.Show(output, Rows + "01/FavorateStar/Star"));
-		Assert.Equal(" ", output.Split("prefs Favorate=").Last().Split('\n')[0].TrimEnd('\r'));
+		Assert.Equal(" ", Last(output, "prefs Favorate"));
 	}
+
 	[Fact]
 	public void SharedPlaySpendsHeartsOnDeathsAndEndsInTheResultWindowWithLikeAndReplay()
 	{
 		Tower();
 		Spikes();
 		Start();
-		string data = Play.NewData();
-		File.WriteAllText(Path.Combine(data, "device-id.txt"), "me");
 		string output = Run(ToStore + ";click " + Rows + "02;click " + Preview + "Play;wait 0.5;state;prefs heart;show UI Root_Top/Panel/StageTitle/MapName;wait 5"
 			+ ";prefs heart;show " + Result + "ResultTitle;show " + Result + "Buttons/ReplayButton/Background;click " + Result + "Buttons/ReplayButton;wait 0.2;show " + Result
 			+ ";click UI Root/BackButton;show " + Popup + "Exit;state;click " + Popup + "Exit/Button/ExitButton;wait 1;prefs heart;state"
 			+ ";click " + Rows + "01;click " + Preview + "Play;wait 6;show " + Result + "ResultTitle;tree " + Result + "Stars;show " + Result + "MapNameLabel"
 			+ ";click " + Result + "Buttons/LikeButton;wait 1;show " + Popup + "Info;click " + Popup + "Info/OK;wait 1;state"
-			+ ";click " + Rows + "01;wait 1;show " + Preview + "LikeCount/Count;show " + Preview + "PlayCount/Count;tree " + Preview + "Star", data);
+			+ ";click " + Rows + "01;wait 1;show " + Preview + "LikeCount/Count;show " + Preview + "PlayCount/Count;tree " + Preview + "Star");
 		string[] hearts = output.Split('\n').Where(l => l.StartsWith("prefs heart=")).Select(l => l.Substring(12).Trim()).ToArray();
 		Assert.InRange(int.Parse(hearts[0]), 1, 4);
 		Assert.Equal("0", hearts[1]);
@@ -227,6 +227,7 @@ public class EditorTests : IDisposable
 		Assert.Equal("000001", stored.GetProperty("likes")[0].GetProperty("mapid").GetString());
 		Assert.Equal("MAP_STORE", Last(output, "state CSData.currScene"));
 	}
+
 	[Fact]
 	public void RatingIsSentOncePerUserThenBackToTheStore()
 	{
@@ -250,7 +251,6 @@ public class EditorTests : IDisposable
 	public void EditorPaintsWithThePaletteErasesAndOffersTheDraftAgain()
 	{
 		Start();
-		string data = Play.NewData();
 		string output = Run(ToStore + ";click " + Sort + "Create;show " + Popup + "LoadMap" + ";" + Paint("BlockN", 0, 0, 1, 0, 2, 0)
 			+ ";" + Away + ";click " + Grid + "BlockLJ;show Stage/Collider;click " + Grid + "BlockLJ/BlockLJSub/BlockRJ;show " + Grid + "BlockLJ/Image;show Stage/Collider;" + Cell(3, 0)
 			+ ";" + Away + ";click " + Grid + "BlockT;click " + Grid + "BlockT/BlockTSub/BlockDT;" + Cell(4, 0)
@@ -259,7 +259,7 @@ public class EditorTests : IDisposable
 			+ ";show " + Menu + "TestPlay;show UI Root/MapEditorPanel/SideMenu/CoinCount/Count;click " + Menu + "BackButton;wait 1;show UI Root/MapStorePanel;prefs MapCreatorCount"
 			+ ";click " + Sort + "Create;show " + Popup + "LoadMap;show Stage/Block0300/BlockRJ;click " + Popup + "LoadMap/Load"
 			+ ";show Stage/Block0000/BlockN;show Stage/Block0100/BlockN;show Stage/Block0300/BlockRJ;show Stage/Block0400/BlockDT;show Stage/Block0500/BlockSPB"
-			+ ";show Stage/Block0602/BloodA;show Stage/Block0202/Coin;show Stage/PlayerSprite;show Stage/Goal;show " + Menu + "TestPlay;show UI Root/MapEditorPanel/SideMenu/CoinCount/Count", data);
+			+ ";show Stage/Block0602/BloodA;show Stage/Block0202/Coin;show Stage/PlayerSprite;show Stage/Goal;show " + Menu + "TestPlay;show UI Root/MapEditorPanel/SideMenu/CoinCount/Count");
 		Assert.Contains("show UI Root/Popup/LoadMap: active=False", output);
 		Assert.Contains("show Stage/Collider: active=True", output);
 		Assert.Contains("scale=(-1,1,1)", Play.Show(output, Grid + "BlockLJ/Image"));
@@ -316,6 +316,7 @@ public class EditorTests : IDisposable
 		Assert.Equal("Tower", Text(output, Rows + "01/MapName"));
 		Assert.Equal(2, Stored().GetProperty("maps").GetArrayLength());
 	}
+
 	[Fact]
 	public void NamesOfLettersDigitsSpacesDashesAndUnderscoresOnlyPass()
 	{
@@ -350,10 +351,9 @@ public class EditorTests : IDisposable
 	public void OnlyAChangedLayoutIsSavedOnLeavingAndNewStartsEmpty()
 	{
 		Start();
-		string data = Play.NewData();
 		string leave = ";click " + Menu + "BackButton;wait 1;prefs SerializableCustomMapItem";
 		string output = Run(ToStore + ";click " + Sort + "Create" + leave + ";click " + Sort + "Create;show " + Popup + "LoadMap;" + Paint("Goal", 4, 4) + leave
-			+ ";click " + Sort + "Create;show " + Popup + "LoadMap;click " + Popup + "LoadMap/New;show Stage/Goal;show " + Menu + "TestPlay" + leave, data);
+			+ ";click " + Sort + "Create;show " + Popup + "LoadMap;click " + Popup + "LoadMap/New;show Stage/Goal;show " + Menu + "TestPlay" + leave);
 		Assert.Contains("prefs SerializableCustomMapItem: none", output);
 		string[] windows = output.Split('\n').Where(l => l.StartsWith("show " + Popup + "LoadMap:")).ToArray();
 		Assert.Contains("active=False", windows[0]);
