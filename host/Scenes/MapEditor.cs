@@ -8,6 +8,7 @@ static partial class Scenes
 {
 	static void MapEditor()
 	{
+		DefineLayers();
 		GameObject cameras = B.Path("Cameras");
 		B.Add<Camera>(B.Child(cameras, "PreviewCamera"));
 		Camera game = B.Add<Camera>(B.Child(cameras, "GameCamera"));
@@ -44,7 +45,7 @@ static partial class Scenes
 		goal.transform.parent = stage.transform;
 		goal.transform.localPosition = new Vector3(-100f, 0f, 0f);
 		stageController.blockPrefab = MapCellPrefab();
-		stageController.playerPrefab = MapPlayerPrefab();
+		stageController.playerPrefab = PlayerPrefab("Player");
 		stageController.backButton = backButton;
 
 		MapStorePanel(store, popup, backButton);

@@ -1,5 +1,5 @@
 // 07_map_editor: the prefabs of the stage: the editor cell with one child per block kind (the names
-// MapEditBlockState sets and the map stores), the goal, and the hero of test and shared play.
+// MapEditBlockState sets and the map stores) and the goal. The hero is the game's player prefab.
 using UnityEngine;
 
 static partial class Scenes
@@ -66,7 +66,7 @@ static partial class Scenes
 		B.Add<SpriteRenderer>(go).sprite = B.Art(name);
 		if (solid)
 		{
-			go.layer = MapGroundLayer();
+			go.layer = GroundLayer;
 			B.Add<BoxCollider2D>(go).size = new Vector2(MapCell, MapCell);
 		}
 		return go;
@@ -96,11 +96,6 @@ static partial class Scenes
 		for (int i = 0; i < cannon._cannon.Length; i++) cannon._cannon[i] = B.Art("cannon_" + i);
 	}
 
-	static int MapGroundLayer()
-	{
-		return 8;
-	}
-
 	static GameObject MapGoalPrefab()
 	{
 		return Engine.Prefab("Goal", goal =>
@@ -116,37 +111,6 @@ static partial class Scenes
 			B.Add<AnimController>(pelmeni)._sp = new[] { B.Art("pelmeni_0"), B.Art("pelmeni_1") };
 			B.Off(B.Child(goal, "Particle System1"));
 			B.Off(B.Child(goal, "Particle System2"));
-		});
-	}
-
-	static GameObject MapPlayerPrefab()
-	{
-		return Engine.Prefab("Player", player =>
-		{
-			player.tag = "Player";
-			Rigidbody2D body = B.Add<Rigidbody2D>(player);
-			body.mass = 0.25f;
-			B.Add<CircleCollider2D>(player).radius = 0.3f;
-			SpriteRenderer sprite = B.Add<SpriteRenderer>(B.Child(player, "Sprite"));
-			sprite.sprite = B.Art("cz_0");
-			B.Add<SpriteRenderer>(B.Child(player, "Shadow")).sprite = B.Art("shadow");
-			PlayerMovement move = B.Add<PlayerMovement>(player);
-			move.dirRight = true;
-			move.facingRight = true;
-			move.ground = 1 << MapGroundLayer();
-			move.CZ = new[] { B.Art("cz_0"), B.Art("cz_1"), B.Art("cz_2"), B.Art("cz_3") };
-			move.groundcheck = B.At(B.Child(player, "groundcheck"), 0f, -0.35f).transform;
-			move.lGroundcheck = B.At(B.Child(player, "lGroundcheck"), -0.25f, -0.35f).transform;
-			move.rGroundcheck = B.At(B.Child(player, "rGroundcheck"), 0.25f, -0.35f).transform;
-			move.rightcheck = B.At(B.Child(player, "rightcheck"), 0.35f, 0f).transform;
-			move.leftcheck = B.At(B.Child(player, "leftcheck"), -0.35f, 0f).transform;
-			move.upcheck = B.At(B.Child(player, "upcheck"), 0f, 0.35f).transform;
-			PlayerJump jump = B.Add<PlayerJump>(player);
-			jump.groundcheck = move.groundcheck;
-			jump.ground = move.ground;
-			GhostController ghost = B.Add<GhostController>(player);
-			ghost.ghost_spr = B.Art("ghost");
-			ghost._sr = sprite;
 		});
 	}
 }
