@@ -69,6 +69,7 @@ static class Commands
 		GameObject go = Engine.FindAny(path.Trim('"'));
 		if (go == null) Console.WriteLine("[HOST] no object " + path);
 		else if (!go.activeInHierarchy) { Console.WriteLine("[HOST] not active: " + path); return null; }
+		else if (go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled) { Console.WriteLine("[HOST] not clickable: " + path); return null; }
 		return go;
 	}
 

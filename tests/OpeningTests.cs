@@ -109,20 +109,26 @@ public class OpeningTests
 	}
 
 	[Fact]
-	public void AtNinetyNineMaxHeartsLimitOpensAndTheButtonTurnsOff()
+	public void AtNinetyNineMaxHeartsTheButtonTurnsOffAndLimitOpensOnceAHeartIsSpent()
 	{
-		// 94 purchases of 10 gold take 5 to 99 max hearts; 8 x 120 gold pays for them.
+		// 94 purchases of 10 gold take 5 to 99 max hearts; 8 x 120 gold pays for them. At 99 hearts
+		// the button cannot be tapped; leaving a stage spends a heart, and then it opens Limit.
 		StringBuilder c = new StringBuilder(Start);
 		for (int i = 0; i < 8; i++) c.Append(BuyGold120);
 		for (int i = 0; i < 94; i++) c.Append("click " + Top + "/heartBack/max;click " + Window + "/Purchase/OK;");
-		c.Append("prefs;show " + Top + "/heartBack/max;click " + Top + "/heartBack/max;show " + Window + "/Limit;show "
-			+ Window + "/Limit/Item/Price;show " + Window + "/Purchase;click " + Window + "/Limit/OK;show " + Window + "/Limit;state");
+		c.Append("prefs;show " + Top + "/heartBack/max;click " + Top + "/heartBack/max;show " + Window + "/Limit;"
+			+ "click " + Plus + "/Play;wait 0.5;click UI Root/Map/UIPanel/Page01/List_Stage01;wait 1;"
+			+ "click UI Root/Panel/Tutorial/Tutorial_s01-1/Close;click UI Root/Panel/Tutorial/Tutorial_s01-2/Close;wait 1;"
+			+ "click UI Root/Panel/Buttons/Exit;click UI Root/Panel/Popup/Window/Exit/Button/ExitButton;wait 3;"
+			+ "click " + Top + "/heartBack/max;show " + Window + "/Limit;show " + Window + "/Limit/Item/Price;show " + Window + "/Purchase;"
+			+ "click " + Window + "/Limit/OK;show " + Window + "/Limit;state");
 		string o = Play.Clean(c.ToString());
 		Assert.Equal("99", Play.Value(o, "prefs maxHeart"));
 		Assert.Equal("20", Play.Value(o, "prefs gold"));
 		string maxButton = Play.Show(o, Top + "/heartBack/max");
 		Assert.Contains("spriteName=\"button_maxplus_off\"", maxButton);
-		Assert.Contains("BoxCollider center=(0,0,0) size=(1,1,1) enabled=False", maxButton);
+		Assert.Contains("[HOST] not clickable: " + Top + "/heartBack/max", o);
+		Assert.Contains("show " + Window + "/Limit: active=False", o);
 		Assert.Equal("-10", Text(o, Window + "/Limit/Item/Price"));
 		Assert.False(Active(o, Window + "/Purchase"));
 		Assert.Contains("timeScale=1", o);
