@@ -225,7 +225,7 @@ public class GameTests
 		Play.Clean("wait 1", data);
 		string file = Path.Combine(data, "prefs.json");
 		Dictionary<string, string> prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
-		lock (prefs.GetType())
+		lock (typeof(CSData))
 		{
 			for (int i = 0; i + 1 < pairs.Length; i += 2)
 			{
