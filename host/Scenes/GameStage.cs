@@ -176,7 +176,8 @@ static partial class Scenes
 	/// coins, the fading BlockF and the fading jump pad BlockFJ over a moving block that runs between
 	/// two springs, the double-jump item, the gourd bottle under two blocks, the ButtonZone, the jump
 	/// pad Block2J, the spring BlockSPB under a ceiling, and the goal before a wall. Left of it: a pit,
-	/// spikes, the cannons BlockRJ and BlockLJ facing each other one step up over pits, and a wall.
+	/// spikes, then the cannons BlockRJ and BlockLJ facing each other one step up over pits, and a
+	/// wall; the gourd's level flight to the left ends at that wall, over BlockRJ.
 	/// The Border lies below everything.
 	/// </summary>
 	static GameObject StagePrefab()
