@@ -118,6 +118,29 @@ public class PlatformTests
 	}
 
 	[Fact]
+	public void BackKeyInTheMapEditor()
+	{
+		// Test play steps back to editing, editing to the store (the draft kept), a popup closes,
+		// and the store goes back to the opening.
+		const string Grid = "UI Root/MapEditorPanel/SideMenu/ScrollView/Grid/";
+		string paint = "mouse 20 20;click " + Grid + "Player;mouse -8.75 -3.75;mouse 20 20;click " + Grid + "Goal;mouse -8.75 -2.25;mouse 20 20";
+		string output = Play.Clean("wait 16;click UI Root/Opening/UIPanel/Buttons/MapStore;wait 2;click UI Root/MapStorePanel/Buttons/Create;wait 1;"
+			+ paint + ";click UI Root/MapEditorPanel/SideMenu/MenuView/TestPlay;wait 1;state;key Escape;wait 0.5;state;key Escape;wait 1;state;"
+			+ "click UI Root/MapStorePanel/Buttons/Create;wait 1;show UI Root/Popup/LoadMap;key Escape;wait 1;show UI Root/Popup/LoadMap;state;"
+			+ "key Escape;wait 1;key Escape;wait 1;state");
+		string[] states = output.Split("state scene=");
+		Assert.Contains("CSData.gameMode=MAP_EDIT_PLAY", states[1]);
+		Assert.Contains("CSData.currScene=MAP_EDIT\n", states[2].Replace("\r", ""));
+		Assert.Contains("CSData.gameMode=MAP_EDIT\n", states[2].Replace("\r", ""));
+		Assert.Contains("CSData.currScene=MAP_STORE", states[3]);
+		Assert.Contains("LoadMap: active=True", states[3]);
+		Assert.Contains("LoadMap: active=False", states[3]);
+		Assert.Contains("CSData.currScene=MAP_EDIT\n", states[4].Replace("\r", ""));
+		Assert.StartsWith("03_opening", states[5]);
+		Assert.Contains("CSData.currScene=OPENING", states[5]);
+	}
+
+	[Fact]
 	public void PauseSchedulesTheReminderAndResumeRechargesHearts()
 	{
 		// 25 s away at 10 s a heart: 2 + 2 hearts; the reminder is cancelled, then a pause
