@@ -138,6 +138,27 @@ public class PlatformTests
 		Assert.Contains("CSData.currScene=MAP_EDIT\n", states[4].Replace("\r", ""));
 		Assert.StartsWith("03_opening", states[5]);
 		Assert.Contains("CSData.currScene=OPENING", states[5]);
+
+		// Playing a shared map, the key opens the exit window over a paused game, and closes it.
+		string dir = Play.NewData();
+		string[] block = new string[384];
+		for (int i = 0; i < 384; i++) block[i] = i == 0 || i == 16 ? "BlockN" : "-";
+		var map = new { mapid = "000001", mapname = "Tower", creator = "anna", userid = "u", date = "2024-01-01 10:00:00", playcount = 5,
+			player = new[] { -8.75f, -3.75f, 0f }, goal = new[] { -8.75f, -1.5f, 0f }, block };
+		File.WriteAllText(Path.Combine(dir, "store.json"), JsonSerializer.Serialize(new { maps = new[] { map }, likes = new int[0],
+			ratings = new int[0], scores = new int[0], favorates = new int[0], clicks = new int[0] }));
+		using (Servers.Server server = Servers.Program.Start(Play.FreePort(), dir))
+		{
+			output = Play.Clean("wait 16;click UI Root/Opening/UIPanel/Buttons/MapStore;wait 2;click UI Root/MapStorePanel/Vertical/Scroll View/"
+				+ "UIWrap Content/01;click UI Root/MapStorePanel/Vertical/Preview/Play;wait 0.5;key Escape;show UI Root/Popup/Exit;state;"
+				+ "key Escape;wait 0.2;show UI Root/Popup/Exit;state", null, "WWW_HOST", server.Url);
+		}
+		states = output.Split("show UI Root/Popup/Exit: ");
+		Assert.StartsWith("active=True", states[1]);
+		Assert.Contains("CSData.currScene=MAP_SHARE", states[1]);
+		Assert.Contains("timeScale=0", states[1]);
+		Assert.StartsWith("active=False", states[2]);
+		Assert.Contains("timeScale=1", states[2]);
 	}
 
 	[Fact]
