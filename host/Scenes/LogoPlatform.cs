@@ -1,5 +1,6 @@
 // 01_logo: the kept managers of the platforms and background jobs: the heart reminder, the network
-// watch with its error window, the scene reload key, the last log message, and the screen size.
+// watch with its error window, the scene reload key, the last log message and the screen size; the
+// logo's recorder button, and the other logo fader switched off.
 using UnityEngine;
 
 static partial class Scenes
@@ -17,6 +18,8 @@ static partial class Scenes
 		B.Button(watch.networkErrorWindow, "Retry", network, "CloseWindow");
 
 		B.Add<StateRecorder>(B.Path("StateRecorder"));
+		// The recorder button SceneManager shows on entering the logo in record mode (a developer switch).
+		B.Sprite(B.Path("UI Root"), "Recorder/Background", "button_rec").alpha = 0f;
 		GameObject log = B.Path("LogRegisterLogCallBack");
 		B.Add<DontDestroyOnLoad>(log);
 		B.Add<LogRegisterLogCallBack>(log);
