@@ -30,6 +30,9 @@ namespace UnityEngine.Advertisements
 		static ShowResult pendingResult;
 		static int shownInFrame;
 		static GameObject runner;
+		// After a show the next ad takes a while to load, as the service's do.
+		const float LoadSeconds = 5f;
+		static float readyAt;
 
 		static ShowResult? FromSetting()
 		{
@@ -54,7 +57,7 @@ namespace UnityEngine.Advertisements
 
 		public static bool IsReady(string zoneId = null)
 		{
-			return StandInResult.HasValue && zoneId == RewardedZone;
+			return StandInResult.HasValue && zoneId == RewardedZone && Time.realtimeSinceStartup >= readyAt;
 		}
 
 		// The ad "plays" until the next frame, then its result goes to the callback.
@@ -68,6 +71,7 @@ namespace UnityEngine.Advertisements
 			ShowResult result = IsReady(zoneId) ? StandInResult.Value : ShowResult.Failed;
 			Debug.Log("[UnityAds] Show " + (zoneId ?? "default") + ": " + (IsReady(zoneId) ? result.ToString() : "not ready, Failed"));
 			showing = true;
+			readyAt = Time.realtimeSinceStartup + LoadSeconds;
 			pendingOptions = options;
 			pendingResult = result;
 			shownInFrame = Time.frameCount;
