@@ -218,25 +218,6 @@ public class GameTests
 		Assert.StartsWith("0013,0020,", play[3]);
 	}
 
-	/// <summary>A save after the first launch with these ints written through the game's own save calls.</summary>
-	static string SaveWith(params object[] pairs)
-	{
-		string data = Play.NewData();
-		Play.Clean("wait 1", data);
-		string file = Path.Combine(data, "prefs.json");
-		Dictionary<string, string> prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
-		lock (typeof(CSData))
-		{
-			for (int i = 0; i + 1 < pairs.Length; i += 2)
-			{
-				SecurityPlayerPrefs.SetInt((string)pairs[i], (int)pairs[i + 1]);
-				prefs[(string)pairs[i]] = PlayerPrefs.StandInAll()[(string)pairs[i]];
-				PlayerPrefs.DeleteKey((string)pairs[i]);
-			}
-		}
-		File.WriteAllText(file, JsonSerializer.Serialize(prefs));
-		return data;
-	}
 
 	/// <summary>
 	/// The last stage cleared: the Exit button fades instead of the buttons going, its stars are saved
@@ -245,7 +226,7 @@ public class GameTests
 	[Fact]
 	public void LastStageClearedReturnsToTheOpening()
 	{
-		string data = SaveWith("PlayStage", 108, "LastPlayPage", 9);
+		string data = Play.Saved("PlayStage", 108, "LastPlayPage", 9);
 		string o = Play.Clean("wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click UI Root/Map/UIPanel/Page09/List_Stage12;wait 1;state;"
 			+ ToGoal + ";show UI Root/Panel/Buttons;show UI Root/Panel/Buttons/Exit/background;wait 4;state;prefs", data);
 		Assert.Equal("108", Play.Value(o, "state CSData.nextlevel"));

@@ -12,26 +12,6 @@ public class MapTests
 	const string Map = "UI Root/Map/UIPanel";
 	const string Open = "wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5";
 
-	/// <summary>A seeded save (first launch), then the given keys written through the game's own save calls.</summary>
-	static string SaveWith(params object[] pairs)
-	{
-		string data = Play.NewData();
-		Play.Clean("wait 1", data);
-		string file = Path.Combine(data, "prefs.json");
-		Dictionary<string, string> prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
-		lock (typeof(CSData))
-		{
-			for (int i = 0; i + 1 < pairs.Length; i += 2)
-			{
-				string key = (string)pairs[i];
-				if (pairs[i + 1] is int) SecurityPlayerPrefs.SetInt(key, (int)pairs[i + 1]);
-				else SecurityPlayerPrefs.SetString(key, (string)pairs[i + 1]);
-				prefs[key] = PlayerPrefs.StandInAll()[key];
-			}
-		}
-		File.WriteAllText(file, JsonSerializer.Serialize(prefs));
-		return data;
-	}
 
 	/// <summary>StarScore: per stage its three-digit number and its star digit; stars[i] for stage i+1, 0 beyond.</summary>
 	static string Stars(params int[] stars)
@@ -86,7 +66,7 @@ public class MapTests
 	public void Job13_PagesStarsPagingAndGaugeBonus()
 	{
 		// Stages 1-14 played: page 1 all three stars, stage 13 two stars, stage 14 none yet.
-		string data = SaveWith("PlayStage", 14, "StarScore", Stars(3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 2));
+		string data = Play.Saved("PlayStage", 14, "StarScore", Stars(3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 2));
 		string g = "SubPanel/StarGauge/";
 		string[] p = Steps(data, new string[0],
 			Open + ";" + Shows("Page", "Page01/List_Stage12", "Page01/List_Stage12/Star/Star03", g + "Text", g + "Gauge", g + "GetGold") + ";prefs gold",
@@ -178,7 +158,7 @@ public class MapTests
 		// none of page 3. Pages 1 and 2 are full; page 2's bonus is taken ("21"), page 1's not.
 		int[] full = new int[24];
 		for (int i = 0; i < 24; i++) full[i] = 3;
-		string data = SaveWith("PlayStage", 24, "LastPlayPage", 2, "StarScore", Stars(full),
+		string data = Play.Saved("PlayStage", 24, "LastPlayPage", 2, "StarScore", Stars(full),
 			"ObtainBonus", "10,21,30,40,50,60,70,80,90", "heart", 1, "maxHeart", 7, "PlayCount", "107");
 		string g = "SubPanel/StarGauge/";
 		string next = ";click " + Map + "/Buttons/Next", prev = ";click " + Map + "/Buttons/Prev";
@@ -227,7 +207,7 @@ public class MapTests
 	[Fact]
 	public void OneHeartAndAnAdReady_TheAdGivesThreeHeartsAndStartsTheStage()
 	{
-		string data = SaveWith("heart", 1);
+		string data = Play.Saved("heart", 1);
 		string[] p = Steps(data, new[] { "GAME_ADS", "finished" },
 			Open + ";click " + Map + "/Page01/List_Stage01;wait 1;state;prefs heart;prefs PlayCount");
 

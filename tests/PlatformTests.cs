@@ -14,25 +14,6 @@ public class PlatformTests
 {
 	static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
-	/// <summary>A first launch's save, then these ints written through the game's own save calls.</summary>
-	static string Saved(params object[] keyValues)
-	{
-		InProcessData();
-		string data = Play.NewData();
-		Play.Clean("wait 0.1", data);
-		string file = Path.Combine(data, "prefs.json");
-		Dictionary<string, string> prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
-		lock (typeof(CSData))
-		{
-			for (int i = 0; i + 1 < keyValues.Length; i += 2)
-			{
-				SecurityPlayerPrefs.SetInt((string)keyValues[i], (int)keyValues[i + 1]);
-				prefs[(string)keyValues[i]] = PlayerPrefs.StandInAll()[(string)keyValues[i]];
-			}
-		}
-		File.WriteAllText(file, JsonSerializer.Serialize(prefs));
-		return data;
-	}
 
 	static void InProcessData()
 	{
@@ -105,7 +86,7 @@ public class PlatformTests
 		const string Clear = "wait 1;axis Horizontal 1;wait 6;axis Horizontal 0;wait 4";
 		const string Stage3 = "wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click UI Root/Map/UIPanel/Page01/List_Stage03;" + Clear;
 		const string Challenge = "wait 15;click UI Root/Opening/UIPanel/Button_Plus/Plus;wait 1;click UI Root/Opening/UIPanel/Button_Plus/ItemGroup/Item04;" + Clear;
-		string data = Saved("PlayStage", 3, "isFistGoogleLogin", 100);
+		string data = Play.Saved("PlayStage", 3, "isFistGoogleLogin", 100);
 		string output = Play.Clean(Stage3 + ";prefs PlayStage", data, "GAME_PLATFORM", "Android");
 		Assert.Equal("4", Play.Value(output, "prefs PlayStage"));
 		Assert.Contains("[GooglePlay] achievement YOUR_ACHIEVEMENT2_ID unlocked", output);
@@ -115,14 +96,14 @@ public class PlatformTests
 		Assert.Contains("[GooglePlay] score 1 submitted to YOUR_LEADERBOARD2_ID", output);
 		Assert.DoesNotContain("unlocked", output);
 
-		data = Saved("PlayStage", 3, "isFistGameCenterLogin", 100);
+		data = Play.Saved("PlayStage", 3, "isFistGameCenterLogin", 100);
 		output = Play.Clean(Stage3, data, "GAME_PLATFORM", "IPhonePlayer");
 		Assert.Contains("[Social] achievement YOUR_ACHIEVEMENT_ID_02 progress 100", output);
 		output = Play.Clean(Challenge, data, "GAME_PLATFORM", "IPhonePlayer");
 		Assert.Contains("[Social] score 1 reported to YOUR_LEADERBOARD_ID", output);
 
 		// A best stage of 4 unlocks only the first play's.
-		output = Play.Clean(Stage3 + ";prefs PlayStage", Saved("PlayStage", 4, "isFistGoogleLogin", 100), "GAME_PLATFORM", "Android");
+		output = Play.Clean(Stage3 + ";prefs PlayStage", Play.Saved("PlayStage", 4, "isFistGoogleLogin", 100), "GAME_PLATFORM", "Android");
 		Assert.Equal("4", Play.Value(output, "prefs PlayStage"));
 		Assert.Contains("YOUR_ACHIEVEMENT1_ID unlocked", output);
 		Assert.DoesNotContain("YOUR_ACHIEVEMENT2_ID", output);
@@ -198,7 +179,7 @@ public class PlatformTests
 	{
 		// 25 s away at 10 s a heart: 2 + 2 hearts; the reminder is cancelled, then a pause
 		// schedules it for the one heart still missing.
-		string data = Saved("heart", 2, "maxHeart", 5, "LastPlayTime", SecondsAgo(25));
+		string data = Play.Saved("heart", 2, "maxHeart", 5, "LastPlayTime", SecondsAgo(25));
 		string output = Play.Clean("wait 1;resume;prefs heart;pause;prefs LastPlayTime;state", data, "GAME_PLATFORM", "Android");
 		Assert.Contains("[Android] reminder cancelled", output);
 		Assert.Equal("4", Play.Value(output, "prefs heart"));
@@ -209,10 +190,10 @@ public class PlatformTests
 		Assert.InRange(saved, SecondsAgo(30), SecondsAgo(-1));
 
 		// Away longer than the full recharge: up to a max heart raised past 5, never beyond.
-		data = Saved("heart", 5, "maxHeart", 6, "LastPlayTime", SecondsAgo(1000));
+		data = Play.Saved("heart", 5, "maxHeart", 6, "LastPlayTime", SecondsAgo(1000));
 		output = Play.Clean("wait 1;resume;prefs heart", data, "GAME_PLATFORM", "Android");
 		Assert.Equal("6", Play.Value(output, "prefs heart"));
-		data = Saved("heart", 1, "maxHeart", 5, "LastPlayTime", SecondsAgo(45));
+		data = Play.Saved("heart", 1, "maxHeart", 5, "LastPlayTime", SecondsAgo(45));
 		output = Play.Clean("wait 1;resume;prefs heart", data, "GAME_PLATFORM", "Android");
 		Assert.Equal("5", Play.Value(output, "prefs heart"));
 	}

@@ -6,7 +6,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.Json;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 public static class Play
@@ -67,6 +69,31 @@ public static class Play
 			lines.Add(line.TrimEnd('\r'));
 		}
 		return string.Join("\n", lines);
+	}
+
+	/// <summary>
+	/// A first launch's save, then these keys (int or string values) written through the game's own
+	/// save calls, in this process, and copied into the new data folder's prefs file.
+	/// </summary>
+	public static string Saved(params object[] pairs)
+	{
+		if (Environment.GetEnvironmentVariable("GAME_DATA") == null) Environment.SetEnvironmentVariable("GAME_DATA", NewData());
+		string data = NewData();
+		Clean("wait 0.1", data);
+		string file = Path.Combine(data, "prefs.json");
+		Dictionary<string, string> prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
+		lock (typeof(CSData))
+		{
+			for (int i = 0; i + 1 < pairs.Length; i += 2)
+			{
+				string key = (string)pairs[i];
+				if (pairs[i + 1] is int) SecurityPlayerPrefs.SetInt(key, (int)pairs[i + 1]);
+				else SecurityPlayerPrefs.SetString(key, (string)pairs[i + 1]);
+				prefs[key] = PlayerPrefs.StandInAll()[key];
+			}
+		}
+		File.WriteAllText(file, JsonSerializer.Serialize(prefs));
+		return data;
 	}
 
 	public static int FreePort()
