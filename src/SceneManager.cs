@@ -155,9 +155,10 @@ public class SceneManager : MonoBehaviour
 					         || GameObject.Find ("Panel/Tutorial").transform.FindChild ("Tutorial_s06").gameObject.activeSelf){
 						GameObject.Find ("Buttons").SendMessage ("CloseTutorialWindow");
 					}else{
-						if(GameObject.FindWithTag ("Player") != null)
+						if(GameObject.FindWithTag ("Player") != null && GameObject.FindWithTag ("Player").GetComponent<PlayerMovement>() != null)
 						{
-							// No exit prompt is shown while the player is dead.
+							// No exit prompt is shown while the player is dead, nor on the goal,
+							// where the player's PlayerMovement has been destroyed.
 							if(!GameObject.FindWithTag ("Player").GetComponent<PlayerMovement>().dead){
 								GameObject.Find ("Buttons").SendMessage("OnPressExitGame");
 							}

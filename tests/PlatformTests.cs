@@ -130,6 +130,12 @@ public class PlatformTests
 		Assert.Contains("Exit: active=True", shows[4]);
 		Assert.Contains("Exit: active=False", shows[5]);
 		Assert.Equal("04_game", Play.Value(output, "state scene"));
+
+		// On the goal, while the stage-clear screen plays, the key opens nothing and the next
+		// stage still loads.
+		output = Play.Clean("wait 15;" + FirstPlay + ";wait 1;key Escape;key Escape;wait 1;axis Horizontal 1;wait 6;axis Horizontal 0;wait 0.5;key Escape;wait 0.2;show " + Exit + ";wait 5;state");
+		Assert.Contains("Exit: active=False", Play.Show(output, Exit));
+		Assert.Equal("2", Play.Value(output, "state CSData.nextlevel"));
 	}
 
 	[Fact]
