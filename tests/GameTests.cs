@@ -198,6 +198,15 @@ public class GameTests
 	/// missed (two stars shown, the saved three kept).
 	/// </summary>
 	[Fact]
+	public void AHeldTouchSkipsTheClearScreenAfterTheThirdStar()
+	{
+		// Steering by a held touch into the goal: the tap-to-skip comes once all three stars show.
+		string o = Play.Clean(Stage1 + ";" + CloseTutorial + ";wait 1;axis Horizontal 1;wait 2.4;touch 1200 400;wait 6;untouch;state;prefs StarScore");
+		Assert.Equal("2", Play.Value(o, "state CSData.nextlevel"));
+		Assert.StartsWith("0013,0020,", Play.Value(o, "prefs StarScore"));
+	}
+
+	[Fact]
 	public void StarsByDeathsAndCoinsAndTheBestKept()
 	{
 		const string Stars = "show SuccessCamera/Success/Score/Star1;show SuccessCamera/Success/Score/Star2;show SuccessCamera/Success/Score/Star3;";

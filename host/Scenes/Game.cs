@@ -93,7 +93,9 @@ static partial class Scenes
 			go.AddComponent<SpriteRenderer>().sprite = B.Art("star_effect");
 			go.AddComponent<DestroyObject>().lifeTime = 1f;
 		});
-		B.Animate(success, B.Anim("success", 2.5f, 0.2f, "playLaughSound", 0.6f, "showFirework", 0.6f, "playFireworkSound", 1.2f, "successProcess")).playAutomatically = true;
+		// successProcess lets a tap skip to the next stage, so it comes after HotweenController has
+		// shown the third star (1.25 s in); a held touch would otherwise load the next stage first.
+		B.Animate(success, B.Anim("success", 2.5f, 0.2f, "playLaughSound", 0.6f, "showFirework", 0.6f, "playFireworkSound", 1.5f, "successProcess")).playAutomatically = true;
 		GameObject fireworks = B.Path("Fireworks");
 		B.Child(fireworks, "Firework1");
 		B.Child(fireworks, "Firework2");
