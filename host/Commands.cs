@@ -31,6 +31,7 @@ static class Commands
 				go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 				go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
 				if (go) go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+				Engine.StandInFlushDestroyed();
 				Frames(1);
 				break;
 			}
@@ -80,6 +81,7 @@ static class Commands
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		if (go) go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		if (go) go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		Engine.StandInFlushDestroyed();
 		Frames(1);
 	}
 

@@ -112,6 +112,13 @@ public class GameTests
 		string left = o.Substring(o.LastIndexOf("state scene="));
 		Assert.Equal("03_opening", Play.Value(left, "state scene"));
 		Assert.Equal("4", Play.Value(left, "prefs heart"));
+
+		// Replayed with the hero over the first coin: the old hero is gone before the new stage's
+		// first physics step, so the new coin is not eaten and the items are set.
+		o = Play.Clean(Stage1 + ";" + CloseTutorial + ";wait 1;axis Horizontal 1;wait 0.3;axis Horizontal 0;click UI Root/Panel/Buttons/Exit;click "
+			+ Window + "Exit/Button/ReplayButton;wait 1;state;tree Stage/Stage1/Coin");
+		Assert.Equal("", Play.Value(o, "state CSData.eatenItem"));
+		Assert.Contains("tree   Coin1", o);
 	}
 
 	[Fact]

@@ -736,13 +736,7 @@ namespace UnityEngine
 
 		static void EndOfFrame()
 		{
-			for (int i = 0; i < destroyQueue.Count; i++)
-			{
-				if (destroyQueue[i].Key > Time.time) continue;
-				Object o = destroyQueue[i].Value;
-				destroyQueue.RemoveAt(i--);
-				DestroyNow(o);
-			}
+			StandInFlushDestroyed();
 			engineParts.RemoveAll(b => b.destroyed);
 			PlayerPrefs.Flush();
 			if (pendingScene != null)
@@ -763,6 +757,20 @@ namespace UnityEngine
 					op._progress = 1f;
 					op._isDone = true;
 				}
+			}
+		}
+
+		/// <summary>Stand-in only: objects whose Destroy is due go now. The host calls it after a tap's
+		/// messages, which NGUI's camera delivers in a frame's Update, so they are gone at that frame's
+		/// end, before the next physics step.</summary>
+		public static void StandInFlushDestroyed()
+		{
+			for (int i = 0; i < destroyQueue.Count; i++)
+			{
+				if (destroyQueue[i].Key > Time.time) continue;
+				Object o = destroyQueue[i].Value;
+				destroyQueue.RemoveAt(i--);
+				DestroyNow(o);
 			}
 		}
 
