@@ -52,8 +52,9 @@ public class GameCenterController : MonoBehaviour {
 			}
 			else if(isGameCenterLogin && !Social.localUser.authenticated || !isGameCenterLogin)
 			{
-				// Resets the buttons only while the opening panel is active.
-				if(GameObject.Find ("UI Root").transform.FindChild ("Opening/UIPanel").gameObject.activeSelf)
+				// Resets the buttons only while the opening panel is active and loaded (currScene
+				// turns OPENING in the frame before the opening scene is loaded).
+				if(GameObject.Find ("UI Root/Opening/UIPanel") != null)
 				{
 					GameObject.Find ("UI Root/Opening/UIPanel/Buttons").transform.FindChild ("GameCenterLogin").gameObject.SetActive (true);
 					GameObject.Find ("UI Root/Opening/UIPanel/Buttons").transform.FindChild ("GameCenter").gameObject.SetActive (false);

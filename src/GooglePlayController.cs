@@ -41,7 +41,7 @@ public class GooglePlayController : MonoBehaviour
 				isGoogleLogin = true;
 				
 			} else if(isGoogleLogin == true && GooglePlayConnection.state == GPConnectionState.STATE_DISCONNECTED || isGoogleLogin == false) {
-				if(GameObject.Find("UI Root").transform.FindChild("Opening/UIPanel").gameObject.activeSelf == true) {
+				if(GameObject.Find("UI Root/Opening/UIPanel") != null) {
 					GameObject.Find("UI Root/Opening/UIPanel/Buttons").transform.FindChild("GoogleLogin").gameObject.SetActive(true);
 					GameObject.Find("UI Root/Opening/UIPanel/Buttons").transform.FindChild("Google").gameObject.SetActive(false);
 					isGoogleLogin = false;

@@ -55,6 +55,16 @@ public class PlatformTests
 	}
 
 	[Fact]
+	public void TheLoginButtonComesBackAfterAGameLeftOnThePollsFrame()
+	{
+		// Leaving the game on the frame the sign-in poll runs (currScene is OPENING a frame before the
+		// opening is loaded): the poll goes on and shows the login button again, on both phones.
+		string leave = "wait 15;" + FirstPlay + ";wait 0.8;key Escape;key Escape;wait 1.6833;click UI Root/Panel/Buttons/Exit;click UI Root/Panel/Popup/Window/Exit/Button/ExitButton;wait 3;show ";
+		Assert.Contains("active=True", Play.Show(Play.Clean(leave + Buttons + "GoogleLogin", null, "GAME_PLATFORM", "Android"), Buttons + "GoogleLogin"));
+		Assert.Contains("active=True", Play.Show(Play.Clean(leave + Buttons + "GameCenterLogin", null, "GAME_PLATFORM", "IPhonePlayer"), Buttons + "GameCenterLogin"));
+	}
+
+	[Fact]
 	public void GameCenterSignInSwapsTheButtonAndTheFirstPlayReportsProgress()
 	{
 		string data = Play.NewData();
