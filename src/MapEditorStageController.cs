@@ -270,7 +270,7 @@ public class MapEditorStageController : MonoBehaviour
 		// For MapEditor
 		if (value == GameMode.MAP_EDIT)
 		{
-			GameObject.Find("UI Root/MapEditorPanel").SetActive(false);
+			GameObject.Find("UI Root").transform.FindChild("MapEditorPanel").gameObject.SetActive(false);
 			CSData.prevScene = SceneName.MAP_EDIT;
 			// After leaving the editor, the grid is cleared and the marker and goal go back to
 			// their unplaced positions.

@@ -170,6 +170,12 @@ public class PlatformTests
 		Assert.StartsWith("03_opening", states[5]);
 		Assert.Contains("CSData.currScene=OPENING", states[5]);
 
+		// The key pressed twice while the editor is on its way back to the store (0.5 s).
+		output = Play.Clean("wait 16;click UI Root/Opening/UIPanel/Buttons/MapStore;wait 2;click UI Root/MapStorePanel/Buttons/Create;wait 1;key Escape;key Escape;wait 1;"
+			+ "state;show UI Root/MapStorePanel");
+		Assert.Equal("MAP_STORE", Play.Value(output, "state CSData.currScene"));
+		Assert.Contains("active=True", Play.Show(output, "UI Root/MapStorePanel"));
+
 		// Playing a shared map, the key opens the exit window over a paused game, and closes it.
 		string dir = Play.NewData();
 		string[] block = new string[384];
