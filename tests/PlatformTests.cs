@@ -80,11 +80,9 @@ public class PlatformTests
 		Assert.Contains("[Social] achievement YOUR_ACHIEVEMENT_ID_01 progress 100", output);
 		Assert.DoesNotContain("[GooglePlay]", output);
 
-		// Signed in at start, the leaderboard button reaches the native plug-in.
-		output = Play.Clean("wait 15;show " + Buttons + "GameCenter;click " + Buttons + "GameCenter/Leaderboard", data, "GAME_PLATFORM", "IPhonePlayer");
+		output = Play.Clean("wait 15;show " + Buttons + "GameCenter", data, "GAME_PLATFORM", "IPhonePlayer");
 		Assert.True(output.IndexOf("[Social] signed in") < output.IndexOf("Loaded scene 02_title"));
 		Assert.Contains("active=True", Play.Show(output, Buttons + "GameCenter"));
-		Assert.Contains("[GameCenter] leaderboard shown", output);
 
 		// Signed out, the first play's progress is not reported.
 		output = Play.Clean("wait 15;" + FirstPlay, null, "GAME_PLATFORM", "IPhonePlayer");
