@@ -1,6 +1,7 @@
 // Helpers the scene setups use to create, in code, only the objects, components and field values
 // that the scripts look up or wire. The art is blank: named sprites and clips of a length.
 using System;
+using NguiExtend;
 using UnityEngine;
 
 static class B
@@ -84,6 +85,17 @@ static class B
 			msg.target = target;
 			msg.functionName = functionName;
 		}
+		return go;
+	}
+
+	/// <summary>A button of an NguiExButtonList: NGUI sends its id to the OnBtnMsg beside the list.</summary>
+	public static GameObject ListButton(NguiExButtonList list, GameObject parent, string path, int id)
+	{
+		GameObject go = Child(parent, path);
+		if (go.GetComponent<BoxCollider>() == null) go.AddComponent<BoxCollider>();
+		NguiExButtonListObject btn = go.GetComponent<NguiExButtonListObject>() ?? go.AddComponent<NguiExButtonListObject>();
+		btn._id = id;
+		list._buttonList.Add(new NguiExButtonList.Button { btn_ = btn });
 		return go;
 	}
 

@@ -20,40 +20,40 @@ static partial class Scenes
 		NguiExButtonList list = buttons.AddComponent<NguiExButtonList>();
 		list._target = null;
 		// Shown at (1.405, 0.83) in world units; HotweenController hides it 0.5 higher.
-		GameObject exit = B.At(GameButton(list, buttons, "Exit", 104), 505.8f, 298.8f);
+		GameObject exit = B.At(B.ListButton(list, buttons, "Exit", 104), 505.8f, 298.8f);
 		B.Sprite(exit, "background", "button_exit");
 
 		GameObject window = B.Child(panel, "Popup/Window");
 		GameObject exitWin = B.Off(B.Child(window, "Exit"));
-		GameButton(list, exitWin, "Button/ReplayButton", 116);
+		B.ListButton(list, exitWin, "Button/ReplayButton", 116);
 		B.Sprite(exitWin, "Button/ReplayButton/Background", "button_replay3");
-		GameButton(list, exitWin, "Button/ExitButton", 108);
-		GameButton(list, exitWin, "Button/CloseButton", 109);
+		B.ListButton(list, exitWin, "Button/ExitButton", 108);
+		B.ListButton(list, exitWin, "Button/CloseButton", 109);
 		GameObject exitC = B.Off(B.Child(window, "Exit_Challenge"));
-		GameButton(list, exitC, "Button/ExitButton", 108);
-		GameButton(list, exitC, "Button/CloseButton", 109);
+		B.ListButton(list, exitC, "Button/ExitButton", 108);
+		B.ListButton(list, exitC, "Button/CloseButton", 109);
 		GameObject replay = B.Off(B.Child(window, "Replay"));
 		B.Label(replay, "TextGroup/Text_Stage", "0");
 		B.Label(replay, "TextGroup/Text_Best", "0");
-		GameButton(list, replay, "Button/AdButton", 110);
-		GameButton(list, replay, "Button/ExitButton", 111);
+		B.ListButton(list, replay, "Button/AdButton", 110);
+		B.ListButton(list, replay, "Button/ExitButton", 111);
 		GameObject replayC = B.Off(B.Child(window, "ReplayC"));
-		GameButton(list, replayC, "Button/OKButton", 112);
-		GameButton(list, replayC, "Button/ExitButton", 113);
+		B.ListButton(list, replayC, "Button/OKButton", 112);
+		B.ListButton(list, replayC, "Button/ExitButton", 113);
 		GameObject lack = B.Off(B.Child(window, "Lack"));
-		GameButton(list, lack, "Button/ExitButton", 114);
+		B.ListButton(list, lack, "Button/ExitButton", 114);
 		GameObject gameOver = B.Off(B.Child(window, "GameOver"));
 		B.Label(gameOver, "TextGroup/Text_Coin", "0");
 		B.Label(gameOver, "TextGroup/Text_Pelmeni", "0");
-		GameButton(list, gameOver, "Button/ExitButton", 115);
+		B.ListButton(list, gameOver, "Button/ExitButton", 115);
 		GameObject gameOverC = B.Off(B.Child(window, "GameOver_Challenge"));
 		B.Label(gameOverC, "TextGroup/Text_Stage", "0");
 		B.Label(gameOverC, "TextGroup/Text_Best", "0");
-		GameButton(list, gameOverC, "Button/ExitButton", 115);
+		B.ListButton(list, gameOverC, "Button/ExitButton", 115);
 
 		GameObject tutorial = B.Child(panel, "Tutorial");
 		foreach (string name in new[] { "Tutorial_s01-1", "Tutorial_s01-2", "Tutorial_s02", "Tutorial_s03", "Tutorial_s04", "Tutorial_s05", "Tutorial_s06", "Tutorial_s07", "Tutorial_s08" })
-			GameButton(list, B.Off(B.Child(tutorial, name)), "Close", 201);
+			B.ListButton(list, B.Off(B.Child(tutorial, name)), "Close", 201);
 		B.Off(B.Child(panel, "Loading"));
 
 		DataManager data = B.Add<DataManager>(B.Path("DataManager"));
@@ -102,17 +102,6 @@ static partial class Scenes
 		B.Path("game").AddComponent<AudioSource>().playOnAwake = false;
 
 		GameBackground(stages, buttons, stageTitle, stagePrefab);
-	}
-
-	/// <summary>A button of the Buttons list: NGUI sends its id to ButtonController.OnBtnMsg.</summary>
-	static GameObject GameButton(NguiExButtonList list, GameObject parent, string path, int id)
-	{
-		GameObject go = B.Child(parent, path);
-		go.AddComponent<BoxCollider>();
-		NguiExButtonListObject btn = go.AddComponent<NguiExButtonListObject>();
-		btn._id = id;
-		list._buttonList.Add(new NguiExButtonList.Button { btn_ = btn });
-		return go;
 	}
 
 	/// <summary>

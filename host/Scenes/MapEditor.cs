@@ -70,17 +70,6 @@ static partial class Scenes
 		data._timer = new UILabel[0];
 	}
 
-	/// <summary>A button that NguiExButtonList wires in its Start to send OnBtnMsg(id) to the list's object.</summary>
-	static GameObject IdButton(NguiExButtonList list, GameObject parent, string path, int id)
-	{
-		GameObject go = B.Child(parent, path);
-		if (go.GetComponent<BoxCollider>() == null) B.Add<BoxCollider>(go);
-		NguiExButtonListObject button = B.Add<NguiExButtonListObject>(go);
-		button._id = id;
-		list._buttonList.Add(new NguiExButtonList.Button { btn_ = button });
-		return go;
-	}
-
 	static NguiExButtonList IdList(GameObject go)
 	{
 		return go.GetComponent<NguiExButtonList>() ?? B.Add<NguiExButtonList>(go);
@@ -93,16 +82,16 @@ static partial class Scenes
 		GameObject buttons = B.Child(store, "Buttons");
 		MapStoreButtonController controller = B.Add<MapStoreButtonController>(buttons);
 		NguiExButtonList list = IdList(buttons);
-		IdButton(list, buttons, "New", 1);
-		IdButton(list, buttons, "Rating", 2);
-		IdButton(list, buttons, "RatingCount", 3);
-		IdButton(list, buttons, "Search", 4);
-		IdButton(list, buttons, "Create", 5);
-		IdButton(list, buttons, "PlayCount", 9);
-		IdButton(list, buttons, "Creator", 10);
-		IdButton(list, buttons, "Favorate", 11);
-		IdButton(list, buttons, "Like", 12);
-		IdButton(list, buttons, "Back", 51);
+		B.ListButton(list, buttons, "New", 1);
+		B.ListButton(list, buttons, "Rating", 2);
+		B.ListButton(list, buttons, "RatingCount", 3);
+		B.ListButton(list, buttons, "Search", 4);
+		B.ListButton(list, buttons, "Create", 5);
+		B.ListButton(list, buttons, "PlayCount", 9);
+		B.ListButton(list, buttons, "Creator", 10);
+		B.ListButton(list, buttons, "Favorate", 11);
+		B.ListButton(list, buttons, "Like", 12);
+		B.ListButton(list, buttons, "Back", 51);
 
 		GameObject vertical = B.Child(store, "Vertical");
 		GameObject preview = B.Off(B.Child(vertical, "Preview"));
@@ -111,8 +100,8 @@ static partial class Scenes
 		B.Label(preview, "PlayCount/Count", "0");
 		B.Label(preview, "LikeCount/Count", "0");
 		for (int i = 1; i <= 3; i++) B.Off(B.Sprite(preview, "Star/Star0" + i, "star").gameObject);
-		IdButton(list, preview, "Play", 6);
-		IdButton(list, preview, "Rate", 8);
+		B.ListButton(list, preview, "Play", 6);
+		B.ListButton(list, preview, "Rate", 8);
 
 		GameObject scroll = B.At(B.Child(vertical, "Scroll View"), -274f, 20f);
 		B.Add<UIScrollView>(scroll);
@@ -169,12 +158,12 @@ static partial class Scenes
 		B.Label(window, "LikeCount/Count", "");
 		B.Label(window, "MapNameLabel", "");
 		B.Label(window, "ByNameLabel", "");
-		IdButton(list, window, "Buttons/HomeButton", 0);
-		IdButton(list, window, "Buttons/LikeButton", 1);
-		IdButton(list, window, "Buttons/ReplayButton", 2);
+		B.ListButton(list, window, "Buttons/HomeButton", 0);
+		B.ListButton(list, window, "Buttons/LikeButton", 1);
+		B.ListButton(list, window, "Buttons/ReplayButton", 2);
 		B.Sprite(window, "Buttons/ReplayButton/Background", "button_replay3");
 		GameObject lack = B.Off(B.Child(popup, "LackHeart"));
-		IdButton(list, lack, "OK", 3);
+		B.ListButton(list, lack, "OK", 3);
 		result.resultWindow = window;
 		result.lackHeartWindow = lack;
 		result.success = success;

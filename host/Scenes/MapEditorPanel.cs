@@ -40,19 +40,19 @@ static partial class Scenes
 
 		GameObject menu = B.Child(sideMenu, "MenuView");
 		B.Sprite(menu, "Upload", "button_crt_upload_off");
-		B.Off(IdButton(list, menu, "Upload", 2)).GetComponent<BoxCollider>().enabled = false;
+		B.Off(B.ListButton(list, menu, "Upload", 2)).GetComponent<BoxCollider>().enabled = false;
 		B.Sprite(menu, "TestPlay", "button_crt_test_off");
-		IdButton(list, menu, "TestPlay", 1).GetComponent<BoxCollider>().enabled = false;
-		IdButton(list, menu, "Eraser", 3);
+		B.ListButton(list, menu, "TestPlay", 1).GetComponent<BoxCollider>().enabled = false;
+		B.ListButton(list, menu, "Eraser", 3);
 		MapSlot(B.Child(menu, "Eraser"));
-		IdButton(list, menu, "BackButton", 0);
+		B.ListButton(list, menu, "BackButton", 0);
 		B.At(B.Child(menu, "BackButton"), 530f, 330f);
 	}
 
 	// A palette entry: its button, the icon and the highlight ("Slot", tagged so Init finds it).
 	static GameObject MapPaletteEntry(NguiExButtonList list, GameObject grid, string name, int id)
 	{
-		GameObject entry = IdButton(list, grid, name, id);
+		GameObject entry = B.ListButton(list, grid, name, id);
 		B.Sprite(entry, "Image", "palette_" + name);
 		MapSlot(entry);
 		return entry;
@@ -68,7 +68,7 @@ static partial class Scenes
 	// A sub-palette choice; its scale and rotation are copied onto the entry's icon.
 	static void MapPaletteVariant(NguiExButtonList list, GameObject sub, string name, int id, float scaleX, float angle)
 	{
-		GameObject variant = IdButton(list, sub, name, id);
+		GameObject variant = B.ListButton(list, sub, name, id);
 		B.Sprite(sub, name, "palette_" + name);
 		variant.transform.localScale = new Vector3(scaleX, 1f, 1f);
 		variant.transform.localRotation = Quaternion.Euler(0f, 0f, angle);
@@ -78,23 +78,23 @@ static partial class Scenes
 	{
 		MapStorePopupController controller = B.Add<MapStorePopupController>(popup);
 		NguiExButtonList list = IdList(popup);
-		IdButton(list, uiRoot, "BackButton", 0);
+		B.ListButton(list, uiRoot, "BackButton", 0);
 		controller.sideMenu = sideMenu;
 		controller.backButton = backButton;
 		controller.previewCamera = GameObject.Find("Cameras").transform.FindChild("PreviewCamera").gameObject;
 
 		controller.errWindow = MapWindow(popup, "Error");
 		B.Label(controller.errWindow, "Text", "");
-		IdButton(list, controller.errWindow, "OK", 1);
+		B.ListButton(list, controller.errWindow, "OK", 1);
 
 		controller.inputMapNameWindow = MapWindow(popup, "InputMapName");
 		B.Add<UIInput>(B.Child(controller.inputMapNameWindow, "MapNameInputField"));
-		IdButton(list, controller.inputMapNameWindow, "OK", 2);
-		IdButton(list, controller.inputMapNameWindow, "Cancel", 3);
+		B.ListButton(list, controller.inputMapNameWindow, "OK", 2);
+		B.ListButton(list, controller.inputMapNameWindow, "Cancel", 3);
 
 		controller.infoWindow = MapWindow(popup, "Info");
 		B.Label(controller.infoWindow, "Text", "");
-		IdButton(list, controller.infoWindow, "OK", 4);
+		B.ListButton(list, controller.infoWindow, "OK", 4);
 
 		controller.uploadingWindow = MapWindow(popup, "Uploading");
 		B.Label(controller.uploadingWindow, "Text", "Uploading...");
@@ -103,34 +103,34 @@ static partial class Scenes
 		controller.stars = new GameObject[5];
 		for (int i = 0; i < 5; i++)
 		{
-			controller.stars[i] = IdButton(list, controller.ratingWindow, "Stars/Star" + (i + 1), 100 + i);
+			controller.stars[i] = B.ListButton(list, controller.ratingWindow, "Stars/Star" + (i + 1), 100 + i);
 			B.Sprite(controller.ratingWindow, "Stars/Star" + (i + 1), "rating_star");
 		}
-		IdButton(list, controller.ratingWindow, "OK", 5);
-		IdButton(list, controller.ratingWindow, "Cancel", 6);
+		B.ListButton(list, controller.ratingWindow, "OK", 5);
+		B.ListButton(list, controller.ratingWindow, "Cancel", 6);
 
 		controller.inputStringWindow = MapWindow(popup, "InputString");
 		B.Add<UIInput>(B.Child(controller.inputStringWindow, "StringInputField"));
-		IdButton(list, controller.inputStringWindow, "OK", 7);
-		IdButton(list, controller.inputStringWindow, "Cancel", 8);
+		B.ListButton(list, controller.inputStringWindow, "OK", 7);
+		B.ListButton(list, controller.inputStringWindow, "Cancel", 8);
 
 		controller.inputUserNameWindow = MapWindow(popup, "InputUserName");
 		B.Add<UIInput>(B.Child(controller.inputUserNameWindow, "UserNameInputField"));
-		IdButton(list, controller.inputUserNameWindow, "OK", 9);
-		IdButton(list, controller.inputUserNameWindow, "Cancel", 10);
+		B.ListButton(list, controller.inputUserNameWindow, "OK", 9);
+		B.ListButton(list, controller.inputUserNameWindow, "Cancel", 10);
 
 		controller.loadMap = MapWindow(popup, "LoadMap");
-		IdButton(list, controller.loadMap, "Load", 11);
-		IdButton(list, controller.loadMap, "New", 12);
+		B.ListButton(list, controller.loadMap, "Load", 11);
+		B.ListButton(list, controller.loadMap, "New", 12);
 
 		controller.ShowADWindow = MapWindow(popup, "ShowAD");
-		IdButton(list, controller.ShowADWindow, "No", 13);
-		IdButton(list, controller.ShowADWindow, "Yes", 14);
+		B.ListButton(list, controller.ShowADWindow, "No", 13);
+		B.ListButton(list, controller.ShowADWindow, "Yes", 14);
 
 		controller.exitWindow = MapWindow(popup, "Exit");
-		IdButton(list, controller.exitWindow, "Button/ExitButton", 15);
-		IdButton(list, controller.exitWindow, "Button/CancelButton", 16);
-		IdButton(list, controller.exitWindow, "Button/ReplayButton", 17);
+		B.ListButton(list, controller.exitWindow, "Button/ExitButton", 15);
+		B.ListButton(list, controller.exitWindow, "Button/CancelButton", 16);
+		B.ListButton(list, controller.exitWindow, "Button/ReplayButton", 17);
 		B.Sprite(controller.exitWindow, "Button/ReplayButton/Background", "button_replay3");
 	}
 

@@ -29,20 +29,20 @@ static partial class Scenes
 		B.Add<ButtonController>(buttons);
 		NguiExButtonList list = B.Add<NguiExButtonList>(buttons);
 		OpeningOptionMenu(buttons, list);
-		OpeningListButton(list, buttons, "Recorder", 6);
+		B.ListButton(list, buttons, "Recorder", 6);
 		B.Sprite(buttons, "Recorder/Background", "button_rec");
-		OpeningListButton(list, buttons, "ExitApp", 7);
-		OpeningBounce(B.Off(OpeningListButton(list, buttons, "Earn", 17)));
-		B.Off(OpeningListButton(list, buttons, "GoogleLogin", 18));
-		B.Off(OpeningListButton(list, buttons, "GameCenterLogin", 18));
+		B.ListButton(list, buttons, "ExitApp", 7);
+		OpeningBounce(B.Off(B.ListButton(list, buttons, "Earn", 17)));
+		B.Off(B.ListButton(list, buttons, "GoogleLogin", 18));
+		B.Off(B.ListButton(list, buttons, "GameCenterLogin", 18));
 		foreach (string signedIn in new[] { "Google", "GameCenter" })
 		{
 			B.Off(B.Child(buttons, signedIn));
-			OpeningListButton(list, buttons, signedIn + "/Achievement", 19);
-			OpeningListButton(list, buttons, signedIn + "/Leaderboard", 20);
+			B.ListButton(list, buttons, signedIn + "/Achievement", 19);
+			B.ListButton(list, buttons, signedIn + "/Leaderboard", 20);
 		}
-		OpeningBounce(OpeningListButton(list, buttons, "Event", 28));
-		OpeningBounce(OpeningListButton(list, buttons, "MapStore", 31));
+		OpeningBounce(B.ListButton(list, buttons, "Event", 28));
+		OpeningBounce(B.ListButton(list, buttons, "MapStore", 31));
 
 		OpeningPlusMenu(panel, list);
 		OpeningTop(panel, buttons, list);
@@ -51,17 +51,6 @@ static partial class Scenes
 
 		OpeningMap(uiRoot);
 		OpeningCross(uiRoot);
-	}
-
-	/// <summary>A button of the opening's NguiExButtonList, which wires it in Start to send its id.</summary>
-	static GameObject OpeningListButton(NguiExButtonList list, GameObject parent, string path, int id)
-	{
-		GameObject go = B.Child(parent, path);
-		if (go.GetComponent<BoxCollider>() == null) go.AddComponent<BoxCollider>();
-		NguiExButtonListObject btn = go.GetComponent<NguiExButtonListObject>() ?? go.AddComponent<NguiExButtonListObject>();
-		btn._id = id;
-		list._buttonList.Add(new NguiExButtonList.Button { btn_ = btn });
-		return go;
 	}
 
 	/// <summary>A button that shrinks and springs back when pressed.</summary>
@@ -87,7 +76,7 @@ static partial class Scenes
 	// end with the changeOptionSprite event.
 	static void OpeningOptionMenu(GameObject buttons, NguiExButtonList list)
 	{
-		GameObject option = OpeningListButton(list, buttons, "Option", 5);
+		GameObject option = B.ListButton(list, buttons, "Option", 5);
 		OptionController oc = B.Add<OptionController>(option);
 		UISprite background = B.Sprite(option, "background", "button_c");
 		TweenScale pop = B.Add<TweenScale>(background.gameObject);
@@ -106,28 +95,28 @@ static partial class Scenes
 		B.Animate(option, B.Anim("openMenu", 0.3f, 0.3f, "changeOptionSprite"), B.Anim("closeMenu", 0.3f, 0.3f, "changeOptionSprite"));
 		B.Add<OpeningMenuStates>(option);
 
-		OpeningListButton(list, buttons, "Sound", 2);
+		B.ListButton(list, buttons, "Sound", 2);
 		B.Sprite(buttons, "Sound/background", "button_c");
 		B.Sprite(buttons, "Sound/background/ico", "button_fx_on");
-		OpeningListButton(list, buttons, "Music", 3);
+		B.ListButton(list, buttons, "Music", 3);
 		B.Sprite(buttons, "Music/background", "button_c");
 		B.Sprite(buttons, "Music/background/ico", "button_bgm_on");
-		OpeningListButton(list, buttons, "Info", 4);
+		B.ListButton(list, buttons, "Info", 4);
 	}
 
 	// Play slides aside for the items of the paid quick starts; Plus turns into the close button.
 	static void OpeningPlusMenu(GameObject panel, NguiExButtonList list)
 	{
 		GameObject plus = B.Child(panel, "Button_Plus");
-		GameObject play = OpeningBounce(B.At(OpeningListButton(list, plus, "Play", 1), 0f, -0.46f));
+		GameObject play = OpeningBounce(B.At(B.ListButton(list, plus, "Play", 1), 0f, -0.46f));
 		B.Add<TweenScale>(play).enabled = false;
-		OpeningBounce(B.At(OpeningListButton(list, plus, "Plus", 21), 0.575f, -0.4625f));
+		OpeningBounce(B.At(B.ListButton(list, plus, "Plus", 21), 0.575f, -0.4625f));
 		GameObject group = B.Off(B.Child(plus, "ItemGroup"));
-		OpeningListButton(list, group, "Back", 22);
+		B.ListButton(list, group, "Back", 22);
 		int[] ids = { 23, 24, 25, 27 };
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject item = OpeningBounce(B.At(OpeningListButton(list, group, "Item0" + (i + 1), ids[i]), -2.75f, -0.46f));
+			GameObject item = OpeningBounce(B.At(B.ListButton(list, group, "Item0" + (i + 1), ids[i]), -2.75f, -0.46f));
 			TweenScale ts = B.Add<TweenScale>(item);
 			ts.duration = 0.2f;
 			ts.enabled = false;
@@ -138,7 +127,7 @@ static partial class Scenes
 	static void OpeningTop(GameObject panel, GameObject buttons, NguiExButtonList list)
 	{
 		GameObject top = B.Child(panel, "Top 1");
-		GameObject max = OpeningBounce(OpeningListButton(list, top, "heartBack/max", 12));
+		GameObject max = OpeningBounce(B.ListButton(list, top, "heartBack/max", 12));
 		B.Sprite(top, "heartBack/max", "button_maxplus_on");
 		TweenScale beat = B.Add<TweenScale>(max);
 		beat.from = Vector3.one;
@@ -164,25 +153,25 @@ static partial class Scenes
 	{
 		GameObject window = B.Child(panel, "Popup/Window");
 		GameObject exit = B.Off(B.Child(window, "Exit"));
-		OpeningListButton(list, exit, "OK", 9);
-		OpeningListButton(list, exit, "Cancel", 10);
-		OpeningListButton(list, B.Off(B.Child(window, "Info")), "OK", 11);
+		B.ListButton(list, exit, "OK", 9);
+		B.ListButton(list, exit, "Cancel", 10);
+		B.ListButton(list, B.Off(B.Child(window, "Info")), "OK", 11);
 		GameObject purchase = B.Off(B.Child(window, "Purchase"));
 		B.Label(purchase, "Item/Price", "-10");
-		OpeningListButton(list, purchase, "OK", 13);
-		OpeningListButton(list, purchase, "Cancel", 14);
-		OpeningListButton(list, B.Off(B.Child(window, "Lack")), "OK", 15);
+		B.ListButton(list, purchase, "OK", 13);
+		B.ListButton(list, purchase, "Cancel", 14);
+		B.ListButton(list, B.Off(B.Child(window, "Lack")), "OK", 15);
 		GameObject limit = B.Off(B.Child(window, "Limit"));
 		B.Label(limit, "Item/Price", "-10");
-		OpeningListButton(list, limit, "OK", 16);
-		OpeningListButton(list, B.Off(B.Child(window, "LackCoin")), "OK", 26);
+		B.ListButton(list, limit, "OK", 16);
+		B.ListButton(list, B.Off(B.Child(window, "LackCoin")), "OK", 26);
 		GameObject error = B.Off(B.Child(window, "Error"));
 		B.Label(error, "Text", "");
-		OpeningListButton(list, error, "OK", 30);
+		B.ListButton(list, error, "OK", 30);
 		// The back key looks at the cross-promotion list (OpeningCross fills it in) before Error;
 		// its OK button is one of the opening's list buttons.
 		B.Off(B.Child(window, "CrossShockList"));
-		OpeningListButton(list, window, "CrossShockList/OK", 29);
+		B.ListButton(list, window, "CrossShockList/OK", 29);
 	}
 
 	static readonly string[,] OpeningGoldItems = { { "Gold 10", "$0.99", "gold_10" }, { "Gold 55", "$4.99", "gold_55" }, { "Gold 120", "$9.99", "gold_120" } };

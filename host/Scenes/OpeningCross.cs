@@ -13,7 +13,7 @@ static partial class Scenes
 		GameObject list = B.Off(B.Child(window, "CrossShockList"));
 		// Its OK button (ButtonController 29) hides it and clears its entries.
 		NguiExButtonList buttons = B.Child(uiRoot, "Opening/UIPanel/Buttons").GetComponent<NguiExButtonList>();
-		OpeningListButton(buttons, list, "OK", 29);
+		B.ListButton(buttons, list, "OK", 29);
 		B.Add<UIScrollView>(B.Child(list, "Vertical/Scroll View"));
 		GameObject wrap = B.Child(list, "Vertical/Scroll View/UIWrap Content");
 		B.Add<UIWrapContent>(wrap);

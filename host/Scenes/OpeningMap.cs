@@ -18,15 +18,15 @@ static partial class Scenes
 		GameObject buttons = B.Child(panel, "Buttons");
 		B.Add<ButtonController>(buttons);
 		NguiExButtonList list = B.Add<NguiExButtonList>(buttons);
-		MapButton(list, buttons, "Next", 300);
-		MapButton(list, buttons, "Prev", 301);
-		MapButton(list, buttons, "Back", 302);
-		GameObject max = MapButton(list, buttons, "max", 12);
+		B.ListButton(list, buttons, "Next", 300);
+		B.ListButton(list, buttons, "Prev", 301);
+		B.ListButton(list, buttons, "Back", 302);
+		GameObject max = B.ListButton(list, buttons, "max", 12);
 		B.Sprite(buttons, "max", "button_maxplus_on");
 		TweenScale beat = B.Add<TweenScale>(max);
 		beat.to = new Vector3(1.1f, 1.1f, 1.1f);
 		beat.enabled = false;
-		MapButton(list, buttons, "Recorder", 6);
+		B.ListButton(list, buttons, "Recorder", 6);
 		B.Sprite(buttons, "Recorder/Background", "button_rec");
 
 		MapTop(panel, buttons);
@@ -53,20 +53,20 @@ static partial class Scenes
 		StarGaugeController gaugeController = B.Add<StarGaugeController>(gauge);
 		gaugeController._gauge = B.Sprite(gauge, "Gauge", "gauge_star");
 		gaugeController._gaugeText = B.Label(gauge, "Text", "( 0/36 )");
-		gaugeController._getGoldButton = B.Off(MapButton(list, gauge, "GetGold", 305));
+		gaugeController._getGoldButton = B.Off(B.ListButton(list, gauge, "GetGold", 305));
 		B.Sprite(gaugeController._getGoldButton, "background", "button_bonus");
 
 		GameObject window = B.Child(panel, "Popup/Window");
-		MapButton(list, B.Off(B.Child(window, "CheckStage")), "Close", 304);
-		MapButton(list, B.Off(B.Child(window, "LackHeart")), "Close", 303);
+		B.ListButton(list, B.Off(B.Child(window, "CheckStage")), "Close", 304);
+		B.ListButton(list, B.Off(B.Child(window, "LackHeart")), "Close", 303);
 		GameObject purchase = B.Off(B.Child(window, "Purchase"));
 		B.Label(purchase, "Item/Price", "-10");
-		MapButton(list, purchase, "OK", 13);
-		MapButton(list, purchase, "Cancel", 14);
-		MapButton(list, B.Off(B.Child(window, "Lack")), "OK", 15);
+		B.ListButton(list, purchase, "OK", 13);
+		B.ListButton(list, purchase, "Cancel", 14);
+		B.ListButton(list, B.Off(B.Child(window, "Lack")), "OK", 15);
 		GameObject limit = B.Off(B.Child(window, "Limit"));
 		B.Label(limit, "Item/Price", "-10");
-		MapButton(list, limit, "OK", 16);
+		B.ListButton(list, limit, "OK", 16);
 		B.Off(B.Child(panel, "Popup/Loading"));
 
 	}
@@ -94,13 +94,4 @@ static partial class Scenes
 		return all;
 	}
 
-	/// <summary>A tappable entry of the map's button list, sending its id to ButtonController.OnBtnMsg.</summary>
-	static GameObject MapButton(NguiExButtonList list, GameObject parent, string path, int id)
-	{
-		GameObject go = B.Button(parent, path, null, null);
-		NguiExButtonListObject btn = B.Add<NguiExButtonListObject>(go);
-		btn._id = id;
-		list._buttonList.Add(new NguiExButtonList.Button { btn_ = btn });
-		return go;
-	}
 }
