@@ -53,6 +53,19 @@ static partial class Scenes
 		OpeningCross(uiRoot);
 	}
 
+	/// <summary>The max-heart windows of the opening and the map: Purchase, Lack and Limit (ids 13-16).</summary>
+	static void MaxHeartWindows(NguiExButtonList list, GameObject window)
+	{
+		GameObject purchase = B.Off(B.Child(window, "Purchase"));
+		B.Label(purchase, "Item/Price", "-10");
+		B.ListButton(list, purchase, "OK", 13);
+		B.ListButton(list, purchase, "Cancel", 14);
+		B.ListButton(list, B.Off(B.Child(window, "Lack")), "OK", 15);
+		GameObject limit = B.Off(B.Child(window, "Limit"));
+		B.Label(limit, "Item/Price", "-10");
+		B.ListButton(list, limit, "OK", 16);
+	}
+
 	/// <summary>A button that shrinks and springs back when pressed.</summary>
 	static GameObject OpeningBounce(GameObject go)
 	{
@@ -156,14 +169,7 @@ static partial class Scenes
 		B.ListButton(list, exit, "OK", 9);
 		B.ListButton(list, exit, "Cancel", 10);
 		B.ListButton(list, B.Off(B.Child(window, "Info")), "OK", 11);
-		GameObject purchase = B.Off(B.Child(window, "Purchase"));
-		B.Label(purchase, "Item/Price", "-10");
-		B.ListButton(list, purchase, "OK", 13);
-		B.ListButton(list, purchase, "Cancel", 14);
-		B.ListButton(list, B.Off(B.Child(window, "Lack")), "OK", 15);
-		GameObject limit = B.Off(B.Child(window, "Limit"));
-		B.Label(limit, "Item/Price", "-10");
-		B.ListButton(list, limit, "OK", 16);
+		MaxHeartWindows(list, window);
 		B.ListButton(list, B.Off(B.Child(window, "LackCoin")), "OK", 26);
 		GameObject error = B.Off(B.Child(window, "Error"));
 		B.Label(error, "Text", "");

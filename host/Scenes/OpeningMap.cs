@@ -59,14 +59,7 @@ static partial class Scenes
 		GameObject window = B.Child(panel, "Popup/Window");
 		B.ListButton(list, B.Off(B.Child(window, "CheckStage")), "Close", 304);
 		B.ListButton(list, B.Off(B.Child(window, "LackHeart")), "Close", 303);
-		GameObject purchase = B.Off(B.Child(window, "Purchase"));
-		B.Label(purchase, "Item/Price", "-10");
-		B.ListButton(list, purchase, "OK", 13);
-		B.ListButton(list, purchase, "Cancel", 14);
-		B.ListButton(list, B.Off(B.Child(window, "Lack")), "OK", 15);
-		GameObject limit = B.Off(B.Child(window, "Limit"));
-		B.Label(limit, "Item/Price", "-10");
-		B.ListButton(list, limit, "OK", 16);
+		MaxHeartWindows(list, window);
 		B.Off(B.Child(panel, "Popup/Loading"));
 
 	}
