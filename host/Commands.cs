@@ -150,7 +150,7 @@ static class Commands
 		if (v is Vector2) return Vec((Vector2)v);
 		if (v is Color) { Color c = (Color)v; return string.Format(Inv, "({0:0.##},{1:0.##},{2:0.##},{3:0.##})", c.r, c.g, c.b, c.a); }
 		UnityEngine.Object uo = v as UnityEngine.Object;
-		if (!ReferenceEquals(uo, null)) return uo ? "<" + (uo is Component ? ((Component)uo).gameObject.name : uo.name) + ">" : null;
+		if (!ReferenceEquals(uo, null)) return uo ? "<" + uo.name + ">" : null;
 		return null;
 	}
 

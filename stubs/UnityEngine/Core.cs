@@ -19,8 +19,19 @@ namespace UnityEngine
 
 		public string name
 		{
-			get { return _name; }
-			set { string old = _name; _name = value ?? ""; if (this is GameObject) Engine.Rename((GameObject)this, old); }
+			get
+			{
+				Component c = this as Component;
+				return c != null && c._gameObject != null ? c._gameObject.name : _name;
+			}
+			set
+			{
+				Component c = this as Component;
+				if (c != null && c._gameObject != null) { c._gameObject.name = value; return; }
+				string old = _name;
+				_name = value ?? "";
+				if (this is GameObject) Engine.Rename((GameObject)this, old);
+			}
 		}
 
 		public static implicit operator bool(Object o)
@@ -289,12 +300,6 @@ namespace UnityEngine
 		{
 			get { return _gameObject.tag; }
 			set { _gameObject.tag = value; }
-		}
-
-		public new string name
-		{
-			get { return _gameObject.name; }
-			set { _gameObject.name = value; }
 		}
 
 		public T GetComponent<T>()
