@@ -112,6 +112,7 @@ static class Commands
 		{
 			if (c is Transform) continue;
 			Console.WriteLine("  " + c.GetType().Name + Members(c));
+			if (c is Renderer) Console.WriteLine("    Material" + Members(((Renderer)c).material));
 		}
 	}
 
