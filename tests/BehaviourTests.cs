@@ -1,7 +1,7 @@
 // Tests of the scene behaviours (job 32) that no other test drives, one host run per scene: the
 // opening's sky strips, button bounce, heart timer and store notice; the game's camera fade,
 // render queue, backdrop grid, tilt parallax, scrolling wall, ghost fade, coin and goal sprites,
-// the coin's puff and the moving block turned by its springs; the map editor's tilt parallax.
+// the coin's puff and the moving block turned by its springs, whose sprites cycle; the map editor's tilt parallax.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -71,7 +71,7 @@ public class BehaviourTests
 	{
 		const string Back = "Background/";
 		const string Ghost = "UI Root/Panel/Ghost";
-		const string Sample = "show Stage1/BlockMV;show Stage1/Goals/Goal;show Stage1/Coin/Coin3";
+		const string Sample = "show Stage1/BlockMV;show Stage1/Goals/Goal;show Stage1/Coin/Coin3;show Stage1/BlockSPR";
 		string o = Play.Clean(Stage1 + ";show Game Camera;show Background;" + CloseTutorial + ";tilt 1;wait 1;tilt 0;show Game Camera;show Background;show " + Back + "Back;show "
 			+ Back + "Back/BlockN(26,15);show " + Back + "Back/BlockN(27,00);show " + Back + "Layer1;show " + Back + "Layer7;show " + Back + "Wall/Wall1;show " + Back + "Wall/Wall3"
 			+ ";axis Horizontal -1;wait 0.7;axis Horizontal 0;wait 1.5;show " + Ghost + ";" + Sample + ";wait 0.5;" + Sample + ";wait 0.5;" + Sample + ";wait 0.5;" + Sample
@@ -102,8 +102,8 @@ public class BehaviourTests
 		Assert.Contains("IsFade=True", ghost);
 		Assert.InRange(Num(ghost, "color", 3), 0.01f, 0.99f);
 		Assert.Contains("show " + Ghost + ": none", o.Substring(o.LastIndexOf("show Game Camera")));
-		// csMoveBlock turned by the springs: it stays between them and runs both ways; goal and coin sprites cycle.
-		List<string> dirs = new List<string>(), goal = new List<string>(), coin = new List<string>();
+		// csMoveBlock turned by the springs: it stays between them and runs both ways; goal, coin and spring sprites cycle.
+		List<string> dirs = new List<string>(), goal = new List<string>(), coin = new List<string>(), spring = new List<string>();
 		for (int i = 0; i < Count(o, "Stage1/BlockMV"); i++)
 		{
 			string mv = Nth(o, "Stage1/BlockMV", i);
@@ -111,11 +111,14 @@ public class BehaviourTests
 			dirs.Add(Field(mv, "dir"));
 			goal.Add(Field(Nth(o, "Stage1/Goals/Goal", i), "sprite"));
 			coin.Add(Field(Nth(o, "Stage1/Coin/Coin3", i), "sprite"));
+			spring.Add(Field(Nth(o, "Stage1/BlockSPR", i), "sprite"));
 		}
 		Assert.Equal(new[] { "-1", "1" }, dirs.Distinct().OrderBy(d => d).ToArray());
 		Assert.Equal(new[] { "<goal_0>", "<goal_1>" }, goal.Distinct().OrderBy(g => g).ToArray());
 		Assert.True(coin.Distinct().Count() >= 3);
 		Assert.All(coin, c => Assert.StartsWith("<coin_", c));
+		Assert.True(spring.Distinct().Count() >= 2);
+		Assert.All(spring, c => Assert.StartsWith("<block_sp_", c));
 		// FadeObjectController and DestroyObject: the coin taken rises and fades, its puff lasts 0.5 s, both go.
 		string coin1 = Play.Show(o, "Stage1/Coin/Coin1");
 		Assert.Contains("isFade=True", coin1);
