@@ -80,7 +80,7 @@ static partial class Scenes
 		levelCtl._stage = stages;
 		levelCtl._stagePrefab = new GameObject[CSData.lastStage];
 		for (int i = 0; i < levelCtl._stagePrefab.Length; i++) levelCtl._stagePrefab[i] = stagePrefab;
-		levelCtl._playerPrefab = new[] { PlayerVariantPrefab(), PlayerPrefab("Player") };
+		levelCtl._playerPrefab = new[] { null, PlayerPrefab("Player") };
 		B.Animate(levelCtl.gameObject, B.Anim("stageIn", 0.5f, 0.5f, "addPlayer")).playAutomatically = true;
 
 		GameObject success = B.Off(B.Child(B.Path("SuccessCamera"), "Success"));

@@ -1,6 +1,5 @@
 // 04_game: the placeholder stage (one small layout used for every stage, with one of each block
 // kind the player scripts react to) and the player prefab (reused by the map editor's setup).
-using System;
 using UnityEngine;
 
 static partial class Scenes
@@ -37,9 +36,9 @@ static partial class Scenes
 	/// <summary>
 	/// The hero: PlayerMovement, PlayerJump, GhostController, a body of mass 0.25 (a normal bounce
 	/// of force 100 rises about 2.3 units against gravity 14, clearing one block), a circle collider,
-	/// the Sprite and Shadow children and the probe points. extra adds the components of a variant.
+	/// the Sprite and Shadow children and the probe points.
 	/// </summary>
-	public static GameObject PlayerPrefab(string name, Action<GameObject> extra = null)
+	public static GameObject PlayerPrefab(string name)
 	{
 		LayerMask ground = 1 << GroundLayer;
 		GameObject ghost = Engine.Prefab("Ghost", go =>
@@ -85,60 +84,6 @@ static partial class Scenes
 			ghostCtl.ghost_spr = B.Art("hero_ghost");
 			ghostCtl._sr = sr;
 			ghostCtl.ghost = ghost;
-
-			if (extra != null) extra(go);
-		});
-	}
-
-	/// <summary>
-	/// The older hero of the first commit: Movement2D with Jump2D and JumpPlat2D, and the ray-cast
-	/// test Player. LevelController keeps it as its first player prefab; it spawns the second.
-	/// </summary>
-	static GameObject PlayerVariantPrefab()
-	{
-		LayerMask ground = 1 << GroundLayer;
-		return Engine.Prefab("PlayerOld", go =>
-		{
-			go.tag = "Player";
-			go.layer = PlayerLayer;
-			go.AddComponent<Rigidbody2D>().mass = 0.25f;
-			go.AddComponent<CircleCollider2D>().radius = 0.4f;
-			go.AddComponent<SpriteRenderer>().sprite = B.Art("hero_0");
-			B.Child(go, "Sprite").AddComponent<SpriteRenderer>().sprite = B.Art("hero_0");
-			Animator animator = go.AddComponent<Animator>();
-			animator.enabled = false;
-			Transform groundcheck = B.At(B.Child(go, "groundcheck"), 0f, -0.45f).transform;
-			Transform groundcheckL = B.At(B.Child(go, "lGroundcheck"), -0.3f, -0.45f).transform;
-			Transform groundcheckR = B.At(B.Child(go, "rGroundcheck"), 0.3f, -0.45f).transform;
-			Transform rightcheck = B.At(B.Child(go, "rightcheck"), 0.45f, 0f).transform;
-
-			Movement2D move = go.AddComponent<Movement2D>();
-			move.dirRight = true;
-			move.facingRight = true;
-			move.ground = ground;
-			move.groundcheck = groundcheck;
-			move.lGroundcheck = groundcheckL;
-			move.rGroundcheck = groundcheckR;
-			move.rightcheck = rightcheck;
-			move.leftcheck = B.At(B.Child(go, "leftcheck"), -0.45f, 0f).transform;
-			move.upcheck = B.At(B.Child(go, "upcheck"), 0f, 0.45f).transform;
-
-			Jump2D jump = go.AddComponent<Jump2D>();
-			jump.ground = ground;
-			jump.groundcheck = groundcheck;
-			jump.groundcheckL = groundcheckL;
-			jump.groundcheckR = groundcheckR;
-			jump.rightCheck = rightcheck;
-
-			JumpPlat2D plat = go.AddComponent<JumpPlat2D>();
-			plat.ground = ground;
-			plat.groundcheckL = groundcheckL;
-			plat.groundcheckR = groundcheckR;
-
-			Player test = go.AddComponent<Player>();
-			test.playerLayerName = "";
-			test.collidingTagList = new System.Collections.Generic.List<string> { "BlockN" };
-			test.collidingLayerList = new System.Collections.Generic.List<string> { "Ground" };
 		});
 	}
 
