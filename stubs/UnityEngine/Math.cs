@@ -1,5 +1,5 @@
 // Stand-in for the engine's value types and math helpers (Vector2, Vector3, Quaternion, Color,
-// Color32, Rect, Bounds, Mathf, Random), with the engine's conventions.
+// Color32, Bounds, Mathf, Random), with the engine's conventions.
 using System;
 using System.Globalization;
 
@@ -37,8 +37,6 @@ namespace UnityEngine
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
 		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
@@ -66,13 +64,6 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public Vector3(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-			z = 0f;
-		}
-
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
@@ -97,24 +88,10 @@ namespace UnityEngine
 		}
 
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return LerpUnclamped(a, b, t);
-		}
-
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-		{
-			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
@@ -167,12 +144,6 @@ namespace UnityEngine
 				(xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
 		}
 
-		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
-		public override bool Equals(object o) { return o is Quaternion && this == (Quaternion)o; }
-		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode() ^ w.GetHashCode(); }
-
 		public static float Dot(Quaternion a, Quaternion b)
 		{
 			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
@@ -201,23 +172,6 @@ namespace UnityEngine
 			float r = angle * Mathf.Deg2Rad * 0.5f;
 			Vector3 a = axis.normalized * (float)Math.Sin(r);
 			return new Quaternion(a.x, a.y, a.z, (float)Math.Cos(r));
-		}
-
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float d = Dot(a, b);
-			if (d < 0f) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); d = -d; }
-			if (d > 0.9995f) return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-			double th = Math.Acos(d), s = Math.Sin(th);
-			float wa = (float)(Math.Sin((1 - t) * th) / s), wb = (float)(Math.Sin(t * th) / s);
-			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-		}
-
-		static Quaternion Normalize(Quaternion q)
-		{
-			float n = (float)Math.Sqrt(Dot(q, q));
-			return n > 0f ? new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n) : identity;
 		}
 
 		public Vector3 eulerAngles
@@ -262,30 +216,14 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b) : this(r, g, b, 1f)
-		{
-		}
-
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-
-		public static Color Lerp(Color a, Color b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
 
 		public static implicit operator Color(Color32 c)
 		{
 			return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 		}
-
-		public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
-		public static bool operator !=(Color x, Color y) { return !(x == y); }
-		public override bool Equals(object o) { return o is Color && this == (Color)o; }
-		public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode() ^ a.GetHashCode(); }
 
 		public override string ToString()
 		{
@@ -307,32 +245,6 @@ namespace UnityEngine
 			this.b = b;
 			this.a = a;
 		}
-
-		public static implicit operator Color32(Color c)
-		{
-			return new Color32(To(c.r), To(c.g), To(c.b), To(c.a));
-		}
-
-		static byte To(float v)
-		{
-			return (byte)Math.Round(Mathf.Clamp01(v) * 255f);
-		}
-	}
-
-	public struct Rect
-	{
-		public float x;
-		public float y;
-		public float width;
-		public float height;
-
-		public Rect(float x, float y, float width, float height)
-		{
-			this.x = x;
-			this.y = y;
-			this.width = width;
-			this.height = height;
-		}
 	}
 
 	public struct Bounds
@@ -345,10 +257,6 @@ namespace UnityEngine
 			this.center = center;
 			extents = size * 0.5f;
 		}
-
-		public Vector3 size { get { return extents * 2f; } }
-		public Vector3 min { get { return center - extents; } }
-		public Vector3 max { get { return center + extents; } }
 	}
 
 	public static class Mathf
@@ -365,29 +273,11 @@ namespace UnityEngine
 			return m;
 		}
 
-		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static float Max(float a, float b) { return a > b ? a : b; }
-		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int v) { return Math.Abs(v); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Cos(float f) { return (float)Math.Cos(f); }
-		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-
-		public static float Clamp(float value, float min, float max)
-		{
-			return value < min ? min : value > max ? max : value;
-		}
-
-		public static int Clamp(int value, int min, int max)
-		{
-			return value < min ? min : value > max ? max : value;
-		}
 
 		public static float Clamp01(float value)
 		{
-			return Clamp(value, 0f, 1f);
+			return value < 0f ? 0f : value > 1f ? 1f : value;
 		}
 
 		public static float Lerp(float a, float b, float t)
@@ -397,8 +287,6 @@ namespace UnityEngine
 
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static bool Approximately(float a, float b) { return Math.Abs(a - b) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1.1754944E-38f * 8f); }
 	}
 
 	public static class Random
@@ -410,12 +298,5 @@ namespace UnityEngine
 		{
 			return max <= min ? min : rng.Next(min, max);
 		}
-
-		public static float Range(float min, float max)
-		{
-			return min + (float)rng.NextDouble() * (max - min);
-		}
-
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 }
