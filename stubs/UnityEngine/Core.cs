@@ -122,10 +122,6 @@ namespace UnityEngine
 		string _tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			order = Engine.NextOrder();
@@ -199,13 +195,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-			return null;
-		}
-
 		public Component GetComponent(string type)
 		{
 			foreach (Component c in components)
@@ -229,11 +218,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value)
 		{
 			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
 		}
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -307,24 +291,9 @@ namespace UnityEngine
 			return _gameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return _gameObject.GetComponent(type);
-		}
-
 		public Component GetComponent(string type)
 		{
 			return _gameObject.GetComponent(type);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return _gameObject.GetComponents<T>();
-		}
-
-		public bool CompareTag(string t)
-		{
-			return _gameObject.CompareTag(t);
 		}
 
 		public void SendMessage(string methodName)
@@ -337,15 +306,6 @@ namespace UnityEngine
 			_gameObject.SendMessage(methodName, value);
 		}
 
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			_gameObject.SendMessage(methodName, value, options);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			_gameObject.BroadcastMessage(methodName, options);
-		}
 	}
 
 	public class Behaviour : Component
@@ -362,11 +322,6 @@ namespace UnityEngine
 				_enabled = value;
 				if (awoken && !destroyed && gameObject.live && gameObject.activeInHierarchy) Engine.EnabledChanged(this, value);
 			}
-		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return _enabled && gameObject.activeInHierarchy; }
 		}
 
 		internal virtual void EngineUpdate(float dt)
@@ -404,20 +359,11 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, e);
 		}
 
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this);
-		}
-
 		public void Invoke(string methodName, float time)
 		{
 			Engine.Invoke(this, methodName, time);
 		}
 
-		public static void print(object message)
-		{
-			Debug.Log(message);
-		}
 	}
 
 	public class Transform : Component, IEnumerable
@@ -555,18 +501,6 @@ namespace UnityEngine
 		{
 			get { return parentInternal == null ? _localRotation : parentInternal.rotation * _localRotation; }
 			set { _localRotation = parentInternal == null ? value : Quaternion.Inverse(parentInternal.rotation) * value; }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 localEulerAngles
-		{
-			get { return _localRotation.eulerAngles; }
-			set { _localRotation = Quaternion.Euler(value); }
 		}
 
 		public void Translate(Vector3 translation)
