@@ -32,14 +32,6 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
-	}
-
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
 	public class AsyncOperation : YieldInstruction, IWaitable
 	{
 		internal float _progress;
@@ -48,8 +40,6 @@ namespace UnityEngine
 		public bool isDone { get { return _isDone; } }
 
 		public float progress { get { return _progress; } }
-
-		public bool allowSceneActivation = true;
 
 		public bool keepWaiting { get { return !_isDone; } }
 	}
