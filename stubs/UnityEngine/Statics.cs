@@ -41,19 +41,13 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Tab = 9,
-		Return = 13,
 		Escape = 27,
 		Space = 32,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow
+		R = 114
 	}
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public int tapCount;
 	}
@@ -154,21 +148,16 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
 		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11,
-		LinuxPlayer = 13,
-		LinuxEditor = 16
+		LinuxPlayer = 13
 	}
 
 	public enum NetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
-		ReachableViaLocalAreaNetwork
+		ReachableViaLocalAreaNetwork = 2
 	}
 
 	public enum LogType
@@ -331,10 +320,7 @@ namespace UnityEngine
 
 		public static void Save() { Flush(); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); dirty = true; }
 
-		public static void SetInt(string key, int value) { Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, "s:" + value); }
 
 		public static int GetInt(string key, int defaultValue)
@@ -344,22 +330,11 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out v) && v.StartsWith("i:") && int.TryParse(v.Substring(2), NumberStyles.Integer, CultureInfo.InvariantCulture, out r) ? r : defaultValue;
 		}
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			string v;
-			float r;
-			return Values.TryGetValue(key, out v) && v.StartsWith("f:") && float.TryParse(v.Substring(2), NumberStyles.Float, CultureInfo.InvariantCulture, out r) ? r : defaultValue;
-		}
-
 		public static string GetString(string key, string defaultValue)
 		{
 			string v;
 			return Values.TryGetValue(key, out v) && v.StartsWith("s:") ? v.Substring(2) : defaultValue;
 		}
-
-		public static string GetString(string key) { return GetString(key, ""); }
 
 		/// <summary>Stand-in only: every key and its stored form, for the host's prefs listing.</summary>
 		public static Dictionary<string, string> StandInAll()
@@ -371,14 +346,10 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int width = 1280;
-		public static int height = 720;
-		public static bool fullScreen;
 
 		public static void SetResolution(int w, int h, bool full)
 		{
 			width = w;
-			height = h;
-			fullScreen = full;
 		}
 	}
 
@@ -427,27 +398,16 @@ namespace UnityEngine
 		{
 			return layer >= 0 && layer < 32 ? names[layer] ?? "" : "";
 		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int m = 0;
-			foreach (string n in layerNames)
-			{
-				int l = NameToLayer(n);
-				if (l >= 0) m |= 1 << l;
-			}
-			return m;
-		}
 	}
 
 	public enum TextAnchor
 	{
-		UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
+		UpperCenter = 1, LowerCenter = 7
 	}
 
 	public enum TextureFormat
 	{
-		Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5
+		ARGB32 = 5
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
