@@ -12,26 +12,11 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public int renderQueue = 2000;
-
-		public Material()
-		{
-		}
-
-		public Material(Material source)
-		{
-			name = source.name;
-			color = source.color;
-			renderQueue = source.renderQueue;
-		}
 	}
 
 	public class Renderer : Component
 	{
 		Material _material;
-		public Material[] sharedMaterials;
-		public bool enabled = true;
-		/// <summary>Stand-in only: the half size of what is drawn, in world units at scale 1.</summary>
-		public Vector3 standInExtents = new Vector3(0.5f, 0.5f, 0f);
 
 		public Material material
 		{
@@ -50,7 +35,7 @@ namespace UnityEngine
 
 		public Bounds bounds
 		{
-			get { return new Bounds(transform.position, Vector3.Scale(standInExtents * 2f, transform.lossyScale)); }
+			get { return new Bounds(transform.position, Vector3.Scale(new Vector3(1f, 1f, 0f), transform.lossyScale)); }
 		}
 	}
 
@@ -72,7 +57,6 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture;
 	}
 
 	public class Texture2D : Texture
@@ -157,24 +141,15 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 	}
 
-	public enum WrapMode
-	{
-		Default = 0,
-		Once = 1,
-		Loop = 2
-	}
-
 	public sealed class AnimationEvent
 	{
 		public float time;
 		public string functionName;
-		public string stringParameter;
 	}
 
 	public sealed class AnimationClip : Object
 	{
 		public float length = 1f;
-		public WrapMode wrapMode = WrapMode.Once;
 		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
 
 		public void AddEvent(AnimationEvent evt)
@@ -198,8 +173,6 @@ namespace UnityEngine
 			clips[newName] = c;
 			if (clip == null) clip = c;
 		}
-
-		public bool isPlaying { get { return playing != null; } }
 
 		public bool Play()
 		{
@@ -238,15 +211,7 @@ namespace UnityEngine
 			float from = at;
 			at += dt;
 			Fire(from, Math.Min(at, playing.length));
-			if (at >= playing.length && playing != null)
-			{
-				if (playing.wrapMode == WrapMode.Loop)
-				{
-					at -= playing.length;
-					Fire(-1f, at);
-				}
-				else playing = null;
-			}
+			if (at >= playing.length && playing != null) playing = null;
 		}
 
 		void Fire(float from, float to)
@@ -256,8 +221,7 @@ namespace UnityEngine
 			{
 				if (e.time <= from || e.time > to) continue;
 				if (e.time == 0f && from >= 0f) continue;
-				if (e.stringParameter != null) gameObject.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.RequireReceiver);
-				else gameObject.SendMessage(e.functionName, null, SendMessageOptions.RequireReceiver);
+				gameObject.SendMessage(e.functionName, null, SendMessageOptions.RequireReceiver);
 				if (playing != c) return;
 			}
 		}
