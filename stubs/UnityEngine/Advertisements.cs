@@ -1,4 +1,4 @@
-// Stand-in for the engine's Unity Ads service (UnityEngine.Advertisements): no ad is ready unless GAME_ADS or a test says which result the rewarded video gives.
+// Stand-in for the engine's Unity Ads service (UnityEngine.Advertisements): no ad is ready unless GAME_ADS says which result the rewarded video gives.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -19,11 +19,8 @@ namespace UnityEngine.Advertisements
 	{
 		const string RewardedZone = "rewardedVideoZone";
 
-		/// <summary>
-		/// Stand-in only: the result the rewarded video reports when shown; null = no ad ready.
-		/// Starts from the GAME_ADS setting (finished, skipped or failed).
-		/// </summary>
-		public static ShowResult? StandInResult = FromSetting();
+		// The result the rewarded video reports when shown, from GAME_ADS (finished, skipped or failed); null = no ad ready.
+		static readonly ShowResult? setting = FromSetting();
 
 		static bool showing;
 		static ShowOptions pendingOptions;
@@ -57,7 +54,7 @@ namespace UnityEngine.Advertisements
 
 		public static bool IsReady(string zoneId = null)
 		{
-			return StandInResult.HasValue && zoneId == RewardedZone && Time.realtimeSinceStartup >= readyAt;
+			return setting.HasValue && zoneId == RewardedZone && Time.realtimeSinceStartup >= readyAt;
 		}
 
 		// The ad "plays" until the next frame, then its result goes to the callback.
@@ -68,7 +65,7 @@ namespace UnityEngine.Advertisements
 				Debug.Log("[UnityAds] Show " + zoneId + ": an ad is already showing");
 				return;
 			}
-			ShowResult result = IsReady(zoneId) ? StandInResult.Value : ShowResult.Failed;
+			ShowResult result = IsReady(zoneId) ? setting.Value : ShowResult.Failed;
 			Debug.Log("[UnityAds] Show " + (zoneId ?? "default") + ": " + (IsReady(zoneId) ? result.ToString() : "not ready, Failed"));
 			showing = true;
 			readyAt = Time.realtimeSinceStartup + LoadSeconds;

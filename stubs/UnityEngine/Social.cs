@@ -1,4 +1,4 @@
-// Stand-in for the engine's Social API and UnityEngine.SocialPlatforms: signed out until Authenticate signs in a local player; scores and achievement progress are recorded and logged.
+// Stand-in for the engine's Social API and UnityEngine.SocialPlatforms: signed out until Authenticate signs in a local player; scores are logged; achievement progress is recorded and logged.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -91,8 +91,6 @@ namespace UnityEngine
 
 		static readonly LocalPlayer player = new LocalPlayer();
 
-		/// <summary>Stand-in only: the last score reported to each leaderboard.</summary>
-		public static readonly Dictionary<string, long> StandInScores = new Dictionary<string, long>();
 		/// <summary>Stand-in only: the progress last reported for each achievement.</summary>
 		public static readonly Dictionary<string, double> StandInProgress = new Dictionary<string, double>();
 
@@ -104,10 +102,6 @@ namespace UnityEngine
 		public static void ReportScore(long score, string board, Action<bool> callback)
 		{
 			bool ok = player.authenticated;
-			if (ok)
-			{
-				StandInScores[board] = score;
-			}
 			Debug.Log("[Social] score " + score + " reported to " + board + (ok ? "" : ": not signed in"));
 			if (callback != null)
 			{

@@ -132,11 +132,6 @@ namespace UnityEngine
 			get { return !isDone; }
 		}
 
-		public float progress
-		{
-			get { return task.IsCompleted ? 1f : 0f; }
-		}
-
 		// Null when the request succeeded.
 		public string error
 		{
