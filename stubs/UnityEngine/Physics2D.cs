@@ -13,7 +13,6 @@ namespace UnityEngine
 		public Vector2 velocity;
 		public float gravityScale = 1f;
 		public float mass = 1f;
-		public bool isKinematic;
 
 		public Rigidbody2D()
 		{
@@ -31,7 +30,6 @@ namespace UnityEngine
 		internal static readonly List<Collider2D> all = new List<Collider2D>();
 		public bool enabled = true;
 		public bool isTrigger;
-		public Vector2 offset;
 
 		public Collider2D()
 		{
@@ -42,11 +40,7 @@ namespace UnityEngine
 
 		internal Vector2 Center
 		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				return (Vector2)transform.position + (Vector2)(transform.rotation * new Vector3(offset.x * s.x, offset.y * s.y, 0f));
-			}
+			get { return transform.position; }
 		}
 
 		internal Vector2 Extents
@@ -84,11 +78,6 @@ namespace UnityEngine
 			float dy = Math.Max(Math.Abs(point.y - c.y) - e.y, 0f);
 			return dx * dx + dy * dy <= radius * radius;
 		}
-
-		public Bounds bounds
-		{
-			get { return new Bounds(Center, new Vector3(Extents.x * 2f, Extents.y * 2f, 0f)); }
-		}
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -114,33 +103,21 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		public Collider2D collider;
-		public Rigidbody2D rigidbody;
-
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
 		public Vector2 point;
-		public float distance;
-
-		public static implicit operator bool(RaycastHit2D hit)
-		{
-			return hit.collider != null;
-		}
 	}
 
 	public struct Ray2D
 	{
 		public Vector2 origin;
-		public Vector2 direction;
 
 		public Ray2D(Vector2 origin, Vector2 direction)
 		{
 			this.origin = origin;
-			this.direction = direction.normalized;
 		}
 	}
 
@@ -166,7 +143,7 @@ namespace UnityEngine
 			HashSet<(Collider2D, Collider2D)> newContacts = new HashSet<(Collider2D, Collider2D)>();
 			foreach (Rigidbody2D body in Rigidbody2D.all.ToArray())
 			{
-				if (body.destroyed || !body.gameObject.live || !body.gameObject.activeInHierarchy || body.isKinematic) continue;
+				if (body.destroyed || !body.gameObject.live || !body.gameObject.activeInHierarchy) continue;
 				body.velocity += gravity * (body.gravityScale * dt);
 				List<Collider2D> own = new List<Collider2D>();
 				foreach (Collider2D c in colliders)
@@ -232,8 +209,8 @@ namespace UnityEngine
 
 		static void Collide(Collider2D a, Collider2D b)
 		{
-			Collision2D toA = new Collision2D { collider = b, rigidbody = b.Body };
-			Collision2D toB = new Collision2D { collider = a, rigidbody = a.Body };
+			Collision2D toA = new Collision2D { collider = b };
+			Collision2D toB = new Collision2D { collider = a };
 			a.gameObject.SendMessage("OnCollisionEnter2D", toA, SendMessageOptions.DontRequireReceiver);
 			if (b.Active) b.gameObject.SendMessage("OnCollisionEnter2D", toB, SendMessageOptions.DontRequireReceiver);
 		}
@@ -276,11 +253,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static Collider2D OverlapCircle(Vector2 point, float radius)
-		{
-			return OverlapCircle(point, radius, -1);
-		}
-
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
 		{
 			return Raycast(origin, direction, distance, -5);
@@ -301,7 +273,6 @@ namespace UnityEngine
 				{
 					bestT = t0;
 					best.collider = c;
-					best.distance = t0;
 					best.point = origin + d * t0;
 				}
 			}
