@@ -1,6 +1,5 @@
 // Stand-in for SimpleJSON's JSONArray: a JSON array, its values read by index.
 using System.Collections.Generic;
-using System.Text;
 
 namespace SimpleJSON
 {
@@ -26,20 +25,6 @@ namespace SimpleJSON
 		public override string Value
 		{
 			get { return ""; }
-		}
-
-		internal override void Write(StringBuilder sb)
-		{
-			sb.Append('[');
-			for (int i = 0; i < items.Count; i++)
-			{
-				if (i > 0)
-				{
-					sb.Append(',');
-				}
-				items[i].Write(sb);
-			}
-			sb.Append(']');
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for SimpleJSON's JSONClass: a JSON object, its values read by key.
 using System.Collections.Generic;
-using System.Text;
 
 namespace SimpleJSON
 {
@@ -29,11 +28,6 @@ namespace SimpleJSON
 			}
 		}
 
-		public override JSONNode this[int aIndex]
-		{
-			get { return (aIndex >= 0 && aIndex < members.Count) ? members[aIndex].Value : new JSONNode(); }
-		}
-
 		public override int Count
 		{
 			get { return members.Count; }
@@ -42,22 +36,6 @@ namespace SimpleJSON
 		public override string Value
 		{
 			get { return ""; }
-		}
-
-		internal override void Write(StringBuilder sb)
-		{
-			sb.Append('{');
-			for (int i = 0; i < members.Count; i++)
-			{
-				if (i > 0)
-				{
-					sb.Append(',');
-				}
-				Quote(sb, members[i].Key);
-				sb.Append(':');
-				members[i].Value.Write(sb);
-			}
-			sb.Append('}');
 		}
 	}
 }

@@ -1,5 +1,4 @@
 // Stand-in for SimpleJSON's JSONData: a single JSON value (string, number, true, false or null) kept as its text.
-using System.Text;
 
 namespace SimpleJSON
 {
@@ -19,16 +18,10 @@ namespace SimpleJSON
 			get { return text; }
 		}
 
-		internal override void Write(StringBuilder sb)
+		// JSON text: a string in quotes.
+		public override string ToString()
 		{
-			if (isString)
-			{
-				Quote(sb, text);
-			}
-			else
-			{
-				sb.Append(text);
-			}
+			return isString ? Quote(text) : text;
 		}
 	}
 }

@@ -59,17 +59,10 @@ namespace SimpleJSON
 			return ReferenceEquals(node, null) ? null : node.Value;
 		}
 
-		// JSON text: strings in quotes.
+		// JSON text of a missing node; a value's is its own (objects and arrays are not written: nothing asks).
 		public override string ToString()
 		{
-			StringBuilder sb = new StringBuilder();
-			Write(sb);
-			return sb.ToString();
-		}
-
-		internal virtual void Write(StringBuilder sb)
-		{
-			sb.Append("null");
+			return "null";
 		}
 
 		// Text that is not JSON gives null, as text that is not an object or array does in SimpleJSON.
@@ -118,8 +111,9 @@ namespace SimpleJSON
 			}
 		}
 
-		internal static void Quote(StringBuilder sb, string s)
+		internal static string Quote(string s)
 		{
+			StringBuilder sb = new StringBuilder();
 			sb.Append('"');
 			foreach (char ch in s ?? "")
 			{
@@ -145,6 +139,7 @@ namespace SimpleJSON
 				}
 			}
 			sb.Append('"');
+			return sb.ToString();
 		}
 	}
 }
