@@ -1,7 +1,7 @@
 // Stand-in of the game's web services (map store, time, cross-promotion) for local runs. One HTTP
 // program on 127.0.0.1 answers the paths CustomMapDataController, TimeServerController and
 // csCrossShock post to, with the replies their handlers parse. Maps, likes, ratings, play counts,
-// scores, favourites and promotion clicks are kept in DIR/store.json; the promotion list
+// scores and promotion clicks are kept in DIR/store.json; the promotion list
 // (DIR/crossshock.txt), its icons (DIR/icons/) and a fixed clock (DIR/time.txt) are read from DIR.
 using System;
 using System.Collections.Generic;
@@ -148,8 +148,6 @@ namespace Servers
 					return store.AddPlay(mapId);
 				case "/bouncezombie/loadPlayCountData.php":
 					return store.LoadMap(mapId);
-				case "/bouncezombie/saveFavorateData.php":
-					return store.ToggleFavorate(mapId, userId);
 				case "/bouncezombie/saveLikeData.php":
 					return store.SaveLike(mapId, userId);
 				case "/bouncezombie/checkLikeData.php":
@@ -176,9 +174,6 @@ namespace Servers
 					return "1|" + (entry.Length > 5 ? entry[5] : string.Empty);
 				case "/Client/RewardCheck.aspx":
 					return "1|" + (store.Reward(form["UserKey"], form["AppKey"], form["RewardClear"] == "1") ? "100" : "0");
-				case "/Client/GameFeed.aspx":
-				case "/Client/RankingFeed.aspx":
-					return "1";
 			}
 			return null;
 		}
@@ -279,7 +274,7 @@ namespace Servers
 		public string[] Block;
 	}
 
-	// One user's like, rating, best score or favourite for one map.
+	// One user's like, rating or best score for one map.
 	public class Mark
 	{
 		public string MapId;
@@ -305,7 +300,6 @@ namespace Servers
 		public List<Mark> Likes = new List<Mark>();
 		public List<Mark> Ratings = new List<Mark>();
 		public List<Mark> Scores = new List<Mark>();
-		public List<Mark> Favorates = new List<Mark>();
 		public List<Click> Clicks = new List<Click>();
 		private string file;
 
@@ -360,7 +354,7 @@ namespace Servers
 		}
 
 		// sort: date (newest first, also the order of ties), like, rating, playcount, ratingcount,
-		// creator (A to Z), favorate, keyword; a non-empty keyword keeps the maps whose name or
+		// creator (A to Z), keyword; a non-empty keyword keeps the maps whose name or
 		// creator contains it.
 		public string LoadMaps(string sort, string keyword)
 		{
@@ -385,9 +379,6 @@ namespace Servers
 					break;
 				case "creator":
 					maps = maps.OrderBy(m => m.Creator, StringComparer.OrdinalIgnoreCase);
-					break;
-				case "favorate":
-					maps = maps.OrderByDescending(m => Count(Favorates, m));
 					break;
 			}
 			return MapData(maps.Select(MapJson));
@@ -426,9 +417,6 @@ namespace Servers
 				["date"] = map.Date,
 				["likecount"] = Text(Count(Likes, map)),
 				["playcount"] = Text(map.PlayCount),
-				["rating"] = Rating(map).ToString("0.0", CultureInfo.InvariantCulture),
-				["ratingcount"] = Text(Count(Ratings, map)),
-				["favoratecount"] = Text(Count(Favorates, map)),
 				["player"] = Vector(map.Player),
 				["goal"] = Vector(map.Goal),
 				["block"] = block
@@ -515,26 +503,6 @@ namespace Servers
 			Likes.Add(new Mark { MapId = mapId, UserId = userId, Value = 1 });
 			Save();
 			return "1";
-		}
-
-		// 1 added, 2 removed, 0 unknown map.
-		public string ToggleFavorate(string mapId, string userId)
-		{
-			if (Map(mapId) == null || userId.Length == 0)
-			{
-				return "0";
-			}
-			Mark mark = Find(Favorates, mapId, userId);
-			if (mark == null)
-			{
-				Favorates.Add(new Mark { MapId = mapId, UserId = userId, Value = 1 });
-			}
-			else
-			{
-				Favorates.Remove(mark);
-			}
-			Save();
-			return mark == null ? "1" : "2";
 		}
 
 		// 0 counted, 1 unknown map. The count is raised here; the client's playcount field is not
