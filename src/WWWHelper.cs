@@ -6,25 +6,10 @@ using UnityEngine;
 /// Posts forms for the web controllers and hands every reply to all OnHttpRequest subscribers
 /// with the id the request was posted under.
 /// </summary>
-public class WWWHelper : MonoBehaviour
+public class WWWHelper : Singleton<WWWHelper>
 {
 	public delegate void HttpRequestHandler(int id, WWW www);
 	public event HttpRequestHandler OnHttpRequest;
-
-	private static WWWHelper instance;
-
-	public static WWWHelper Instance
-	{
-		get
-		{
-			if (instance == null) {
-				GameObject go = new GameObject("WWWHelper");
-				DontDestroyOnLoad(go);
-				instance = go.AddComponent<WWWHelper>();
-			}
-			return instance;
-		}
-	}
 
 	/// <summary>
 	/// The fields are copied into the form at once: every caller clears its dictionary right after.
