@@ -69,7 +69,7 @@ public class PlatformTests
 	{
 		string data = Play.NewData();
 		string output = Play.Clean("wait 15;click " + Buttons + "GameCenterLogin;wait 1.5;show " + Buttons + "GameCenterLogin;show "
-			+ Buttons + "GameCenter;prefs isFistGameCenterLogin;click " + Buttons + "GameCenter/Achievement;" + FirstPlay,
+			+ Buttons + "GameCenter;prefs isFistGameCenterLogin;click " + Buttons + "GameCenter/Achievement;click " + Buttons + "GameCenter/Leaderboard;" + FirstPlay,
 			data, "GAME_PLATFORM", "IPhonePlayer");
 		Assert.DoesNotContain("[HOST] no", output);
 		Assert.Contains("[Social] signed in as Player", output);
@@ -77,6 +77,7 @@ public class PlatformTests
 		Assert.Contains("active=True", Play.Show(output, Buttons + "GameCenter"));
 		Assert.Equal("100", Play.Value(output, "prefs isFistGameCenterLogin"));
 		Assert.Contains("[Social] achievements shown", output);
+		Assert.Contains("[iOS] Game Center leaderboard shown", output);
 		Assert.Contains("[Social] achievement YOUR_ACHIEVEMENT_ID_01 progress 100", output);
 		Assert.DoesNotContain("[GooglePlay]", output);
 
