@@ -188,7 +188,8 @@ public class OpeningTests
 			+ "click " + Window + "/LackCoin/OK;click " + Plus + "/ItemGroup/Item01;wait 0.5;state;prefs coin;prefs PlayCount");
 		Assert.Contains(Plus + "/Play: active=True self=True tag=Untagged layer=0 position=(-2,-0.46,0)", o);
 		Assert.Contains("position=(-1.165,-0.46,0)", Play.Show(o, Plus + "/ItemGroup/Item01"));
-		Assert.Contains("position=(0.925,-0.223,0)", o);
+		// The press bounce, still running, gives its scale up to the menu tween.
+		Assert.Contains("position=(0.925,-0.223,0) local=(0.925,-0.223,0) scale=(0.58,0.58,0.58)", o);
 		Assert.Contains("position=(0,-0.46,0)", Play.Show(o, Plus + "/Play"));
 		Assert.Contains("position=(0.575,-0.463,0)", Play.Show(o, Plus + "/Plus"));
 		Assert.Contains("show " + Plus + "/ItemGroup: active=False", o);

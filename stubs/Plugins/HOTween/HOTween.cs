@@ -10,7 +10,7 @@ namespace Holoville.HOTween
 		static readonly List<Tweener> tweens = new List<Tweener>();
 		static readonly List<Sequence> sequences = new List<Sequence>();
 		static GameObject runner;
-		// When on, a tween that starts takes its properties over from older tweens of the same target.
+		// When on, a tween that starts takes its properties over from the running tweens of the same target.
 		static bool overwrite;
 
 		public static void Init(bool permanentInstance, bool renameInstanceToCountTweens, bool allowOverwriteManager)
@@ -49,7 +49,7 @@ namespace Holoville.HOTween
 			{
 				foreach (Tweener t in tweens)
 				{
-					if (t != newer && !t.complete && t.Animates(newer.target, name))
+					if (t != newer && t.started && !t.complete && t.Animates(newer.target, name))
 					{
 						t.Drop(name);
 					}

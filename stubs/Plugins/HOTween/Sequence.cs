@@ -67,7 +67,7 @@ namespace Holoville.HOTween
 		{
 			foreach (Item item in items)
 			{
-				if (item.tween != newer && !item.tween.complete && item.tween.Animates(newer.target, propName))
+				if (item.tween != newer && item.tween.started && !item.tween.complete && item.tween.Animates(newer.target, propName))
 				{
 					item.tween.Drop(propName);
 				}

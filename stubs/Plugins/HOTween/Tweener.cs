@@ -24,7 +24,7 @@ namespace Holoville.HOTween
 		readonly TweenParms parms;
 		readonly List<PropTween> props = new List<PropTween>();
 		float elapsed;
-		bool started;
+		internal bool started;
 		internal bool complete;
 
 		internal Tweener(object target, float duration, TweenParms parms)
