@@ -144,7 +144,7 @@ public class OpeningTests
 			+ heart1 + "show " + StoreWindow + "/Purchase/Item/Name;show " + StoreWindow + "/Purchase/Item/Image/heart_1;click " + StoreWindow + "/Purchase/OK;"
 			+ heart1 + "click " + StoreWindow + "/Purchase/OK;prefs heart;prefs coin;show " + Top + "/coinBack/coin;"
 			+ heart1 + "show " + StoreWindow + "/Lack;show " + StoreWindow + "/Lack/Item/Price;click " + StoreWindow + "/Lack/OK;show " + StoreWindow + "/Lack/Item/Image/heart_1;"
-			+ "click " + Store + "/Tabs/Gold;show " + Store + "/Attention;click " + Store + "/Content 1/Item01/Button;click " + StoreWindow + "/Purchase/OK;prefs gold;"
+			+ "click " + Store + "/Tabs/Gold;show " + Store + "/Attention;show " + Store + "/Tabs/Heart;show " + Store + "/Content 2;click " + Store + "/Content 1/Item01/Button;click " + StoreWindow + "/Purchase/OK;prefs gold;"
 			+ "click " + Store + "/Close;show UI Root/Store/Camera;show UI Root/Opening/Camera");
 		Assert.Contains("show UI Root/Store/Camera: active=True", o);
 		Assert.Contains("show UI Root/Opening/Camera: active=False", o);
@@ -157,6 +157,9 @@ public class OpeningTests
 		Assert.Equal("100", Text(o, StoreWindow + "/Lack/Item/Price"));
 		Assert.False(Active(o, StoreWindow + "/Lack/Item/Image/heart_1"));
 		Assert.True(Active(o, Store + "/Attention"));
+		// The Gold tab turns the Heart tab and its rows off.
+		Assert.Contains("UIToggle value=False", Play.Show(o, Store + "/Tabs/Heart"));
+		Assert.False(Active(o, Store + "/Content 2"));
 		// The gold purchase goes to the billing stand-in, which answers unpaid; the first
 		// commit's crediting stays.
 		Assert.Contains("[Billing] callBilling", o);
@@ -172,6 +175,8 @@ public class OpeningTests
 		string o = Play.Clean(Start + BuyGold120 + "click " + Top + "/heartBack/plus;click " + Store + "/Content 2/Item04/Button;"
 			+ "show " + StoreWindow + "/Purchase/Item/Name;click " + StoreWindow + "/Purchase/OK;prefs gold;prefs coin;prefs heart;prefs ownItems", data);
 		Assert.Equal("1Day Free", Text(o, StoreWindow + "/Purchase/Item/Name"));
+		// Opened for gold the store shows the gold rows, for hearts the heart rows.
+		Assert.DoesNotContain("[HOST] not active", o);
 		// 120 gold and 200 coin less 3,000 coin: the spend merges both units.
 		Assert.Equal("117", Play.Value(o, "prefs gold"));
 		Assert.Equal("200", Play.Value(o, "prefs coin"));

@@ -201,7 +201,11 @@ static partial class Scenes
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject tab = B.Button(storePanel, "Tabs/" + tabNames[i], null, null);
-			B.Add<UIToggle>(tab).value = i == 0;
+			// The Heart tab shows the heart rows (Content 2), the Gold tab the gold rows (Content 1).
+			B.Add<UIToggledObjects>(tab).activate.Add(B.Child(storePanel, i == 0 ? "Content 2" : "Content 1"));
+			UIToggle toggle = B.Add<UIToggle>(tab);
+			toggle.group = 1;
+			toggle.value = i == 0;
 			NguiExToggleListObject t = B.Add<NguiExToggleListObject>(tab);
 			// The Gold tab sends 0, which shows the notice about gold purchases.
 			t._id = 1 - i;
