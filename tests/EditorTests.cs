@@ -252,7 +252,7 @@ public class EditorTests : IDisposable
 	{
 		Start();
 		string output = Run(ToStore + ";click " + Sort + "Create;show " + Popup + "LoadMap" + ";" + Paint("BlockN", 0, 0, 1, 0, 2, 0)
-			+ ";" + Away + ";click " + Grid + "BlockLJ;show Stage/Collider;click " + Grid + "BlockLJ/BlockLJSub/BlockRJ;show " + Grid + "BlockLJ/Image;show Stage/Collider;" + Cell(3, 0)
+			+ ";" + Away + ";click " + Grid + "BlockLJ;show Stage/Collider;" + Cell(7, 0) + ";show Stage/Block0700/BlockN;" + Away + ";click " + Grid + "BlockLJ/BlockLJSub/BlockRJ;show " + Grid + "BlockLJ/Image;show Stage/Collider;" + Cell(3, 0)
 			+ ";" + Away + ";click " + Grid + "BlockT;click " + Grid + "BlockT/BlockTSub/BlockDT;" + Cell(4, 0)
 			+ ";" + Paint("BlockSPB", 5, 0) + ";" + Paint("BloodA", 6, 2) + ";" + Paint("Coin", 2, 2) + ";show " + Menu + "TestPlay"
 			+ ";" + Paint("Player", 0, 1) + ";" + Paint("Goal", 5, 3) + ";click " + Menu + "Eraser;show " + Menu + "Eraser/Slot;" + Cell(1, 0) + ";" + Away
@@ -262,6 +262,8 @@ public class EditorTests : IDisposable
 			+ ";show Stage/Block0602/BloodA;show Stage/Block0202/Coin;show Stage/PlayerSprite;show Stage/Goal;show " + Menu + "TestPlay;show UI Root/MapEditorPanel/SideMenu/CoinCount/Count");
 		Assert.Contains("show UI Root/Popup/LoadMap: active=False", output);
 		Assert.Contains("show Stage/Collider: active=True", output);
+		// The open sub-palette's cover, in front of the cells, takes the pointer: nothing is painted.
+		Assert.False(Active(output, "Stage/Block0700/BlockN"));
 		Assert.Contains("scale=(-1,1,1)", Play.Show(output, Grid + "BlockLJ/Image"));
 		Assert.Contains("spriteName=\"button_crt_test_off\"", output);
 		Assert.Contains("alpha=1 ", Play.Show(output, Menu + "Eraser/Slot"));

@@ -26,8 +26,9 @@ static partial class Scenes
 		MapEditorStageController stageController = B.Add<MapEditorStageController>(stage);
 		B.Add<CustomMapDataController>(stage);
 		B.Off(B.Child(stage, "Grid_50"));
-		// The overlay that covers the grid while a sub-palette is open.
-		GameObject overlay = B.Off(B.At(B.Child(stage, "Collider"), -0.125f, 1.125f));
+		// The overlay that covers the grid while a sub-palette is open, in front of the cells.
+		GameObject overlay = B.Off(B.Child(stage, "Collider"));
+		overlay.transform.localPosition = new Vector3(-0.125f, 1.125f, -1f);
 		BoxCollider cover = B.Add<BoxCollider>(overlay);
 		cover.size = new Vector3(18f, 12f, 1f);
 		// The kill zone below the grid: a hero that falls off the map dies.
