@@ -197,6 +197,11 @@ public class GameTests
 		Assert.Contains("show Stage1/BlockF: none", at[10]);
 		Assert.True(Y(at[10], "Player(Clone)") < -2f);
 		Assert.NotEqual(Field(at[10], "Stage1/BlockMV", "position"), Field(at[10].Substring(0, at[10].LastIndexOf("show Stage1/BlockMV")), "Stage1/BlockMV", "position"));
+
+		// On stage 58 the gourd's flight ends in BlockRJ, whose child Collider the hero's entry turns off.
+		o = Play.Clean("wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click UI Root/Map/UIPanel/Page05/List_Stage10;wait 1.8;"
+			+ "axis Horizontal 1;wait 3.3;axis Horizontal 0;wait 3.2;show Stage58/BlockRJ/Collider", Play.Saved("PlayStage", 58, "LastPlayPage", 5));
+		Assert.Contains("enabled=False", Play.Show(o, "Stage58/BlockRJ/Collider"));
 	}
 
 	/// <summary>

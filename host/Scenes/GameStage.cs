@@ -211,6 +211,9 @@ static partial class Scenes
 			lj._cannon = Arts("block_lj", 4);
 			csCannonBlock rj = Block(stage, "BlockRJ", "BlockRJ", -7f, -1f, "block_rj_0").AddComponent<csCannonBlock>();
 			rj._cannon = Arts("block_rj", 4);
+			// Stage 58's right cannon has a child "Collider" that the hero's entry turns off; here a
+			// trigger, so that it changes nothing on the other stages.
+			B.Child(rj.gameObject, "Collider").AddComponent<BoxCollider2D>().isTrigger = true;
 
 			GameObject f = Block(stage, "BlockF", "BlockF", 3f, -2f, "block_f_0");
 			f.AddComponent<csFBlock>()._sprite = Arts("block_f", 3);
