@@ -229,7 +229,7 @@ public class EditorTests : IDisposable
 	}
 
 	[Fact]
-	public void RatingIsSentOncePerUserThenBackToTheStore()
+	public void RatingIsSentWithTheUserNameThenBackToTheStoreAndALaterOneReplacesIt()
 	{
 		Tower();
 		Start();
@@ -242,8 +242,9 @@ public class EditorTests : IDisposable
 		Assert.True(Active(output, "UI Root/MapStorePanel"));
 		Assert.False(Active(output, Popup + "RatingWindow"));
 		Assert.Equal("MAP_STORE", Last(output, "state CSData.currScene"));
+		// The store's Rate button edits the rating: 5 replaces 3.
 		JsonElement rating = Stored().GetProperty("ratings").EnumerateArray().Single();
-		Assert.Equal(3, rating.GetProperty("value").GetInt32());
+		Assert.Equal(5, rating.GetProperty("value").GetInt32());
 		Assert.Equal("Rater", rating.GetProperty("username").GetString());
 	}
 

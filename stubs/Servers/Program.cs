@@ -488,7 +488,7 @@ namespace Servers
 			return "3";
 		}
 
-		// 0 stored, 1 this user already rated the map, 2 unknown map or a rating outside 1..5.
+		// 0 stored (one rating per user: a later one replaces it), 2 unknown map or a rating outside 1..5.
 		public string SaveRating(string mapId, string userId, string userName, string rating)
 		{
 			int value;
@@ -496,10 +496,7 @@ namespace Servers
 			{
 				return "2";
 			}
-			if (Find(Ratings, mapId, userId) != null)
-			{
-				return "1";
-			}
+			Ratings.Remove(Find(Ratings, mapId, userId));
 			Ratings.Add(new Mark { MapId = mapId, UserId = userId, UserName = userName, Value = value });
 			Save();
 			return "0";
