@@ -52,6 +52,9 @@ public class PlatformTests
 		Assert.True(output.IndexOf("[GooglePlay] connected") < output.IndexOf("Loaded scene 02_title"));
 		Assert.Contains("active=True", Play.Show(output, Buttons + "Google"));
 		Assert.DoesNotContain("unlocked", output);
+
+		// Signed out, the first play unlocks and submits nothing.
+		Assert.DoesNotContain("[GooglePlay]", Play.Clean("wait 15;" + FirstPlay, null, "GAME_PLATFORM", "Android"));
 	}
 
 	[Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the Google Play services plug-in (GooglePlayConnection, GPConnectionState, GooglePlayManager): connect signs in a local player at once; scores and achievements are recorded and logged.
+// Stand-in for the Google Play services plug-in (GooglePlayConnection, GPConnectionState, GooglePlayManager): connect signs in a local player at once; scores and achievements are recorded and logged while connected, and ignored before.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -64,6 +64,10 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 
 	public void SubmitScoreById(string leaderboardId, int score)
 	{
+		if (GooglePlayConnection.state != GPConnectionState.STATE_CONNECTED)
+		{
+			return;
+		}
 		StandInScores[leaderboardId] = score;
 		Debug.Log("[GooglePlay] score " + score + " submitted to " + leaderboardId);
 	}
@@ -97,6 +101,10 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 
 	public void UnlockAchievementById(string achievementId)
 	{
+		if (GooglePlayConnection.state != GPConnectionState.STATE_CONNECTED)
+		{
+			return;
+		}
 		if (!StandInAchievements.Contains(achievementId))
 		{
 			StandInAchievements.Add(achievementId);
