@@ -85,13 +85,15 @@ static class Commands
 		Frames(1);
 	}
 
-	/// <summary>type PATH TEXT: the longest leading part that names an object is the path.</summary>
+	/// <summary>type PATH TEXT: the longest leading part that names an object is the path; the object must be one click reaches.</summary>
 	static void Type(string rest)
 	{
 		for (int i = rest.Length; i > 0; i = rest.LastIndexOf(' ', i - 1))
 		{
-			GameObject go = Engine.FindAny(rest.Substring(0, i).Trim('"'));
-			if (go == null) continue;
+			if (Engine.FindAny(rest.Substring(0, i).Trim('"')) == null) continue;
+			// Found as click finds its target: a hidden or unclickable field cannot be reached.
+			GameObject go = Target(rest.Substring(0, i));
+			if (go == null) return;
 			UIInput input = go.GetComponent<UIInput>();
 			if (input == null) { Console.WriteLine("[HOST] no UIInput on " + rest.Substring(0, i)); return; }
 			input.value = i < rest.Length ? rest.Substring(i + 1) : "";
