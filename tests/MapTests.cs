@@ -159,7 +159,7 @@ public class MapTests
 		int[] full = new int[24];
 		for (int i = 0; i < 24; i++) full[i] = 3;
 		string data = Play.Saved("PlayStage", 24, "LastPlayPage", 2, "StarScore", Stars(full),
-			"ObtainBonus", "10,21,30,40,50,60,70,80,90", "heart", 1, "maxHeart", 7, "PlayCount", "107");
+			"ObtainBonus", "10,21,30,40,50,60,70,80,90", "heart", 1, "maxHeart", 7, "PlayCount", "107", "isFistGoogleLogin", 100);
 		string g = "SubPanel/StarGauge/";
 		string next = ";click " + Map + "/Buttons/Next", prev = ";click " + Map + "/Buttons/Prev";
 		string[] p = Steps(data, new[] { "GAME_PLATFORM", "Android" },
@@ -195,7 +195,8 @@ public class MapTests
 		Active(p[3], "Buttons/Next", true);
 		Active(p[3], "Buttons/Prev", false);
 
-		// No ad can be shown: the hearts are refilled to the maximum; the 108th play is counted.
+		// No ad can be shown: the hearts are refilled to the maximum; the 108th play is counted
+		// (signed in to Google Play by the saved login).
 		Assert.Contains("achievement YOUR_ACHIEVEMENT5_ID unlocked", p[4]);
 		Assert.Equal("15", Play.Value(p[4], "state CSData.nextlevel"));
 		Assert.Equal("04_game", Play.Value(p[4], "state scene"));
