@@ -52,6 +52,9 @@ public class PlatformTests
 		Assert.True(output.IndexOf("[GooglePlay] connected") < output.IndexOf("Loaded scene 02_title"));
 		Assert.Contains("active=True", Play.Show(output, Buttons + "Google"));
 		Assert.DoesNotContain("unlocked", output);
+
+		// Signed out, the first play unlocks and submits nothing.
+		Assert.DoesNotContain("[GooglePlay]", Play.Clean("wait 15;" + FirstPlay, null, "GAME_PLATFORM", "Android"));
 	}
 
 	[Fact]
@@ -69,7 +72,7 @@ public class PlatformTests
 	{
 		string data = Play.NewData();
 		string output = Play.Clean("wait 15;click " + Buttons + "GameCenterLogin;wait 1.5;show " + Buttons + "GameCenterLogin;show "
-			+ Buttons + "GameCenter;prefs isFistGameCenterLogin;click " + Buttons + "GameCenter/Achievement;" + FirstPlay,
+			+ Buttons + "GameCenter;prefs isFistGameCenterLogin;click " + Buttons + "GameCenter/Achievement;click " + Buttons + "GameCenter/Leaderboard;" + FirstPlay,
 			data, "GAME_PLATFORM", "IPhonePlayer");
 		Assert.DoesNotContain("[HOST] no", output);
 		Assert.Contains("[Social] signed in as Player", output);
@@ -77,6 +80,7 @@ public class PlatformTests
 		Assert.Contains("active=True", Play.Show(output, Buttons + "GameCenter"));
 		Assert.Equal("100", Play.Value(output, "prefs isFistGameCenterLogin"));
 		Assert.Contains("[Social] achievements shown", output);
+		Assert.Contains("[iOS] Game Center leaderboard shown", output);
 		Assert.Contains("[Social] achievement YOUR_ACHIEVEMENT_ID_01 progress 100", output);
 		Assert.DoesNotContain("[GooglePlay]", output);
 
