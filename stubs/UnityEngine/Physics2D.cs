@@ -1,7 +1,7 @@
 // Stand-in for the engine's 2D physics, kept plain: bodies fall with gravity, axis-aligned boxes stop
 // them (a body's circle rolls off a box's edge; everything else is pushed out as boxes), triggers
 // and first contacts are reported as messages to both objects, and OverlapCircle/Raycast query the colliders by layer mask. Also the
-// pointer: OnMouseOver goes every frame to the nearest 2D and the nearest 3D collider under the pointer the host set.
+// pointer: OnMouseOver goes every frame to the nearest collider under the pointer the host set.
 using System;
 using System.Collections.Generic;
 
@@ -289,25 +289,23 @@ namespace UnityEngine
 			return t0 <= t1;
 		}
 
-		// As the engine's ray from the camera, which looks along +z: the first 2D collider and the
-		// first 3D one the ray meets.
+		// As the engine's ray from the camera, which looks along +z: the first collider it meets.
 		internal static void Pointer()
 		{
 			if (!Input.pointerSet) return;
 			Vector2 p = Input.pointer;
-			GameObject hit2D = null, hit3D = null;
-			float z2D = float.MaxValue, z3D = float.MaxValue;
+			GameObject hit = null;
+			float z = float.MaxValue;
 			foreach (Collider2D c in Live())
-				if (c.Overlaps(p, 0f) && c.transform.position.z < z2D) { z2D = c.transform.position.z; hit2D = c.gameObject; }
+				if (c.Overlaps(p, 0f) && c.transform.position.z < z) { z = c.transform.position.z; hit = c.gameObject; }
 			foreach (BoxCollider b in BoxColliders())
 			{
 				Vector3 s = b.transform.lossyScale;
 				Vector3 c = b.transform.position + Vector3.Scale(b.center, s);
 				float front = c.z - Math.Abs(b.size.z * s.z) / 2f;
-				if (Math.Abs(p.x - c.x) <= Math.Abs(b.size.x * s.x) / 2f && Math.Abs(p.y - c.y) <= Math.Abs(b.size.y * s.y) / 2f && front < z3D) { z3D = front; hit3D = b.gameObject; }
+				if (Math.Abs(p.x - c.x) <= Math.Abs(b.size.x * s.x) / 2f && Math.Abs(p.y - c.y) <= Math.Abs(b.size.y * s.y) / 2f && front < z) { z = front; hit = b.gameObject; }
 			}
-			if (hit2D != null) hit2D.SendMessage("OnMouseOver", null, SendMessageOptions.DontRequireReceiver);
-			if (hit3D != null) hit3D.SendMessage("OnMouseOver", null, SendMessageOptions.DontRequireReceiver);
+			if (hit != null) hit.SendMessage("OnMouseOver", null, SendMessageOptions.DontRequireReceiver);
 		}
 
 		static IEnumerable<BoxCollider> BoxColliders()
