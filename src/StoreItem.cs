@@ -12,6 +12,7 @@ public class StoreItem : MonoBehaviour {
 		GameObject popup = GameObject.Find("UI Root/Store/UIPanel/StorePanel/Popup/Window").transform.FindChild("Purchase").gameObject;
 		// Owned items plus a free-heart index of zero or more swap the purchase popup for the
 		// confirm popup.
+		GameObject.Find("DataManager").SendMessage("isHeartFreeState");
 		if(CSData.ownItems.Count > 0 && type.Equals("Heart") && GameObject.Find("DataManager").GetComponent<DataManager>().indexHeartFree >= 0 ) {
 			popup = GameObject.Find("UI Root/Store/UIPanel/StorePanel/Popup/Window").transform.FindChild("Confirm").gameObject;
 		}

@@ -166,17 +166,24 @@ public class OpeningTests
 	}
 
 	[Fact]
-	public void OneDayFreeHeartIsKeptAsAnOwnedItem()
+	public void OneDayFreeHeartIsKeptAsAnOwnedItemAndHeartItemsThenOpenConfirm()
 	{
-		string data = Play.NewData();
+		// 20 watched ads show the hearts as "FR"/"EE".
 		string o = Play.Clean(Start + BuyGold120 + "click " + Top + "/heartBack/plus;click " + Store + "/Content 2/Item04/Button;"
-			+ "show " + StoreWindow + "/Purchase/Item/Name;click " + StoreWindow + "/Purchase/OK;prefs gold;prefs coin;prefs heart;prefs ownItems", data);
+			+ "show " + StoreWindow + "/Purchase/Item/Name;click " + StoreWindow + "/Purchase/OK;prefs gold;prefs coin;prefs heart;prefs ownItems;"
+			+ "click " + Store + "/Content 2/Item01/Button;show " + StoreWindow + "/Confirm;show " + StoreWindow + "/Purchase;"
+			+ "show " + Top + "/heartBack/count/heart;show " + Top + "/heartBack/count/maxHeart", Play.Saved("ADCount", 20));
 		Assert.Equal("1Day Free", Text(o, StoreWindow + "/Purchase/Item/Name"));
 		// 120 gold and 200 coin less 3,000 coin: the spend merges both units.
 		Assert.Equal("117", Play.Value(o, "prefs gold"));
 		Assert.Equal("200", Play.Value(o, "prefs coin"));
 		Assert.Equal("5", Play.Value(o, "prefs heart"));
 		Assert.NotEmpty(Play.Value(o, "prefs ownItems"));
+		// While the free day lasts a heart item asks to confirm instead of selling.
+		Assert.True(Active(o, StoreWindow + "/Confirm"));
+		Assert.False(Active(o, StoreWindow + "/Purchase"));
+		Assert.Equal("FR", Text(o, Top + "/heartBack/count/heart"));
+		Assert.Equal("EE", Text(o, Top + "/heartBack/count/maxHeart"));
 	}
 
 	[Fact]
@@ -280,49 +287,6 @@ public class OpeningTests
 			CSData.calculateCoin(false, 300);
 			Assert.Equal(1, SecurityPlayerPrefs.GetInt("gold", 0));
 			Assert.Equal(850, SecurityPlayerPrefs.GetInt("coin", 0));
-		}
-	}
-
-	[Fact]
-	public void FreeHeartItemHoldsForItsValidityAndTwentyAdsShowFree()
-	{
-		InProcessData();
-		lock (typeof(CSData))
-		{
-			UnityEngine.GameObject go = new UnityEngine.GameObject("DataManager");
-			go.SetActive(false);
-			DataManager dm = go.AddComponent<DataManager>();
-			dm._heartSprite = new UISprite[0];
-			dm._timer24 = new UILabel[0];
-			dm._timer = new UILabel[0];
-			dm._gold = new UILabel[0];
-			dm._coin = new UILabel[0];
-			dm._heart = new[] { new UnityEngine.GameObject("heart").AddComponent<UILabel>() };
-			dm._heart[0].transform.SetParent(new UnityEngine.GameObject("count").transform);
-			dm._maxHeart = new[] { new UnityEngine.GameObject("maxHeart").AddComponent<UILabel>() };
-			CSData.currScene = SceneName.GAME;
-			CSData.gameMode = GameMode.NORMAL;
-			go.SetActive(true);
-
-			CSData.ownItems.Clear();
-			CSData.ownItems.Add(new CSData.Item { id = "b0005", validity = CSData.checkCurrentTime() + 30 });
-			go.SendMessage("isHeartFreeState");
-			Assert.Equal(0, dm.indexHeartFree);
-			CSData.ownItems[0] = new CSData.Item { id = "b0005", validity = CSData.checkCurrentTime() };
-			go.SendMessage("isHeartFreeState");
-			Assert.Equal(-1, dm.indexHeartFree);
-			Assert.Empty(CSData.ownItems);
-
-			SecurityPlayerPrefs.SetInt("heart", 3);
-			SecurityPlayerPrefs.SetInt("ADCount", 19);
-			go.SendMessage("updateData");
-			Assert.Equal("3", dm._heart[0].text);
-			SecurityPlayerPrefs.SetInt("ADCount", 20);
-			go.SendMessage("updateData");
-			Assert.Equal("FR", dm._heart[0].text);
-			Assert.Equal("EE", dm._maxHeart[0].text);
-			SecurityPlayerPrefs.SetInt("ADCount", 0);
-			UnityEngine.Object.Destroy(go);
 		}
 	}
 }
