@@ -395,6 +395,7 @@ public class ButtonController : MonoBehaviour {
 
         Application.LoadLevel("04_game");
         CSData.currScene = SceneName.GAME;
+        CSData.gameMode = GameMode.NORMAL;
 
         // PlayCount is stored as a string and parsed as Int64. The achievements fire only when the
         // count equals exactly "1" or "108", so each one fires once, on that play.

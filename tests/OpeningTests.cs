@@ -209,13 +209,22 @@ public class OpeningTests
 	}
 
 	[Fact]
-	public void QuickStartSpendsFromGoldAndCoinMerged()
+	public void QuickStartSpendsFromGoldAndCoinMergedAndPlaysNormallyAfterAChallenge()
 	{
-		string o = Play.Clean(Start + BuyGold120 + "click " + Plus + "/Plus;wait 1.5;click " + Plus + "/ItemGroup/Item03;wait 0.5;prefs gold;prefs coin;state");
+		// A challenge lost on the spikes, then the quick start of stage 30: its first death spends a
+		// heart and rebuilds the stage, with no challenge game-over.
+		string spikes = "wait 1;axis Horizontal -1;wait 2;axis Horizontal 0;wait 4;";
+		string o = Play.Clean(Start + BuyGold120 + "click " + Plus + "/Plus;wait 1.5;click " + Plus + "/ItemGroup/Item04;wait 1.5;" + spikes
+			+ "click UI Root/Panel/Popup/Window/GameOver_Challenge/Button/ExitButton;wait 3;prefs heart;"
+			+ "click " + Plus + "/Plus;wait 1.5;click " + Plus + "/ItemGroup/Item03;wait 0.5;prefs gold;prefs coin;wait 1;" + spikes
+			+ "state;show UI Root/Panel/Popup/Window/GameOver_Challenge;prefs heart");
 		// 120 gold and 200 coin less 750 coin leave 119 gold and 450 coin.
 		Assert.Equal("119", Play.Value(o, "prefs gold"));
 		Assert.Equal("450", Play.Value(o, "prefs coin"));
 		Assert.Equal("30", Play.Value(o, "state CSData.currStage"));
+		Assert.Equal("NORMAL", Play.Value(o, "state CSData.gameMode"));
+		Assert.False(Active(o, "UI Root/Panel/Popup/Window/GameOver_Challenge"));
+		Assert.Equal(int.Parse(Play.Value(o, "prefs heart")) - 1, int.Parse(Play.Value(o.Substring(o.LastIndexOf("prefs heart=")), "prefs heart")));
 	}
 
 	[Fact]
