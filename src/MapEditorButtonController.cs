@@ -155,9 +155,8 @@ public class MapEditorButtonController : MonoBehaviour
                 GameObject.Find("Grid/BlockN/Slot").GetComponent<UISprite>().alpha = 1.0f;
                 break;
             case 9:
-                // Opens or closes the LJ sub-palette. InitToggle("BlockLJ") only touches the
-                // BlockT flag being kept, so pressing twice toggles it: the first press opens it,
-                // the second closes it.
+                // Opens or closes the LJ sub-palette. InitToggle("BlockLJ") resets only the BlockT
+                // flag, so pressing twice toggles it: the first press opens it, the second closes it.
                 InitToggle("BlockLJ");
                 GameObject.Find("Grid/BlockLJ/Slot").GetComponent<UISprite>().alpha = 1.0f;
                 // The Stage collider is shown together with the sub-palette and hidden when it
@@ -426,13 +425,15 @@ public class MapEditorButtonController : MonoBehaviour
         switch (value)
         {
             case "All":
+                transform.FindChild("ScrollView/Grid/BlockLJ").GetComponent<MapEditorToggle>().toggleVaue = false;
+                transform.FindChild("ScrollView/Grid/BlockT").GetComponent<MapEditorToggle>().toggleVaue = false;
                 break;
             
             case "BlockLJ":
-                transform.FindChild("ScrollView/Grid/BlockLJ").GetComponent<MapEditorToggle>().toggleVaue = false;
+                transform.FindChild("ScrollView/Grid/BlockT").GetComponent<MapEditorToggle>().toggleVaue = false;
                 break;
             case "BlockT":
-                transform.FindChild("ScrollView/Grid/BlockT").GetComponent<MapEditorToggle>().toggleVaue = false;
+                transform.FindChild("ScrollView/Grid/BlockLJ").GetComponent<MapEditorToggle>().toggleVaue = false;
                 break;
         }
     }

@@ -254,6 +254,7 @@ public class EditorTests : IDisposable
 		string output = Run(ToStore + ";click " + Sort + "Create;show " + Popup + "LoadMap" + ";" + Paint("BlockN", 0, 0, 1, 0, 2, 0)
 			+ ";" + Away + ";click " + Grid + "BlockLJ;show Stage/Collider;click " + Grid + "BlockLJ/BlockLJSub/BlockRJ;show " + Grid + "BlockLJ/Image;show Stage/Collider;" + Cell(3, 0)
 			+ ";" + Away + ";click " + Grid + "BlockT;click " + Grid + "BlockT/BlockTSub/BlockDT;" + Cell(4, 0)
+			+ ";" + Away + ";click " + Grid + "BlockT;show " + Grid + "BlockT/BlockTSub;click " + Grid + "BlockT;show " + Grid + "BlockT/BlockTSub;show Stage/Collider"
 			+ ";" + Paint("BlockSPB", 5, 0) + ";" + Paint("BloodA", 6, 2) + ";" + Paint("Coin", 2, 2) + ";show " + Menu + "TestPlay"
 			+ ";" + Paint("Player", 0, 1) + ";" + Paint("Goal", 5, 3) + ";click " + Menu + "Eraser;show " + Menu + "Eraser/Slot;" + Cell(1, 0) + ";" + Away
 			+ ";show " + Menu + "TestPlay;show UI Root/MapEditorPanel/SideMenu/CoinCount/Count;click " + Menu + "BackButton;wait 1;show UI Root/MapStorePanel;prefs MapCreatorCount"
@@ -263,6 +264,9 @@ public class EditorTests : IDisposable
 		Assert.Contains("show UI Root/Popup/LoadMap: active=False", output);
 		Assert.Contains("show Stage/Collider: active=True", output);
 		Assert.Contains("scale=(-1,1,1)", Play.Show(output, Grid + "BlockLJ/Image"));
+		// After a variant the next tap opens the sub-palette again, the one after closes it and the grid cover.
+		Assert.Equal(new[] { "True", "False" }, output.Split('\n').Where(l => l.StartsWith("show " + Grid + "BlockT/BlockTSub:")).Select(l => l.Split("active=")[1].Split(' ')[0]).ToArray());
+		Assert.False(Active(output, "Stage/Collider"));
 		Assert.Contains("spriteName=\"button_crt_test_off\"", output);
 		Assert.Contains("alpha=1 ", Play.Show(output, Menu + "Eraser/Slot"));
 		Assert.Contains("show UI Root/Popup/LoadMap: active=True", output);
@@ -280,7 +284,7 @@ public class EditorTests : IDisposable
 	public void TestPlayRestartsOnDeathAndReachingTheGoalEnablesUpload()
 	{
 		Start();
-		string output = Run(ToStore + ";click " + Sort + "Create;" + Paint("BlockT", 0, 0) + ";" + Away + ";click " + Grid + "BlockT/BlockTSub/BlockUT;" + Cell(0, 0)
+		string output = Run(ToStore + ";click " + Sort + "Create;" + Away + ";click " + Grid + "BlockT;click " + Grid + "BlockT/BlockTSub/BlockUT;" + Cell(0, 0)
 			+ ";" + Paint("Player", 0, 3) + ";" + Paint("Goal", 8, 8) + ";click " + Menu + "TestPlay;wait 3;show Player(Clone);show Stage/Grid_50;show " + Menu + "Eraser"
 			+ ";click " + Menu + "BackButton;wait 0.5;show Player(Clone);show Stage/Grid_50;show " + Menu + "Eraser;show " + Menu + "TestPlay;show Stage/PlayerSprite"
 			+ ";" + Paint("BlockN", 0, 0) + ";" + Paint("Goal", 0, 5) + ";click " + Menu + "TestPlay;wait 2;show " + Menu + "Upload;show " + Menu + "TestPlay;state");
