@@ -44,7 +44,7 @@ public class MapEditorBlock : MonoBehaviour {
 							transform.GetChild(i).gameObject.SetActive(false);
 						}
 						if(GameObject.FindWithTag("nextlevel").transform.localPosition == transform.localPosition){
-							GameObject.FindWithTag("nextlevel").transform.localPosition = new Vector3(-99f , 0 , 0);
+							GameObject.FindWithTag("nextlevel").transform.localPosition = new Vector3(-100f , 0 , 0);
 						}
 						GameObject.FindWithTag("PlayerSprite").transform.localPosition = transform.localPosition;
 						break;	
@@ -57,7 +57,7 @@ public class MapEditorBlock : MonoBehaviour {
 							transform.GetChild(i).gameObject.SetActive(false);
 						}
 						if(GameObject.FindWithTag("PlayerSprite").transform.localPosition == transform.localPosition){
-							GameObject.FindWithTag("PlayerSprite").transform.localPosition = new Vector3(-100, 0, 0);
+							GameObject.FindWithTag("PlayerSprite").transform.localPosition = new Vector3(-99, 0, 0);
 						}
 						GameObject.FindWithTag("nextlevel").transform.localPosition = transform.localPosition;
 						break;

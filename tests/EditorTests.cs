@@ -285,9 +285,15 @@ public class EditorTests : IDisposable
 	{
 		Start();
 		string output = Run(ToStore + ";click " + Sort + "Create;" + Away + ";click " + Grid + "BlockT;click " + Grid + "BlockT/BlockTSub/BlockUT;" + Cell(0, 0)
-			+ ";" + Paint("Player", 0, 3) + ";" + Paint("Goal", 8, 8) + ";click " + Menu + "TestPlay;wait 3;show Player(Clone);show Stage/Grid_50;show " + Menu + "Eraser"
+			+ ";" + Paint("Player", 0, 3) + ";" + Paint("Goal", 0, 3) + ";show " + Menu + "TestPlay;show Stage/PlayerSprite;" + Paint("Player", 0, 3) + ";show Stage/Goal"
+			+ ";" + Paint("Goal", 8, 8) + ";click " + Menu + "TestPlay;wait 3;show Player(Clone);show Stage/Grid_50;show " + Menu + "Eraser"
 			+ ";click " + Menu + "BackButton;wait 0.5;show Player(Clone);show Stage/Grid_50;show " + Menu + "Eraser;show " + Menu + "TestPlay;show Stage/PlayerSprite"
 			+ ";" + Paint("BlockN", 0, 0) + ";" + Paint("Goal", 0, 5) + ";click " + Menu + "TestPlay;wait 2;show " + Menu + "Upload;show " + Menu + "TestPlay;state");
+		// A goal placed on the player parks the player, and a player on the goal parks the goal: no test play.
+		string parked = output.Substring(0, output.IndexOf("show Player(Clone)", StringComparison.Ordinal));
+		Assert.Contains("button_crt_test_off", Play.Show(parked, Menu + "TestPlay"));
+		Assert.Contains("local=(-99,0,0)", Play.Show(parked, "Stage/PlayerSprite"));
+		Assert.Contains("local=(-100,0,0)", Play.Show(parked, "Stage/Goal"));
 		// Three seconds over spikes: only a hero put back at the start after each death is alive.
 		Assert.Contains("dead=False", Play.Show(output.Substring(0, output.IndexOf("show Player(Clone): none", StringComparison.Ordinal)), "Player(Clone)"));
 		Assert.Contains("show Stage/Grid_50: active=False", output);
