@@ -136,8 +136,8 @@ public class MapStorePopupController : MonoBehaviour {
 			#endif
 			break;
 		case 9 :		//닉네임 입력 확인
-			SecurityPlayerPrefs.SetString("customMapUserName", GameObject.Find("UserNameInputField").GetComponent<UIInput>().value);
-			if (CheckString(SecurityPlayerPrefs.GetString("customMapUserName", string.Empty))) {
+			if (CheckString(GameObject.Find("UserNameInputField").GetComponent<UIInput>().value)) {
+				SecurityPlayerPrefs.SetString("customMapUserName", GameObject.Find("UserNameInputField").GetComponent<UIInput>().value);
 				inputUserNameWindow.SetActive(false);
 				
 				if (gubun == Gubun.BlockUpload) {

@@ -334,12 +334,14 @@ public class EditorTests : IDisposable
 		Start();
 		string field = ";type " + Popup + "InputUserName/UserNameInputField";
 		string ok = ";click " + Popup + "InputUserName/OK;show " + Popup + "InputUserName";
-		string output = Run(ToStore + ";click " + Rows + "01;click " + Preview + "Rate;click " + Popup + "RatingWindow/OK"
-			+ field + ok + field + " a.b" + ok + field + " caf\u00e9" + ok + field + " x<y" + ok + field + " Tab\tName" + ok + field + " Joe Doe-2_b" + ok + ";wait 1");
+		string rate = ";click " + Rows + "01;click " + Preview + "Rate;click " + Popup + "RatingWindow/OK";
+		// A refused name is not kept: after Cancel the next rating asks again.
+		string output = Run(ToStore + rate + field + ok + field + " a.b" + ok + field + " caf\u00e9" + ok + field + " x<y" + ok + field + " Tab\tName" + ok
+			+ ";click " + Popup + "InputUserName/Cancel;wait 1" + rate + ";show " + Popup + "InputUserName" + field + " Joe Doe-2_b" + ok + ";wait 1");
 		string[] shown = output.Split('\n').Where(l => l.StartsWith("show " + Popup + "InputUserName:")).ToArray();
-		Assert.Equal(6, shown.Length);
-		Assert.All(shown.Take(5), l => Assert.Contains("active=True", l));
-		Assert.Contains("active=False", shown[5]);
+		Assert.Equal(7, shown.Length);
+		Assert.All(shown.Take(6), l => Assert.Contains("active=True", l));
+		Assert.Contains("active=False", shown[6]);
 		Assert.Equal("Joe Doe-2_b", Stored().GetProperty("ratings")[0].GetProperty("username").GetString());
 	}
 
