@@ -95,12 +95,24 @@ public class LoadAds : MonoBehaviour
 			{
 				SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("heart", 5) + 3);
 			}
-			if(scene == SceneName.MAP_SHARE && CSData.gameState == GameState.GameOver)
+			if(scene == SceneName.MAP_STORE)
 			{
+				// The store's Play asked for the ad (one heart left): a finished one starts the
+				// shared play, as the stage map's case starts the stage.
+				if(result == ShowResult.Finished)
+				{
+					GameObject.Find("UI Root/MapStorePanel/Buttons").SendMessage("ShareMapPlayProcess");
+				}
+			}
+			else if(CSData.gameState == GameState.GameOver || result != ShowResult.Finished)
+			{
+				// Leaving the shared play, or a replay whose ad was skipped or failed: back to the
+				// store.
 				Time.timeScale = 1f;
+				GameObject.Find("UI Root_Top").transform.FindChild("Camera").gameObject.SetActive(false);
 				GameObject.Find("Stage").GetComponent<MapEditorStageController>().GotoMapStore(GameMode.SHARE_PLAY);
 			}
-			else if(scene == SceneName.MAP_SHARE && result == ShowResult.Finished)
+			else
 			{
 				GameObject.Find("UI Root_Result/Popup").SendMessage("ReplayProcess");
 			}

@@ -229,6 +229,28 @@ public class EditorTests : IDisposable
 	}
 
 	[Fact]
+	public void StoreAdStartsTheSharedPlayAndAReplayAdSkippedLeadsBackToTheStore()
+	{
+		Tower();
+		Spikes();
+		Start();
+		// One heart left: Play shows the ad; finished, it gives 3 hearts and starts the play.
+		string output = Play.Clean(ToStore + ";click " + Rows + "01;click " + Preview + "Play;wait 0.5;state;prefs heart;show UI Root/MapStorePanel;wait 3;show " + Result + "ResultTitle",
+			Play.Saved("heart", 1), "WWW_HOST", server.Url, "GAME_ADS", "finished");
+		Assert.Contains("rewardedVideoZone: Finished", output);
+		Assert.Equal("MAP_SHARE", Play.Value(output, "state CSData.currScene"));
+		Assert.Equal("4", Play.Value(output, "prefs heart"));
+		Assert.False(Active(output, "UI Root/MapStorePanel"));
+		Assert.Equal("Game Clear !", Text(output, Result + "ResultTitle"));
+		// No heart left: the result window's Replay shows the ad; skipped, it leads back to the store.
+		output = Play.Clean(ToStore + ";click " + Rows + "02;click " + Preview + "Play;wait 6;click " + Result + "Buttons/ReplayButton;wait 1;state;show UI Root/MapStorePanel",
+			null, "WWW_HOST", server.Url, "GAME_ADS", "skipped");
+		Assert.Contains("rewardedVideoZone: Skipped", output);
+		Assert.Equal("MAP_STORE", Play.Value(output, "state CSData.currScene"));
+		Assert.True(Active(output, "UI Root/MapStorePanel"));
+	}
+
+	[Fact]
 	public void RatingIsSentOncePerUserThenBackToTheStore()
 	{
 		Tower();
