@@ -41,7 +41,7 @@ public class GameCenterController : MonoBehaviour {
 	/// </summary>
 	IEnumerator checkConnectState(float delay){
 		yield return new WaitForSeconds (delay);
-		if (CSData.currScene == SceneName.OPENING) {
+		if (CSData.currScene == SceneName.OPENING && GameObject.Find ("UI Root/Opening/UIPanel") != null) {
 			// Swaps the opening screen's login button for the Game Center button once the user is
 			// authenticated.
 			if(!isGameCenterLogin && Social.localUser.authenticated)
@@ -52,9 +52,8 @@ public class GameCenterController : MonoBehaviour {
 			}
 			else if(isGameCenterLogin && !Social.localUser.authenticated || !isGameCenterLogin)
 			{
-				// Resets the buttons only while the opening panel is active and loaded (currScene
-				// turns OPENING in the frame before the opening scene is loaded).
-				if(GameObject.Find ("UI Root/Opening/UIPanel") != null)
+				// Resets the buttons only while the opening panel is active.
+				if(GameObject.Find ("UI Root").transform.FindChild ("Opening/UIPanel").gameObject.activeSelf)
 				{
 					GameObject.Find ("UI Root/Opening/UIPanel/Buttons").transform.FindChild ("GameCenterLogin").gameObject.SetActive (true);
 					GameObject.Find ("UI Root/Opening/UIPanel/Buttons").transform.FindChild ("GameCenter").gameObject.SetActive (false);

@@ -34,14 +34,14 @@ public class GooglePlayController : MonoBehaviour
 	{	
 		yield return new WaitForSeconds(delay);
 		
-		if(CSData.currScene == SceneName.OPENING) {
+		if(CSData.currScene == SceneName.OPENING && GameObject.Find("UI Root/Opening/UIPanel") != null) {
 			if(isGoogleLogin == false && GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED) {
 				GameObject.Find("UI Root/Opening/UIPanel/Buttons").transform.FindChild("GoogleLogin").gameObject.SetActive(false);
 				GameObject.Find("UI Root/Opening/UIPanel/Buttons").transform.FindChild("Google").gameObject.SetActive(true);
 				isGoogleLogin = true;
 				
 			} else if(isGoogleLogin == true && GooglePlayConnection.state == GPConnectionState.STATE_DISCONNECTED || isGoogleLogin == false) {
-				if(GameObject.Find("UI Root/Opening/UIPanel") != null) {
+				if(GameObject.Find("UI Root").transform.FindChild("Opening/UIPanel").gameObject.activeSelf == true) {
 					GameObject.Find("UI Root/Opening/UIPanel/Buttons").transform.FindChild("GoogleLogin").gameObject.SetActive(true);
 					GameObject.Find("UI Root/Opening/UIPanel/Buttons").transform.FindChild("Google").gameObject.SetActive(false);
 					isGoogleLogin = false;

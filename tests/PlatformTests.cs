@@ -58,10 +58,15 @@ public class PlatformTests
 	public void TheLoginButtonComesBackAfterAGameLeftOnThePollsFrame()
 	{
 		// Leaving the game on the frame the sign-in poll runs (currScene is OPENING a frame before the
-		// opening is loaded): the poll goes on and shows the login button again, on both phones.
-		string leave = "wait 15;" + FirstPlay + ";wait 0.8;key Escape;key Escape;wait 1.6833;click UI Root/Panel/Buttons/Exit;click UI Root/Panel/Popup/Window/Exit/Button/ExitButton;wait 3;show ";
-		Assert.Contains("active=True", Play.Show(Play.Clean(leave + Buttons + "GoogleLogin", null, "GAME_PLATFORM", "Android"), Buttons + "GoogleLogin"));
-		Assert.Contains("active=True", Play.Show(Play.Clean(leave + Buttons + "GameCenterLogin", null, "GAME_PLATFORM", "IPhonePlayer"), Buttons + "GameCenterLogin"));
+		// opening is loaded): the poll goes on and shows the login button again, on both phones; signed
+		// in on the way to the game (the poll's frame comes one earlier), the next poll swaps in the
+		// signed-in button.
+		string leave = "wait 15;{0}" + FirstPlay + ";wait 0.8;key Escape;key Escape;wait {1};click UI Root/Panel/Buttons/Exit;click UI Root/Panel/Popup/Window/Exit/Button/ExitButton;wait {2};show " + Buttons + "{3}";
+		foreach (string[] p in new[] { new[] { "Android", "Google" }, new[] { "IPhonePlayer", "GameCenter" } })
+		{
+			Assert.Contains("active=True", Play.Show(Play.Clean(string.Format(leave, "", "1.6833", "3", p[1] + "Login"), null, "GAME_PLATFORM", p[0]), Buttons + p[1] + "Login"));
+			Assert.Contains("active=True", Play.Show(Play.Clean(string.Format(leave, "click " + Buttons + p[1] + "Login;", "1.6667", "1.2", p[1]), null, "GAME_PLATFORM", p[0]), Buttons + p[1]));
+		}
 	}
 
 	[Fact]
