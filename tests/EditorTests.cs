@@ -229,6 +229,28 @@ public class EditorTests : IDisposable
 	}
 
 	[Fact]
+	public void StoreAdStartsTheSharedPlayAndAReplayAdSkippedLeadsBackToTheStore()
+	{
+		Tower();
+		Spikes();
+		Start();
+		// One heart left: Play shows the ad; finished, it gives 3 hearts and starts the play.
+		string output = Play.Clean(ToStore + ";click " + Rows + "01;click " + Preview + "Play;wait 0.5;state;prefs heart;show UI Root/MapStorePanel;wait 3;show " + Result + "ResultTitle",
+			Play.Saved("heart", 1), "WWW_HOST", server.Url, "GAME_ADS", "finished");
+		Assert.Contains("rewardedVideoZone: Finished", output);
+		Assert.Equal("MAP_SHARE", Play.Value(output, "state CSData.currScene"));
+		Assert.Equal("4", Play.Value(output, "prefs heart"));
+		Assert.False(Active(output, "UI Root/MapStorePanel"));
+		Assert.Equal("Game Clear !", Text(output, Result + "ResultTitle"));
+		// No heart left: the result window's Replay shows the ad; skipped, it leads back to the store.
+		output = Play.Clean(ToStore + ";click " + Rows + "02;click " + Preview + "Play;wait 6;click " + Result + "Buttons/ReplayButton;wait 1;state;show UI Root/MapStorePanel",
+			null, "WWW_HOST", server.Url, "GAME_ADS", "skipped");
+		Assert.Contains("rewardedVideoZone: Skipped", output);
+		Assert.Equal("MAP_STORE", Play.Value(output, "state CSData.currScene"));
+		Assert.True(Active(output, "UI Root/MapStorePanel"));
+	}
+
+	[Fact]
 	public void RatingIsSentWithTheUserNameThenBackToTheStoreAndALaterOneReplacesIt()
 	{
 		Tower();
@@ -255,6 +277,7 @@ public class EditorTests : IDisposable
 		string output = Run(ToStore + ";click " + Sort + "Create;show " + Popup + "LoadMap" + ";" + Paint("BlockN", 0, 0, 1, 0, 2, 0)
 			+ ";" + Away + ";click " + Grid + "BlockLJ;show Stage/Collider;" + Cell(7, 0) + ";show Stage/Block0700/BlockN;" + Away + ";click " + Grid + "BlockLJ/BlockLJSub/BlockRJ;show " + Grid + "BlockLJ/Image;show Stage/Collider;" + Cell(3, 0)
 			+ ";" + Away + ";click " + Grid + "BlockT;click " + Grid + "BlockT/BlockTSub/BlockDT;" + Cell(4, 0)
+			+ ";" + Away + ";click " + Grid + "BlockT;show " + Grid + "BlockT/BlockTSub;click " + Grid + "BlockT;show " + Grid + "BlockT/BlockTSub;show Stage/Collider"
 			+ ";" + Paint("BlockSPB", 5, 0) + ";" + Paint("BloodA", 6, 2) + ";" + Paint("Coin", 2, 2) + ";show " + Menu + "TestPlay"
 			+ ";" + Paint("Player", 0, 1) + ";" + Paint("Goal", 5, 3) + ";click " + Menu + "Eraser;show " + Menu + "Eraser/Slot;" + Cell(1, 0) + ";" + Away
 			+ ";show " + Menu + "TestPlay;show UI Root/MapEditorPanel/SideMenu/CoinCount/Count;click " + Menu + "BackButton;wait 1;show UI Root/MapStorePanel;prefs MapCreatorCount"
@@ -266,6 +289,9 @@ public class EditorTests : IDisposable
 		// The open sub-palette's cover, in front of the cells, takes the pointer: nothing is painted.
 		Assert.False(Active(output, "Stage/Block0700/BlockN"));
 		Assert.Contains("scale=(-1,1,1)", Play.Show(output, Grid + "BlockLJ/Image"));
+		// After a variant the next tap opens the sub-palette again, the one after closes it and the grid cover.
+		Assert.Equal(new[] { "True", "False" }, output.Split('\n').Where(l => l.StartsWith("show " + Grid + "BlockT/BlockTSub:")).Select(l => l.Split("active=")[1].Split(' ')[0]).ToArray());
+		Assert.False(Active(output, "Stage/Collider"));
 		Assert.Contains("spriteName=\"button_crt_test_off\"", output);
 		Assert.Contains("alpha=1 ", Play.Show(output, Menu + "Eraser/Slot"));
 		Assert.Contains("show UI Root/Popup/LoadMap: active=True", output);
@@ -283,10 +309,16 @@ public class EditorTests : IDisposable
 	public void TestPlayRestartsOnDeathAndReachingTheGoalEnablesUpload()
 	{
 		Start();
-		string output = Run(ToStore + ";click " + Sort + "Create;" + Paint("BlockT", 0, 0) + ";" + Away + ";click " + Grid + "BlockT/BlockTSub/BlockUT;" + Cell(0, 0)
-			+ ";" + Paint("Player", 0, 3) + ";" + Paint("Goal", 8, 8) + ";click " + Menu + "TestPlay;wait 3;show Player(Clone);show Stage/Grid_50;show " + Menu + "Eraser"
+		string output = Run(ToStore + ";click " + Sort + "Create;" + Away + ";click " + Grid + "BlockT;click " + Grid + "BlockT/BlockTSub/BlockUT;" + Cell(0, 0)
+			+ ";" + Paint("Player", 0, 3) + ";" + Paint("Goal", 0, 3) + ";show " + Menu + "TestPlay;show Stage/PlayerSprite;" + Paint("Player", 0, 3) + ";show Stage/Goal"
+			+ ";" + Paint("Goal", 8, 8) + ";click " + Menu + "TestPlay;wait 3;show Player(Clone);show Stage/Grid_50;show " + Menu + "Eraser"
 			+ ";click " + Menu + "BackButton;wait 0.5;show Player(Clone);show Stage/Grid_50;show " + Menu + "Eraser;show " + Menu + "TestPlay;show Stage/PlayerSprite"
 			+ ";" + Paint("BlockN", 0, 0) + ";" + Paint("Goal", 0, 5) + ";click " + Menu + "TestPlay;wait 2;show " + Menu + "Upload;show " + Menu + "TestPlay;state");
+		// A goal placed on the player parks the player, and a player on the goal parks the goal: no test play.
+		string parked = output.Substring(0, output.IndexOf("show Player(Clone)", StringComparison.Ordinal));
+		Assert.Contains("button_crt_test_off", Play.Show(parked, Menu + "TestPlay"));
+		Assert.Contains("local=(-99,0,0)", Play.Show(parked, "Stage/PlayerSprite"));
+		Assert.Contains("local=(-100,0,0)", Play.Show(parked, "Stage/Goal"));
 		// Three seconds over spikes: only a hero put back at the start after each death is alive.
 		Assert.Contains("dead=False", Play.Show(output.Substring(0, output.IndexOf("show Player(Clone): none", StringComparison.Ordinal)), "Player(Clone)"));
 		Assert.Contains("show Stage/Grid_50: active=False", output);
@@ -327,12 +359,14 @@ public class EditorTests : IDisposable
 		Start();
 		string field = ";type " + Popup + "InputUserName/UserNameInputField";
 		string ok = ";click " + Popup + "InputUserName/OK;show " + Popup + "InputUserName";
-		string output = Run(ToStore + ";click " + Rows + "01;click " + Preview + "Rate;click " + Popup + "RatingWindow/OK"
-			+ field + ok + field + " a.b" + ok + field + " caf\u00e9" + ok + field + " x<y" + ok + field + " Tab\tName" + ok + field + " Joe Doe-2_b" + ok + ";wait 1");
+		string rate = ";click " + Rows + "01;click " + Preview + "Rate;click " + Popup + "RatingWindow/OK";
+		// A refused name is not kept: after Cancel the next rating asks again.
+		string output = Run(ToStore + rate + field + ok + field + " a.b" + ok + field + " caf\u00e9" + ok + field + " x<y" + ok + field + " Tab\tName" + ok
+			+ ";click " + Popup + "InputUserName/Cancel;wait 1" + rate + ";show " + Popup + "InputUserName" + field + " Joe Doe-2_b" + ok + ";wait 1");
 		string[] shown = output.Split('\n').Where(l => l.StartsWith("show " + Popup + "InputUserName:")).ToArray();
-		Assert.Equal(6, shown.Length);
-		Assert.All(shown.Take(5), l => Assert.Contains("active=True", l));
-		Assert.Contains("active=False", shown[5]);
+		Assert.Equal(7, shown.Length);
+		Assert.All(shown.Take(6), l => Assert.Contains("active=True", l));
+		Assert.Contains("active=False", shown[6]);
 		Assert.Equal("Joe Doe-2_b", Stored().GetProperty("ratings")[0].GetProperty("username").GetString());
 	}
 
