@@ -1,17 +1,12 @@
 // Tests of the stage map inside 03_opening (jobs 13 and 14): pages, unlocked stages and stars
 // from the save, paging by button and swipe, the star gauge and its bonus, starting a stage.
-using System.Collections.Generic;
-using System.IO;
 using System.Text;
-using System.Text.Json;
-using UnityEngine;
 using Xunit;
+using static Play;
 
 public class MapTests
 {
 	const string Map = "UI Root/Map/UIPanel";
-	const string Open = "wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5";
-
 
 	/// <summary>StarScore: per stage its three-digit number and its star digit; stars[i] for stage i+1, 0 beyond.</summary>
 	static string Stars(params int[] stars)
@@ -52,14 +47,12 @@ public class MapTests
 
 	static void Active(string part, string path, bool active)
 	{
-		Assert.Contains("active=" + active + " ", Show(part, path));
+		Assert.Equal(active, Play.Active(part, Map + "/" + path));
 	}
 
 	static string Text(string part, string path)
 	{
-		string block = Show(part, path);
-		int at = block.IndexOf("text=\"") + 6;
-		return block.Substring(at, block.IndexOf('"', at) - at);
+		return Play.Text(part, Map + "/" + path);
 	}
 
 	[Fact]

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -13,6 +14,13 @@ using Xunit;
 
 public static class Play
 {
+	public const string Open = "wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5";
+	public const string FirstPlay = "click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click UI Root/Map/UIPanel/Page01/List_Stage01;wait 1";
+	public const string Stage1 = "wait 15;" + FirstPlay;
+	public const string CloseTutorial = "click UI Root/Panel/Tutorial/Tutorial_s01-1/Close;click UI Root/Panel/Tutorial/Tutorial_s01-2/Close";
+	public const string Challenge = "wait 15;click UI Root/Opening/UIPanel/Button_Plus/Plus;wait 1;click UI Root/Opening/UIPanel/Button_Plus/ItemGroup/Item04";
+	public const string ToStore = "wait 16;click UI Root/Opening/UIPanel/Buttons/MapStore;wait 2";
+
 	public static string NewData()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
@@ -71,13 +79,50 @@ public static class Play
 		return string.Join("\n", lines);
 	}
 
+	public static bool Active(string output, string path)
+	{
+		return Show(output, path).Contains("active=True");
+	}
+
+	public static string Text(string output, string path)
+	{
+		string show = Show(output, path);
+		int at = show.IndexOf("text=\"") + 6;
+		return show.Substring(at, show.IndexOf('"', at) - at);
+	}
+
+	/// <summary>The value of a field in the "show PATH" block, e.g. position or sprite.</summary>
+	public static string Field(string output, string path, string name)
+	{
+		string show = Show(output, path);
+		int at = show.IndexOf(" " + name + "=");
+		Assert.True(at >= 0, "no " + name + " in " + show);
+		return show.Substring(at + name.Length + 2).Split(' ', '\n')[0];
+	}
+
+	/// <summary>One part of a vector field, e.g. Num(o, path, "local", 0); index 3 of a colour is its alpha.</summary>
+	public static float Num(string output, string path, string name, int index)
+	{
+		return float.Parse(Field(output, path, name).Trim('(', ')').Split(',')[index], CultureInfo.InvariantCulture);
+	}
+
+	public static float X(string output, string path)
+	{
+		return Num(output, path, "position", 0);
+	}
+
+	public static float Y(string output, string path)
+	{
+		return Num(output, path, "position", 1);
+	}
+
 	/// <summary>
 	/// A first launch's save, then these keys (int or string values) written through the game's own
 	/// save calls, in this process, and copied into the new data folder's prefs file.
 	/// </summary>
 	public static string Saved(params object[] pairs)
 	{
-		if (Environment.GetEnvironmentVariable("GAME_DATA") == null) Environment.SetEnvironmentVariable("GAME_DATA", NewData());
+		InProcessData();
 		string data = NewData();
 		Clean("wait 0.1", data);
 		string file = Path.Combine(data, "prefs.json");
@@ -94,6 +139,12 @@ public static class Play
 		}
 		File.WriteAllText(file, JsonSerializer.Serialize(prefs));
 		return data;
+	}
+
+	/// <summary>A data folder for the game's code called in this process.</summary>
+	public static void InProcessData()
+	{
+		if (Environment.GetEnvironmentVariable("GAME_DATA") == null) Environment.SetEnvironmentVariable("GAME_DATA", NewData());
 	}
 
 	public static int FreePort()

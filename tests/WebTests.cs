@@ -8,6 +8,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Play;
 
 public class WebTests : IDisposable
 {
@@ -95,19 +96,19 @@ public class WebTests : IDisposable
 		string commands = "wait 18;click UI Root/Opening/UIPanel/Buttons/Event;frames 2;show " + Window + "/Error;show " + Window + "/Error/Text;show " + Window + "/CrossShockList";
 		// The server answers with no entries (no crossshock.txt).
 		string empty = Host(commands + ";click " + Window + "/Error/OK;frames 2;show " + Window + "/Error", Play.NewData());
-		Assert.Contains("active=True", Play.Show(empty.Substring(0, empty.LastIndexOf("show " + Window + "/Error:")), Window + "/Error"));
+		Assert.True(Active(empty.Substring(0, empty.LastIndexOf("show " + Window + "/Error:")), Window + "/Error"));
 		Assert.Contains("text=\"Loading Fail\"", Play.Show(empty, Window + "/Error/Text"));
-		Assert.Contains("active=False", Play.Show(empty, Window + "/CrossShockList"));
-		Assert.Contains("active=False", Play.Show(empty, Window + "/Error"));
+		Assert.False(Active(empty, Window + "/CrossShockList"));
+		Assert.False(Active(empty, Window + "/Error"));
 
 		// The server is stopped: every request fails.
 		File.WriteAllText(Path.Combine(dir, "crossshock.txt"), "Jelly Run&KEY1&one.png&Run through jelly&2&http://store.test/one\n");
 		string url = server.Url;
 		server.Dispose();
 		string down = Play.Clean(commands, Play.NewData(), "WWW_HOST", url);
-		Assert.Contains("active=True", Play.Show(down, Window + "/Error"));
+		Assert.True(Active(down, Window + "/Error"));
 		Assert.Contains("text=\"Loading Fail\"", Play.Show(down, Window + "/Error/Text"));
-		Assert.Contains("active=False", Play.Show(down, Window + "/CrossShockList"));
+		Assert.False(Active(down, Window + "/CrossShockList"));
 		Assert.Contains("[LOG] [Error]Connection refused", down);
 	}
 
