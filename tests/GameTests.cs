@@ -1,42 +1,17 @@
 // Tests of the game scene 04_game (jobs 15 to 19), driven through the host as a player would: the
 // stage map starts stage 1, the axis steers the hero over the placeholder stage, spikes and the
 // border kill, the Exit window replays or leaves, the challenge runs with one life.
-using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
-using System.Text.Json;
-using UnityEngine;
 using Xunit;
+using static Play;
 
 public class GameTests
 {
-	const string Stage1 = "wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click UI Root/Map/UIPanel/Page01/List_Stage01;wait 1";
-	const string CloseTutorial = "click UI Root/Panel/Tutorial/Tutorial_s01-1/Close;click UI Root/Panel/Tutorial/Tutorial_s01-2/Close";
 	const string Window = "UI Root/Panel/Popup/Window/";
 	// Holding left this long from the spawn rolls the hero into the pit; longer lands it on the spikes.
 	const string ToPit = "wait 1;axis Horizontal -1;wait 0.7;axis Horizontal 0;wait 4";
 	const string ToSpikes = "wait 1;axis Horizontal -1;wait 2;axis Horizontal 0";
 	// Holding right carries the hero over the coins and the blocks to the goal.
 	const string ToGoal = "axis Horizontal 1;wait 6;axis Horizontal 0";
-
-	static float Y(string output, string path)
-	{
-		string line = Play.Show(output, path).Split('\n')[0];
-		string pos = line.Substring(line.IndexOf("position=(") + 10);
-		return float.Parse(pos.Split(',')[1], CultureInfo.InvariantCulture);
-	}
-
-	static float X(string output, string path)
-	{
-		string line = Play.Show(output, path).Split('\n')[0];
-		string pos = line.Substring(line.IndexOf("position=(") + 10);
-		return float.Parse(pos.Split(',')[0], CultureInfo.InvariantCulture);
-	}
-
-	static bool Active(string output, string path)
-	{
-		return Play.Show(output, path).Contains("active=True");
-	}
 
 	/// <summary>The output up to the first line that starts with marker.</summary>
 	static string Before(string output, string marker)
@@ -49,7 +24,7 @@ public class GameTests
 	{
 		string o = Play.Clean(Stage1 + ";show Audio: bgm;show UI Root/Panel/Tutorial/Tutorial_s01-1;show Player(Clone);" + CloseTutorial
 			+ ";wait 0.7;tree Stage;show Player(Clone);prefs Tutorial;wait 0.3;show Player(Clone);prefs PlayCount;" + ToGoal
-			+ ";show Player(Clone);wait 1;show SuccessCamera/Success;show SuccessCamera/Success/Score/Star3;prefs coin;wait 2;state;prefs");
+			+ ";show Player(Clone);wait 1;show SuccessCamera/Success;show SuccessCamera/Success/Score/Star3;prefs coin;wait 2;state;prefs", Play.Saved("coin", 990));
 		Assert.True(Active(o, "UI Root/Panel/Tutorial/Tutorial_s01-1"));
 		// The music plays on at half volume in the game (music is on by default).
 		Assert.Contains("isPlaying=True", Play.Show(o, "Audio: bgm"));
@@ -63,13 +38,15 @@ public class GameTests
 		Assert.True(X(success, "Player(Clone)") > 12f);
 		Assert.True(Active(success, "SuccessCamera/Success"));
 		Assert.True(Active(success, "SuccessCamera/Success/Score/Star3"));
-		Assert.Equal("200", Play.Value(o, "prefs coin"));
+		Assert.Equal("990", Play.Value(o, "prefs coin"));
 		Assert.Equal("04_game", Play.Value(o, "state scene"));
 		Assert.Equal("2", Play.Value(o, "state CSData.nextlevel"));
 		Assert.Equal("2", Play.Value(o, "prefs PlayStage"));
 		Assert.Equal("1", Play.Value(o, "prefs Tutorial"));
 		Assert.StartsWith("0013,0020,", Play.Value(o, "prefs StarScore"));
-		Assert.Equal("230", Play.Value(o.Substring(o.IndexOf("state scene")), "prefs coin"));
+		// Three coins of 10 take 990 to 1,020 coin, which turn into 1 gold and 20 coin.
+		Assert.Equal("1", Play.Value(o.Substring(o.IndexOf("state scene")), "prefs gold"));
+		Assert.Equal("20", Play.Value(o.Substring(o.IndexOf("state scene")), "prefs coin"));
 	}
 
 	[Fact]
@@ -124,9 +101,10 @@ public class GameTests
 	[Fact]
 	public void ChallengeRunsWithOneLife()
 	{
-		string o = Play.Clean("wait 15;click UI Root/Opening/UIPanel/Button_Plus/Plus;wait 1;click UI Root/Opening/UIPanel/Button_Plus/ItemGroup/Item04;wait 1.5;state;"
+		string o = Play.Clean(Challenge + ";wait 1.5;state;"
 			+ "show UI Root/Panel/Tutorial/Tutorial_s01-1;" + ToGoal + ";wait 4;prefs PlayChallengeStage;state;" + ToSpikes + ";wait 4;show " + Window + "GameOver_Challenge;show "
-			+ Window + "GameOver_Challenge/TextGroup/Text_Stage;show " + Window + "GameOver_Challenge/TextGroup/Text_Best;prefs ChallengeDieCount;prefs heart;show UI Root/Panel/Top/Heart/Count");
+			+ Window + "GameOver_Challenge/TextGroup/Text_Stage;show " + Window + "GameOver_Challenge/TextGroup/Text_Best;prefs ChallengeDieCount;prefs heart;show UI Root/Panel/Top/Heart/Count;"
+			+ "click " + Window + "GameOver_Challenge/Button/ExitButton;wait 3;click UI Root/Opening/UIPanel/Button_Plus/Plus;wait 1.5;click UI Root/Opening/UIPanel/Button_Plus/ItemGroup/Item01;wait 0.5;state");
 		Assert.Equal("CHALLENGE", Play.Value(o, "state CSData.gameMode"));
 		Assert.False(Active(o, "UI Root/Panel/Tutorial/Tutorial_s01-1"));
 		Assert.Equal("1", Play.Value(o, "prefs PlayChallengeStage"));
@@ -139,13 +117,8 @@ public class GameTests
 		Assert.Equal("1", Play.Value(o, "prefs ChallengeDieCount"));
 		Assert.Equal("5", Play.Value(o, "prefs heart"));
 		Assert.Contains("text=\"0\"", Play.Show(o, "UI Root/Panel/Top/Heart/Count"));
-	}
-
-	static string Field(string output, string path, string name)
-	{
-		string show = Play.Show(output, path);
-		int at = show.IndexOf(" " + name + "=");
-		return show.Substring(at + name.Length + 2).Split(' ', '\n')[0];
+		// A quick start after the challenge plays in normal mode.
+		Assert.Equal("NORMAL", Play.Value(o.Substring(o.LastIndexOf("state scene=")), "state CSData.gameMode"));
 	}
 
 	/// <summary>
@@ -199,16 +172,11 @@ public class GameTests
 		Assert.NotEqual(Field(at[10], "Stage1/BlockMV", "position"), Field(at[10].Substring(0, at[10].LastIndexOf("show Stage1/BlockMV")), "Stage1/BlockMV", "position"));
 
 		// On stage 58 the gourd's flight ends in BlockRJ, whose child Collider the hero's entry turns off.
-		o = Play.Clean("wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click UI Root/Map/UIPanel/Page05/List_Stage10;wait 1.8;"
+		o = Play.Clean(Open + ";click UI Root/Map/UIPanel/Page05/List_Stage10;wait 1.8;"
 			+ "axis Horizontal 1;wait 3.3;axis Horizontal 0;wait 3.2;show Stage58/BlockRJ/Collider", Play.Saved("PlayStage", 58, "LastPlayPage", 5));
 		Assert.Contains("enabled=False", Play.Show(o, "Stage58/BlockRJ/Collider"));
 	}
 
-	/// <summary>
-	/// Stage 1 three times: cleared after a death (one star, the tutorial shown), then with no death
-	/// and every coin (three stars; no tutorial the second time), then with no death and a coin
-	/// missed (two stars shown, the saved three kept).
-	/// </summary>
 	[Fact]
 	public void AHeldTouchSkipsTheClearScreenAfterTheThirdStar()
 	{
@@ -218,6 +186,11 @@ public class GameTests
 		Assert.StartsWith("0013,0020,", Play.Value(o, "prefs StarScore"));
 	}
 
+	/// <summary>
+	/// Stage 1 three times: cleared after a death (one star, the tutorial shown), then with no death
+	/// and every coin (three stars; no tutorial the second time), then with no death and a coin
+	/// missed (two stars shown, the saved three kept).
+	/// </summary>
 	[Fact]
 	public void StarsByDeathsAndCoinsAndTheBestKept()
 	{
@@ -239,7 +212,6 @@ public class GameTests
 		Assert.StartsWith("0013,0020,", play[3]);
 	}
 
-
 	/// <summary>
 	/// The last stage cleared: the Exit button fades instead of the buttons going, its stars are saved
 	/// at stage 108, PlayStage stays 108 and the game leaves for the opening (a heart spent).
@@ -248,7 +220,7 @@ public class GameTests
 	public void LastStageClearedReturnsToTheOpening()
 	{
 		string data = Play.Saved("PlayStage", 108, "LastPlayPage", 9);
-		string o = Play.Clean("wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click UI Root/Map/UIPanel/Page09/List_Stage12;wait 1;state;"
+		string o = Play.Clean(Open + ";click UI Root/Map/UIPanel/Page09/List_Stage12;wait 1;state;"
 			+ ToGoal + ";show UI Root/Panel/Buttons;show UI Root/Panel/Buttons/Exit/background;wait 4;state;prefs", data);
 		Assert.Equal("108", Play.Value(o, "state CSData.nextlevel"));
 		Assert.True(Active(o, "UI Root/Panel/Buttons"));
@@ -268,12 +240,10 @@ public class GameTests
 	[Fact]
 	public void ReplayCostsAHeartUntilTheLastThenAnAd()
 	{
-		string spike = ";" + ToSpikes + ";wait 3";
 		string replay = ";click UI Root/Panel/Buttons/Exit;show " + Window + "Exit/Button/ReplayButton/Background;click " + Window + "Exit/Button/ReplayButton;wait 1;prefs heart;tree Stage";
-		string o = Play.Clean(Stage1 + ";" + CloseTutorial + spike + spike + spike + ";prefs heart" + replay + replay + ";prefs ADCount;state;show " + Window + "Exit",
-			null, "GAME_ADS", "finished");
+		string o = Play.Clean(Stage1 + ";" + CloseTutorial + ";wait 1" + replay + replay + ";prefs ADCount;state;show " + Window + "Exit",
+			Play.Saved("heart", 2), "GAME_ADS", "finished");
 		string[] at = o.Split("\nshow " + Window + "Exit/Button/ReplayButton/Background");
-		Assert.Equal("2", Play.Value(at[0], "prefs heart"));
 		Assert.Contains("spriteName=\"button_replay1\"", at[1]);
 		Assert.Equal("1", Play.Value(at[1], "prefs heart"));
 		Assert.Contains("tree       Player(Clone)", at[1]);
@@ -293,7 +263,7 @@ public class GameTests
 	[Fact]
 	public void ChallengeLostReplaysAfterAFinishedAd()
 	{
-		string o = Play.Clean("wait 15;click UI Root/Opening/UIPanel/Button_Plus/Plus;wait 1;click UI Root/Opening/UIPanel/Button_Plus/ItemGroup/Item04;wait 1.5;" + ToSpikes
+		string o = Play.Clean(Challenge + ";wait 1.5;" + ToSpikes
 			+ ";wait 4;show " + Window + "Replay;show " + Window + "Replay/TextGroup/Text_Stage;click " + Window + "Replay/Button/AdButton;wait 1;show " + Window
 			+ "Replay;tree Stage;show UI Root/Camera;prefs heart;prefs ADCount;state;" + ToSpikes + ";wait 4;show " + Window + "GameOver_Challenge",
 			null, "GAME_ADS", "finished");
