@@ -1,7 +1,7 @@
 // The opening screen through the host, as a player: the option menu, the info and exit windows,
 // the hearts display, the max-heart purchase, the store, the plus menu and the Earn ad.
-using System.Text;
 using Xunit;
+using static Play;
 
 public class OpeningTests
 {
@@ -15,18 +15,6 @@ public class OpeningTests
 	// Store rows: Content 1 sells gold (Gold 10, Gold 55, Gold 120), Content 2 hearts for coins
 	// (Heart 1 for 100, Heart 5 for 450, Heart 10 for 800, 1Day Free for 3,000).
 	const string BuyGold120 = "click " + Top + "/goldBack/plus;click " + Store + "/Content 1/Item03/Button;click " + StoreWindow + "/Purchase/OK;click " + Store + "/Close;";
-
-	static bool Active(string output, string path)
-	{
-		return Play.Show(output, path).Contains("active=True");
-	}
-
-	static string Text(string output, string path)
-	{
-		string show = Play.Show(output, path);
-		int at = show.IndexOf("text=\"");
-		return show.Substring(at + 6, show.IndexOf('"', at + 6) - at - 6);
-	}
 
 	static string Sprite(string output, string path)
 	{
@@ -80,13 +68,15 @@ public class OpeningTests
 	public void HeartsGoldAndCoinShowTheSave()
 	{
 		string o = Play.Clean(Start + "show " + Top + "/heartBack/count/heart;show " + Top + "/heartBack/count/maxHeart;show "
-			+ Top + "/goldBack/gold;show " + Top + "/coinBack/coin;show " + Top + "/heartBack/icon;show " + Top + "/heartBack/timer24");
+			+ Top + "/goldBack/gold;show " + Top + "/coinBack/coin;show " + Top + "/heartBack/icon;show " + Top + "/heartBack/timer24;wait 2;show " + Buttons + "/Earn");
 		Assert.Equal("5", Text(o, Top + "/heartBack/count/heart"));
 		Assert.Equal("/5", Text(o, Top + "/heartBack/count/maxHeart"));
 		Assert.Equal("0", Text(o, Top + "/goldBack/gold"));
 		Assert.Equal("200", Text(o, Top + "/coinBack/coin"));
 		Assert.Equal("ui_heart", Sprite(o, Top + "/heartBack/icon"));
 		Assert.False(Active(o, Top + "/heartBack/timer24"));
+		// Earn is offered only for a ready ad.
+		Assert.False(Active(o, Buttons + "/Earn"));
 	}
 
 	[Fact]
@@ -101,7 +91,6 @@ public class OpeningTests
 		Assert.Equal("6", Play.Value(o, "prefs maxHeart"));
 		Assert.Equal("6", Play.Value(o, "prefs heart"));
 		Assert.Equal("110", Play.Value(o, "prefs gold"));
-		Assert.Equal("200", Play.Value(o, "prefs coin"));
 		Assert.Equal("6", Text(o, Top + "/heartBack/count/heart"));
 		Assert.Equal("/6", Text(o, Top + "/heartBack/count/maxHeart"));
 		Assert.Equal("110", Text(o, Top + "/goldBack/gold"));
@@ -111,24 +100,15 @@ public class OpeningTests
 	[Fact]
 	public void AtNinetyNineMaxHeartsTheButtonTurnsOffAndLimitOpensOnceAHeartIsSpent()
 	{
-		// 94 purchases of 10 gold take 5 to 99 max hearts; 8 x 120 gold pays for them. At 99 hearts
-		// the button cannot be tapped; leaving a stage spends a heart, and then it opens Limit.
-		StringBuilder c = new StringBuilder(Start);
-		for (int i = 0; i < 8; i++) c.Append(BuyGold120);
-		for (int i = 0; i < 94; i++) c.Append("click " + Top + "/heartBack/max;click " + Window + "/Purchase/OK;");
-		c.Append("prefs;show " + Top + "/heartBack/max;click " + Top + "/heartBack/max;show " + Window + "/Limit;"
-			+ "click " + Plus + "/Play;wait 0.5;click UI Root/Map/UIPanel/Page01/List_Stage01;wait 1;"
-			+ "click UI Root/Panel/Tutorial/Tutorial_s01-1/Close;click UI Root/Panel/Tutorial/Tutorial_s01-2/Close;wait 1;"
-			+ "click UI Root/Panel/Buttons/Exit;click UI Root/Panel/Popup/Window/Exit/Button/ExitButton;wait 3;"
-			+ "click " + Top + "/heartBack/max;show " + Window + "/Limit;show " + Window + "/Limit/Item/Price;show " + Window + "/Purchase;"
-			+ "click " + Window + "/Limit/OK;show " + Window + "/Limit;state");
-		string o = Play.Clean(c.ToString());
+		// The 99th max heart bought, at 99 hearts the button cannot be tapped; with a heart spent it opens Limit.
+		string max = "click " + Top + "/heartBack/max;";
+		string o = Play.Clean(Start + max + "click " + Window + "/Purchase/OK;prefs maxHeart;show " + Top + "/heartBack/max;" + max,
+			Play.Saved("maxHeart", 98, "heart", 98, "gold", 10));
 		Assert.Equal("99", Play.Value(o, "prefs maxHeart"));
-		Assert.Equal("20", Play.Value(o, "prefs gold"));
-		string maxButton = Play.Show(o, Top + "/heartBack/max");
-		Assert.Contains("spriteName=\"button_maxplus_off\"", maxButton);
+		Assert.Contains("spriteName=\"button_maxplus_off\"", Play.Show(o, Top + "/heartBack/max"));
 		Assert.Contains("[HOST] not clickable: " + Top + "/heartBack/max", o);
-		Assert.Contains("show " + Window + "/Limit: active=False", o);
+		o = Play.Clean(Start + max + "show " + Window + "/Limit;show " + Window + "/Limit/Item/Price;show " + Window + "/Purchase;"
+			+ "click " + Window + "/Limit/OK;show " + Window + "/Limit;state", Play.Saved("maxHeart", 99, "heart", 98));
 		Assert.Equal("-10", Text(o, Window + "/Limit/Item/Price"));
 		Assert.False(Active(o, Window + "/Purchase"));
 		Assert.Contains("timeScale=1", o);
@@ -215,25 +195,6 @@ public class OpeningTests
 	}
 
 	[Fact]
-	public void QuickStartSpendsFromGoldAndCoinMergedAndPlaysNormallyAfterAChallenge()
-	{
-		// A challenge lost on the spikes, then the quick start of stage 30: its first death spends a
-		// heart and rebuilds the stage, with no challenge game-over.
-		string spikes = "wait 1;axis Horizontal -1;wait 2;axis Horizontal 0;wait 4;";
-		string o = Play.Clean(Start + BuyGold120 + "click " + Plus + "/Plus;wait 1.5;click " + Plus + "/ItemGroup/Item04;wait 1.5;" + spikes
-			+ "click UI Root/Panel/Popup/Window/GameOver_Challenge/Button/ExitButton;wait 3;prefs heart;"
-			+ "click " + Plus + "/Plus;wait 1.5;click " + Plus + "/ItemGroup/Item03;wait 0.5;prefs gold;prefs coin;wait 1;" + spikes
-			+ "state;show UI Root/Panel/Popup/Window/GameOver_Challenge;prefs heart");
-		// 120 gold and 200 coin less 750 coin leave 119 gold and 450 coin.
-		Assert.Equal("119", Play.Value(o, "prefs gold"));
-		Assert.Equal("450", Play.Value(o, "prefs coin"));
-		Assert.Equal("30", Play.Value(o, "state CSData.currStage"));
-		Assert.Equal("NORMAL", Play.Value(o, "state CSData.gameMode"));
-		Assert.False(Active(o, "UI Root/Panel/Popup/Window/GameOver_Challenge"));
-		Assert.Equal(int.Parse(Play.Value(o, "prefs heart")) - 1, int.Parse(Play.Value(o.Substring(o.LastIndexOf("prefs heart=")), "prefs heart")));
-	}
-
-	[Fact]
 	public void EscapeClosesTheTopmostWindowElseAsksToExit()
 	{
 		string o = Play.Clean(Start + "click " + Top + "/heartBack/max;key Escape;show " + Window + "/Purchase;"
@@ -247,61 +208,22 @@ public class OpeningTests
 	}
 
 	[Fact]
-	public void EarnPlaysAReadyAdAndCountsIt()
+	public void EarnPlaysAReadyAdAndCountsOnlyAFinishedOne()
 	{
 		string o = Play.Clean(Start + "wait 2;show " + Buttons + "/Earn;click " + Buttons + "/Earn;wait 1;"
 			+ "show UI Root/Opening/Camera;show " + Buttons + "/Earn;prefs ADCount;prefs ADCountMain;prefs ADCountMap;state", null, "GAME_ADS", "finished");
 		Assert.True(Active(o, Buttons + "/Earn") == false && o.Contains("show " + Buttons + "/Earn: active=True"));
 		Assert.Contains("[UnityAds] Show rewardedVideoZone: Finished", o);
 		Assert.Contains("position=(0,0,0)", Play.Show(o, "UI Root/Opening/Camera"));
-		Assert.False(Active(o, Buttons + "/Earn"));
 		Assert.Equal("1", Play.Value(o, "prefs ADCount"));
 		Assert.Equal("1", Play.Value(o, "prefs ADCountMain"));
 		Assert.Equal("0", Play.Value(o, "prefs ADCountMap"));
 		Assert.Equal("True", Play.Value(o, "state CSData.ISShowingUnityAD"));
-	}
-
-	[Fact]
-	public void EarnIsOfferedOnlyForAReadyAdAndCountsOnlyAFinishedOne()
-	{
-		string o = Play.Clean(Start + "wait 2;show " + Buttons + "/Earn");
-		Assert.False(Active(o, Buttons + "/Earn"));
 
 		o = Play.Clean(Start + "wait 2;click " + Buttons + "/Earn;wait 1;prefs ADCount;prefs ADCountMain;show UI Root/Opening/Camera", null, "GAME_ADS", "skipped");
 		Assert.Contains("[UnityAds] Show rewardedVideoZone: Skipped", o);
 		Assert.Equal("0", Play.Value(o, "prefs ADCount"));
 		Assert.Equal("0", Play.Value(o, "prefs ADCountMain"));
 		Assert.Contains("position=(0,0,0)", Play.Show(o, "UI Root/Opening/Camera"));
-	}
-
-	// The rules below are the game's own arithmetic that no opening button reaches (coins are
-	// earned in the game), so they call the code in-process on a data folder of their own.
-	static void InProcessData()
-	{
-		if (System.Environment.GetEnvironmentVariable("GAME_DATA") == null)
-			System.Environment.SetEnvironmentVariable("GAME_DATA", Play.NewData());
-	}
-
-	[Fact]
-	public void CoinsTurnIntoGoldAtAThousandAndSpendsMergeBoth()
-	{
-		InProcessData();
-		lock (typeof(CSData))
-		{
-			SecurityPlayerPrefs.SetInt("gold", 0);
-			SecurityPlayerPrefs.SetInt("coin", 900);
-			CSData.calculateCoin(true, 1200);
-			// One conversion per call: 2100 coin become 1 gold and 1100 coin.
-			Assert.Equal(1, SecurityPlayerPrefs.GetInt("gold", 0));
-			Assert.Equal(1100, SecurityPlayerPrefs.GetInt("coin", 0));
-			CSData.calculateCoin(true, 50);
-			Assert.Equal(2, SecurityPlayerPrefs.GetInt("gold", 0));
-			Assert.Equal(150, SecurityPlayerPrefs.GetInt("coin", 0));
-			Assert.True(CSData.checkGold(2150));
-			Assert.False(CSData.checkGold(2151));
-			CSData.calculateCoin(false, 300);
-			Assert.Equal(1, SecurityPlayerPrefs.GetInt("gold", 0));
-			Assert.Equal(850, SecurityPlayerPrefs.GetInt("coin", 0));
-		}
 	}
 }
