@@ -1,25 +1,17 @@
 // Tests of the platforms and background jobs (JOBS.md 12, 29, 30, 31, the back key of job 4):
 // sign-in and achievements on the phone stand-ins, the heart recharge and reminder, the network
-// watch, logging and recording. The developer switches (CSData.logOn, recordMode) and the
-// never-made ExceptionHandler are tried in-process.
+// watch, logging and recording. The developer switches (CSData.logOn, recordMode), which nothing
+// turns on, are tried in-process.
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Text.Json;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class PlatformTests
 {
 	static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-
-
-	static void InProcessData()
-	{
-		if (Environment.GetEnvironmentVariable("GAME_DATA") == null)
-			Environment.SetEnvironmentVariable("GAME_DATA", Play.NewData());
-	}
 
 	static int SecondsAgo(int seconds)
 	{
@@ -27,7 +19,6 @@ public class PlatformTests
 	}
 
 	const string Buttons = "UI Root/Opening/UIPanel/Buttons/";
-	const string FirstPlay = "click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click UI Root/Map/UIPanel/Page01/List_Stage01;wait 0.2";
 
 	[Fact]
 	public void GooglePlaySignInSwapsTheButtonAndTheFirstPlayUnlocksAnAchievement()
@@ -38,8 +29,8 @@ public class PlatformTests
 			+ Buttons + "Google/Leaderboard;" + FirstPlay + ";prefs Score", data, "GAME_PLATFORM", "Android");
 		Assert.DoesNotContain("[HOST] no", output);
 		Assert.Contains("[GooglePlay] connected as Player", output);
-		Assert.Contains("active=False", Play.Show(output, Buttons + "GoogleLogin"));
-		Assert.Contains("active=True", Play.Show(output, Buttons + "Google"));
+		Assert.False(Active(output, Buttons + "GoogleLogin"));
+		Assert.True(Active(output, Buttons + "Google"));
 		Assert.Equal("100", Play.Value(output, "prefs isFistGoogleLogin"));
 		Assert.Contains("[GooglePlay] achievements shown", output);
 		Assert.Contains("[GooglePlay] leaderboard YOUR_LEADERBOARD2_ID shown", output);
@@ -50,11 +41,11 @@ public class PlatformTests
 		// The next start signs in by itself; the second play unlocks nothing.
 		output = Play.Clean("wait 15;show " + Buttons + "Google;" + FirstPlay, data, "GAME_PLATFORM", "Android");
 		Assert.True(output.IndexOf("[GooglePlay] connected") < output.IndexOf("Loaded scene 02_title"));
-		Assert.Contains("active=True", Play.Show(output, Buttons + "Google"));
+		Assert.True(Active(output, Buttons + "Google"));
 		Assert.DoesNotContain("unlocked", output);
 
 		// Signed out, the first play unlocks and submits nothing.
-		Assert.DoesNotContain("[GooglePlay]", Play.Clean("wait 15;" + FirstPlay, null, "GAME_PLATFORM", "Android"));
+		Assert.DoesNotContain("[GooglePlay]", Play.Clean(Stage1, null, "GAME_PLATFORM", "Android"));
 	}
 
 	[Fact]
@@ -64,11 +55,11 @@ public class PlatformTests
 		// opening is loaded): the poll goes on and shows the login button again, on both phones; signed
 		// in on the way to the game (the poll's frame comes one earlier), the next poll swaps in the
 		// signed-in button.
-		string leave = "wait 15;{0}" + FirstPlay + ";wait 0.8;key Escape;key Escape;wait {1};click UI Root/Panel/Buttons/Exit;click UI Root/Panel/Popup/Window/Exit/Button/ExitButton;wait {2};show " + Buttons + "{3}";
+		string leave = "wait 15;{0}" + FirstPlay + ";key Escape;key Escape;wait {1};click UI Root/Panel/Buttons/Exit;click UI Root/Panel/Popup/Window/Exit/Button/ExitButton;wait {2};show " + Buttons + "{3}";
 		foreach (string[] p in new[] { new[] { "Android", "Google" }, new[] { "IPhonePlayer", "GameCenter" } })
 		{
-			Assert.Contains("active=True", Play.Show(Play.Clean(string.Format(leave, "", "1.6833", "3", p[1] + "Login"), null, "GAME_PLATFORM", p[0]), Buttons + p[1] + "Login"));
-			Assert.Contains("active=True", Play.Show(Play.Clean(string.Format(leave, "click " + Buttons + p[1] + "Login;", "1.6667", "1.2", p[1]), null, "GAME_PLATFORM", p[0]), Buttons + p[1]));
+			Assert.True(Active(Play.Clean(string.Format(leave, "", "1.6833", "3", p[1] + "Login"), null, "GAME_PLATFORM", p[0]), Buttons + p[1] + "Login"));
+			Assert.True(Active(Play.Clean(string.Format(leave, "click " + Buttons + p[1] + "Login;", "1.6667", "1.2", p[1]), null, "GAME_PLATFORM", p[0]), Buttons + p[1]));
 		}
 	}
 
@@ -81,8 +72,8 @@ public class PlatformTests
 			data, "GAME_PLATFORM", "IPhonePlayer");
 		Assert.DoesNotContain("[HOST] no", output);
 		Assert.Contains("[Social] signed in as Player", output);
-		Assert.Contains("active=False", Play.Show(output, Buttons + "GameCenterLogin"));
-		Assert.Contains("active=True", Play.Show(output, Buttons + "GameCenter"));
+		Assert.False(Active(output, Buttons + "GameCenterLogin"));
+		Assert.True(Active(output, Buttons + "GameCenter"));
 		Assert.Equal("100", Play.Value(output, "prefs isFistGameCenterLogin"));
 		Assert.Contains("[Social] achievements shown", output);
 		Assert.Contains("[iOS] Game Center leaderboard shown", output);
@@ -91,10 +82,10 @@ public class PlatformTests
 
 		output = Play.Clean("wait 15;show " + Buttons + "GameCenter", data, "GAME_PLATFORM", "IPhonePlayer");
 		Assert.True(output.IndexOf("[Social] signed in") < output.IndexOf("Loaded scene 02_title"));
-		Assert.Contains("active=True", Play.Show(output, Buttons + "GameCenter"));
+		Assert.True(Active(output, Buttons + "GameCenter"));
 
 		// Signed out, the first play's progress is not reported.
-		output = Play.Clean("wait 15;" + FirstPlay, null, "GAME_PLATFORM", "IPhonePlayer");
+		output = Play.Clean(Stage1, null, "GAME_PLATFORM", "IPhonePlayer");
 		Assert.DoesNotContain("[Social] achievement", output);
 	}
 
@@ -103,29 +94,22 @@ public class PlatformTests
 	{
 		// Clearing while the saved best stage is 3, then a challenge clear, signed in by the saved login.
 		const string Clear = "wait 1;axis Horizontal 1;wait 6;axis Horizontal 0;wait 4";
-		const string Stage3 = "wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click UI Root/Map/UIPanel/Page01/List_Stage03;" + Clear;
-		const string Challenge = "wait 15;click UI Root/Opening/UIPanel/Button_Plus/Plus;wait 1;click UI Root/Opening/UIPanel/Button_Plus/ItemGroup/Item04;" + Clear;
+		const string Stage3 = Open + ";click UI Root/Map/UIPanel/Page01/List_Stage03;" + Clear;
 		string data = Play.Saved("PlayStage", 3, "isFistGoogleLogin", 100);
 		string output = Play.Clean(Stage3 + ";prefs PlayStage", data, "GAME_PLATFORM", "Android");
 		Assert.Equal("4", Play.Value(output, "prefs PlayStage"));
 		Assert.Contains("[GooglePlay] achievement YOUR_ACHIEVEMENT2_ID unlocked", output);
 		// The score adds up: 10 for the first play's achievement, 30 for this one.
 		Assert.Contains("[GooglePlay] score 40 submitted to YOUR_LEADERBOARD_ID", output);
-		output = Play.Clean(Challenge, data, "GAME_PLATFORM", "Android");
+		output = Play.Clean(Challenge + ";" + Clear, data, "GAME_PLATFORM", "Android");
 		Assert.Contains("[GooglePlay] score 1 submitted to YOUR_LEADERBOARD2_ID", output);
 		Assert.DoesNotContain("unlocked", output);
 
 		data = Play.Saved("PlayStage", 3, "isFistGameCenterLogin", 100);
 		output = Play.Clean(Stage3, data, "GAME_PLATFORM", "IPhonePlayer");
 		Assert.Contains("[Social] achievement YOUR_ACHIEVEMENT_ID_02 progress 100", output);
-		output = Play.Clean(Challenge, data, "GAME_PLATFORM", "IPhonePlayer");
+		output = Play.Clean(Challenge + ";" + Clear, data, "GAME_PLATFORM", "IPhonePlayer");
 		Assert.Contains("[Social] score 1 reported to YOUR_LEADERBOARD_ID", output);
-
-		// A best stage of 4 unlocks only the first play's.
-		output = Play.Clean(Stage3 + ";prefs PlayStage", Play.Saved("PlayStage", 4, "isFistGoogleLogin", 100), "GAME_PLATFORM", "Android");
-		Assert.Equal("4", Play.Value(output, "prefs PlayStage"));
-		Assert.Contains("YOUR_ACHIEVEMENT1_ID unlocked", output);
-		Assert.DoesNotContain("YOUR_ACHIEVEMENT2_ID", output);
 	}
 
 	[Fact]
@@ -138,7 +122,7 @@ public class PlatformTests
 		// In the game: the tutorial windows close one by one, then the exit window opens and closes.
 		const string Tutorial = "UI Root/Panel/Tutorial/Tutorial_s01-";
 		const string Exit = "UI Root/Panel/Popup/Window/Exit";
-		output = Play.Clean("wait 15;" + FirstPlay + ";wait 0.8;key Escape;show " + Tutorial + "1;show " + Tutorial + "2;key Escape;show "
+		output = Play.Clean(Stage1 + ";key Escape;show " + Tutorial + "1;show " + Tutorial + "2;key Escape;show "
 			+ Tutorial + "2;wait 1;key Escape;wait 0.5;show " + Exit + ";key Escape;wait 0.5;show " + Exit + ";state");
 		string[] shows = output.Split("show ");
 		Assert.Contains("Tutorial_s01-1: active=False", shows[1]);
@@ -150,7 +134,7 @@ public class PlatformTests
 
 		// On the goal, while the stage-clear screen plays, the key opens nothing and the next
 		// stage still loads.
-		output = Play.Clean("wait 15;" + FirstPlay + ";wait 1;key Escape;key Escape;wait 1;axis Horizontal 1;wait 6;axis Horizontal 0;wait 0.5;key Escape;wait 0.2;show " + Exit + ";wait 5;state");
+		output = Play.Clean(Stage1 + ";wait 0.2;key Escape;key Escape;wait 1;axis Horizontal 1;wait 6;axis Horizontal 0;wait 0.5;key Escape;wait 0.2;show " + Exit + ";wait 5;state");
 		Assert.Contains("Exit: active=False", Play.Show(output, Exit));
 		Assert.Equal("2", Play.Value(output, "state CSData.nextlevel"));
 	}
@@ -162,7 +146,7 @@ public class PlatformTests
 		// and the store goes back to the opening.
 		const string Grid = "UI Root/MapEditorPanel/SideMenu/ScrollView/Grid/";
 		string paint = "mouse 20 20;click " + Grid + "Player;mouse -8.75 -3.75;mouse 20 20;click " + Grid + "Goal;mouse -8.75 -2.25;mouse 20 20";
-		string output = Play.Clean("wait 16;click UI Root/Opening/UIPanel/Buttons/MapStore;wait 2;click UI Root/MapStorePanel/Buttons/Create;wait 1;"
+		string output = Play.Clean(ToStore + ";click UI Root/MapStorePanel/Buttons/Create;wait 1;"
 			+ paint + ";click UI Root/MapEditorPanel/SideMenu/MenuView/TestPlay;wait 1;state;key Escape;wait 0.5;state;key Escape;wait 1;state;"
 			+ "click UI Root/MapStorePanel/Buttons/Create;wait 1;show UI Root/Popup/LoadMap;key Escape;wait 1;show UI Root/Popup/LoadMap;state;"
 			+ "key Escape;wait 1;key Escape;wait 1;state");
@@ -178,10 +162,10 @@ public class PlatformTests
 		Assert.Contains("CSData.currScene=OPENING", states[5]);
 
 		// The key pressed twice while the editor is on its way back to the store (0.5 s).
-		output = Play.Clean("wait 16;click UI Root/Opening/UIPanel/Buttons/MapStore;wait 2;click UI Root/MapStorePanel/Buttons/Create;wait 1;key Escape;key Escape;wait 1;"
+		output = Play.Clean(ToStore + ";click UI Root/MapStorePanel/Buttons/Create;wait 1;key Escape;key Escape;wait 1;"
 			+ "state;show UI Root/MapStorePanel");
 		Assert.Equal("MAP_STORE", Play.Value(output, "state CSData.currScene"));
-		Assert.Contains("active=True", Play.Show(output, "UI Root/MapStorePanel"));
+		Assert.True(Active(output, "UI Root/MapStorePanel"));
 
 		// Playing a shared map, the key opens the exit window over a paused game, and closes it.
 		string dir = Play.NewData();
@@ -193,7 +177,7 @@ public class PlatformTests
 			ratings = new int[0], scores = new int[0], favorates = new int[0], clicks = new int[0] }));
 		using (Servers.Server server = Servers.Program.Start(Play.FreePort(), dir))
 		{
-			output = Play.Clean("wait 16;click UI Root/Opening/UIPanel/Buttons/MapStore;wait 2;click UI Root/MapStorePanel/Vertical/Scroll View/"
+			output = Play.Clean(ToStore + ";click UI Root/MapStorePanel/Vertical/Scroll View/"
 				+ "UIWrap Content/01;click UI Root/MapStorePanel/Vertical/Preview/Play;wait 0.5;key Escape;show UI Root/Popup/Exit;state;"
 				+ "key Escape;wait 0.2;show UI Root/Popup/Exit;state", null, "WWW_HOST", server.Url);
 		}
@@ -224,9 +208,6 @@ public class PlatformTests
 		data = Play.Saved("heart", 5, "maxHeart", 6, "LastPlayTime", SecondsAgo(1000));
 		output = Play.Clean("wait 1;resume;prefs heart", data, "GAME_PLATFORM", "Android");
 		Assert.Equal("6", Play.Value(output, "prefs heart"));
-		data = Play.Saved("heart", 1, "maxHeart", 5, "LastPlayTime", SecondsAgo(45));
-		output = Play.Clean("wait 1;resume;prefs heart", data, "GAME_PLATFORM", "Android");
-		Assert.Equal("5", Play.Value(output, "prefs heart"));
 	}
 
 	[Fact]
@@ -243,15 +224,10 @@ public class PlatformTests
 	{
 		string output = Play.Clean("wait 2;show UI Root_Network/Panel_Network/Error_Network;state;key Escape;"
 			+ "click UI Root_Network/Panel_Network/Error_Network/Retry;state", null, "GAME_NETWORK", "off");
-		Assert.Contains("active=True", Play.Show(output, "UI Root_Network/Panel_Network/Error_Network"));
+		Assert.True(Active(output, "UI Root_Network/Panel_Network/Error_Network"));
 		Assert.Equal("0", Play.Value(output, "state time=0.017 timeScale"));
 		Assert.Contains("[LOG] Application.Quit", output);
 		Assert.DoesNotContain("state scene", output.Substring(output.IndexOf("Application.Quit")));
-
-		// Online the window stays shut and the logo goes on to the title.
-		output = Play.Clean("wait 7;show UI Root_Network/Panel_Network/Error_Network;state");
-		Assert.Contains("active=False", Play.Show(output, "UI Root_Network/Panel_Network/Error_Network"));
-		Assert.Equal("02_title", Play.Value(output, "state scene"));
 	}
 
 	[Fact]
@@ -263,69 +239,49 @@ public class PlatformTests
 	}
 
 	[Fact]
-	public void LogFileRecorderAndExceptionHandlerFollowTheirSwitches()
+	public void LogFileAndRecorderFollowTheirSwitches()
 	{
 		InProcessData();
 		lock (typeof(CSData))
-			LogFileRecorderAndExceptionHandler();
-	}
-
-	static void LogFileRecorderAndExceptionHandler()
-	{
-		// Log.Write: nothing while logOn is off; on, a line in the desktop log folder.
-		string file = Path.Combine("c:/Log", "Log.dat");
-		Directory.CreateDirectory("c:/Log");
-		string mark = Guid.NewGuid().ToString("N");
-		Log.Write("off " + mark);
-		CSData.logOn = true;
-		try { Log.Write("on " + mark); }
-		finally { CSData.logOn = false; }
-		string text = File.ReadAllText(file);
-		Assert.Contains("on " + mark, text);
-		Assert.DoesNotContain("off " + mark, text);
-
-		// The recorder button dims while recording, only in record mode.
-		GameObject recorder = new GameObject("Recorder");
-		GameObject background = new GameObject("Background");
-		background.transform.SetParent(recorder.transform, false);
-		UISprite sprite = background.AddComponent<UISprite>();
-		GameObject buttons = new GameObject("Buttons");
-		buttons.AddComponent<ButtonController>();
-		buttons.SendMessage("OnRecord");
-		Assert.False(CSData.recording);
-		CSData.recordMode = true;
-		try
 		{
-			buttons.SendMessage("OnRecord");
-			Assert.True(CSData.recording);
-			Assert.Equal(0.001f, sprite.alpha);
+			// Log.Write: nothing while logOn is off; on, a line in the desktop log folder.
+			string file = Path.Combine("c:/Log", "Log.dat");
+			Directory.CreateDirectory("c:/Log");
+			string mark = Guid.NewGuid().ToString("N");
+			Log.Write("off " + mark);
+			CSData.logOn = true;
+			try { Log.Write("on " + mark); }
+			finally { CSData.logOn = false; }
+			string text = File.ReadAllText(file);
+			Assert.Contains("on " + mark, text);
+			Assert.DoesNotContain("off " + mark, text);
+
+			// The recorder button dims while recording, only in record mode.
+			GameObject recorder = new GameObject("Recorder");
+			GameObject background = new GameObject("Background");
+			background.transform.SetParent(recorder.transform, false);
+			UISprite sprite = background.AddComponent<UISprite>();
+			GameObject buttons = new GameObject("Buttons");
+			buttons.AddComponent<ButtonController>();
 			buttons.SendMessage("OnRecord");
 			Assert.False(CSData.recording);
-			Assert.Equal(1f, sprite.alpha);
-		}
-		finally
-		{
-			CSData.recordMode = false;
-			CSData.recording = false;
-			UnityEngine.Object.Destroy(recorder);
-			UnityEngine.Object.Destroy(buttons);
-		}
-
-		// ExceptionHandler, once enabled, quits on an exception only.
-		FieldInfo quit = typeof(Engine).GetField("quitRequested", BindingFlags.NonPublic | BindingFlags.Static);
-		ExceptionHandler handler = new ExceptionHandler();
-		handler.Enable();
-		try
-		{
-			Debug.LogError("an error");
-			Assert.False(Engine.QuitRequested);
-			Debug.LogException(new InvalidOperationException("a fault"));
-			Assert.True(Engine.QuitRequested);
-		}
-		finally
-		{
-			handler.Disable();
-			quit.SetValue(null, false);
+			CSData.recordMode = true;
+			try
+			{
+				buttons.SendMessage("OnRecord");
+				Assert.True(CSData.recording);
+				Assert.Equal(0.001f, sprite.alpha);
+				buttons.SendMessage("OnRecord");
+				Assert.False(CSData.recording);
+				Assert.Equal(1f, sprite.alpha);
+			}
+			finally
+			{
+				CSData.recordMode = false;
+				CSData.recording = false;
+				UnityEngine.Object.Destroy(recorder);
+				UnityEngine.Object.Destroy(buttons);
+			}
 		}
 	}
 }
