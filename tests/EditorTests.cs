@@ -10,10 +10,10 @@ using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using Xunit;
+using static Play;
 
 public class EditorTests : IDisposable
 {
-	const string ToStore = "wait 16;click UI Root/Opening/UIPanel/Buttons/MapStore;wait 2";
 	const string Rows = "UI Root/MapStorePanel/Vertical/Scroll View/UIWrap Content/";
 	const string Sort = "UI Root/MapStorePanel/Buttons/";
 	const string Preview = "UI Root/MapStorePanel/Vertical/Preview/";
@@ -111,28 +111,11 @@ public class EditorTests : IDisposable
 		return Play.Clean(commands, data ?? Play.NewData(), "WWW_HOST", server.Url);
 	}
 
-	static string Text(string output, string path)
-	{
-		string block = Play.Show(output, path);
-		int at = block.IndexOf("text=\"", StringComparison.Ordinal) + 6;
-		return block.Substring(at, block.IndexOf('"', at) - at);
-	}
-
 	// The value of the last "KEY=value" line.
 	static string Last(string output, string key)
 	{
 		return output.Split('\n').Last(l => l.StartsWith(key + "=")).Substring(key.Length + 1).TrimEnd('\r');
 	}
-
-	static bool Active(string output, string path)
-	{
-		return Play.Show(output, path).Contains("active=True");
-	}
-
-	// An edited map ready for upload: a floor, the player at (0,1), the goal above it, test-played
-	// to the goal.
-	static readonly string TestedMap = string.Join(";", "click " + Sort + "Create", Paint("BlockN", 0, 0, 1, 0, 2, 0),
-		Paint("Player", 0, 1), Paint("Goal", 0, 3), "click " + Menu + "TestPlay", "wait 2");
 
 	[Fact]
 	public void StoreListsTheServerMapsInEverySortAndByKeywordAndFavourite()
@@ -256,18 +239,25 @@ public class EditorTests : IDisposable
 		Tower();
 		Start();
 		string rate = ";click " + Rows + "01;click " + Preview + "Rate;click " + Popup + "RatingWindow/Stars/Star";
-		string output = Run(ToStore + rate + "3;click " + Popup + "RatingWindow/OK;show " + Popup + "InputUserName"
-			+ ";type " + Popup + "InputUserName/UserNameInputField Rater;click " + Popup + "InputUserName/OK;wait 1;show UI Root/MapStorePanel;state"
-			+ rate + "5;click " + Popup + "RatingWindow/OK;wait 1;show " + Popup + "RatingWindow"
+		string field = ";type " + Popup + "InputUserName/UserNameInputField";
+		string ok = ";click " + Popup + "InputUserName/OK;show " + Popup + "InputUserName";
+		// Only letters, digits, spaces, dashes and underscores pass; a refused name is not kept: after
+		// Cancel the next rating asks again.
+		string output = Run(ToStore + rate + "1;click " + Popup + "RatingWindow/OK" + field + ok + field + " a.b" + ok + field + " caf\u00e9" + ok + field + " x<y" + ok
+			+ field + " Tab\tName" + ok + ";click " + Popup + "InputUserName/Cancel;wait 1" + rate + "3;click " + Popup + "RatingWindow/OK;show " + Popup + "InputUserName"
+			+ field + " Joe Doe-2_b" + ok + ";wait 1;show UI Root/MapStorePanel;state" + rate + "5;click " + Popup + "RatingWindow/OK;wait 1;show " + Popup + "RatingWindow"
 			+ ";click " + Rows + "01;click " + Preview + "Rate;click " + Popup + "RatingWindow/Cancel;wait 1;show " + Popup + "RatingWindow;show UI Root/MapStorePanel");
-		Assert.Contains("active=True", Play.Show(output.Substring(0, output.IndexOf("show UI Root/MapStorePanel")), Popup + "InputUserName"));
+		string[] shown = output.Split('\n').Where(l => l.StartsWith("show " + Popup + "InputUserName:")).ToArray();
+		Assert.Equal(7, shown.Length);
+		Assert.All(shown.Take(6), l => Assert.Contains("active=True", l));
+		Assert.Contains("active=False", shown[6]);
 		Assert.True(Active(output, "UI Root/MapStorePanel"));
 		Assert.False(Active(output, Popup + "RatingWindow"));
 		Assert.Equal("MAP_STORE", Last(output, "state CSData.currScene"));
 		// The store's Rate button edits the rating: 5 replaces 3.
 		JsonElement rating = Stored().GetProperty("ratings").EnumerateArray().Single();
 		Assert.Equal(5, rating.GetProperty("value").GetInt32());
-		Assert.Equal("Rater", rating.GetProperty("username").GetString());
+		Assert.Equal("Joe Doe-2_b", rating.GetProperty("username").GetString());
 	}
 
 	[Fact]
@@ -338,36 +328,34 @@ public class EditorTests : IDisposable
 		Tower();
 		Start();
 		string name = Popup + "InputMapName/MapNameInputField";
-		string output = Run(ToStore + ";" + TestedMap + ";click " + Menu + "Upload;type " + name + " Fresh!;click " + Popup + "InputMapName/OK;show " + Popup + "InputMapName"
+		// A floor, a jump block in the last cell, a coin, the player at (0,1) and the goal above it,
+		// test-played to the goal.
+		string output = Run(ToStore + ";click " + Sort + "Create;" + Paint("BlockN", 0, 0, 1, 0, 2, 0) + ";" + Away + ";click " + Grid + "BlockLJ;click " + Grid + "BlockLJ/BlockLJSub/BlockRJ;"
+			+ Cell(23, 15) + ";" + Paint("Coin", 2, 2) + ";" + Paint("Player", 0, 1) + ";" + Paint("Goal", 0, 3) + ";click " + Menu + "TestPlay;wait 2"
+			+ ";click " + Menu + "Upload;type " + name + " Fresh!;click " + Popup + "InputMapName/OK;show " + Popup + "InputMapName"
 			+ ";type " + name + ";click " + Popup + "InputMapName/OK;show " + Popup + "InputMapName;type " + name + " Fresh Map;click " + Popup + "InputMapName/OK"
 			+ ";type " + Popup + "InputUserName/UserNameInputField Maker;click " + Popup + "InputUserName/OK;wait 1;show " + Popup + "Info/Text;prefs MapCreatorCount;click " + Popup + "Info/OK"
 			+ ";click " + Menu + "Upload;type " + name + " Tower;click " + Popup + "InputMapName/OK;wait 1;show " + Popup + "Error/Text;click " + Popup + "Error/OK"
-			+ ";click " + Menu + "BackButton;wait 0.5;click " + Menu + "BackButton;wait 1.5;show " + Rows + "02/MapName;show " + Rows + "01/MapName");
+			+ ";click " + Menu + "BackButton;wait 0.5;click " + Menu + "BackButton;wait 1.5;show " + Rows + "02/MapName;show " + Rows + "01/MapName"
+			+ ";click " + Rows + "02;wait 1;show Stage/Block2315/BlockRJ;show Stage/Block0202/Coin");
 		Assert.Equal(2, output.Split("show " + Popup + "InputMapName: active=True").Length - 1);
 		Assert.Equal("Uploading is completed.", Text(output, Popup + "Info/Text"));
 		Assert.Equal("1", Play.Value(output, "prefs MapCreatorCount"));
 		Assert.Equal("Uploading is Failed.(5)", Text(output, Popup + "Error/Text"));
 		Assert.Equal("Fresh Map", Text(output, Rows + "02/MapName"));
 		Assert.Equal("Tower", Text(output, Rows + "01/MapName"));
+		Assert.True(Active(output, "Stage/Block2315/BlockRJ"));
+		Assert.True(Active(output, "Stage/Block0202/Coin"));
+		// The uploaded block string keeps every cell in grid order.
 		Assert.Equal(2, Stored().GetProperty("maps").GetArrayLength());
-	}
-
-	[Fact]
-	public void NamesOfLettersDigitsSpacesDashesAndUnderscoresOnlyPass()
-	{
-		Tower();
-		Start();
-		string field = ";type " + Popup + "InputUserName/UserNameInputField";
-		string ok = ";click " + Popup + "InputUserName/OK;show " + Popup + "InputUserName";
-		string rate = ";click " + Rows + "01;click " + Preview + "Rate;click " + Popup + "RatingWindow/OK";
-		// A refused name is not kept: after Cancel the next rating asks again.
-		string output = Run(ToStore + rate + field + ok + field + " a.b" + ok + field + " caf\u00e9" + ok + field + " x<y" + ok + field + " Tab\tName" + ok
-			+ ";click " + Popup + "InputUserName/Cancel;wait 1" + rate + ";show " + Popup + "InputUserName" + field + " Joe Doe-2_b" + ok + ";wait 1");
-		string[] shown = output.Split('\n').Where(l => l.StartsWith("show " + Popup + "InputUserName:")).ToArray();
-		Assert.Equal(7, shown.Length);
-		Assert.All(shown.Take(6), l => Assert.Contains("active=True", l));
-		Assert.Contains("active=False", shown[6]);
-		Assert.Equal("Joe Doe-2_b", Stored().GetProperty("ratings")[0].GetProperty("username").GetString());
+		JsonElement map = Stored().GetProperty("maps")[1];
+		string[] block = map.GetProperty("block").EnumerateArray().Select(b => b.GetString()).ToArray();
+		Assert.Equal(384, block.Length);
+		Dictionary<int, string> placed = new Dictionary<int, string> { [0] = "BlockN", [16] = "BlockN", [32] = "BlockN", [34] = "Coin", [383] = "BlockRJ" };
+		for (int k = 0; k < 384; k++) Assert.Equal(placed.ContainsKey(k) ? placed[k] : "-", block[k]);
+		Assert.Equal(new[] { -8.75f, -3.75f, 0f }, map.GetProperty("player").EnumerateArray().Select(v => v.GetSingle()).ToArray());
+		Assert.Equal(new[] { -8.75f, -2.25f, 0f }, map.GetProperty("goal").EnumerateArray().Select(v => v.GetSingle()).ToArray());
+		Assert.Equal("user", map.GetProperty("creator").GetString());
 	}
 
 	[Fact]
@@ -417,25 +405,5 @@ public class EditorTests : IDisposable
 		string[] scroll = output.Split('\n').Where(l => l.StartsWith("  UIScrollView")).ToArray();
 		Assert.Contains("enabled=True", scroll[0]);
 		Assert.Contains("enabled=False", scroll[1]);
-	}
-
-	[Fact]
-	public void UploadedBlockStringKeepsEveryCellInGridOrder()
-	{
-		Start();
-		string output = Run(ToStore + ";click " + Sort + "Create;" + Paint("BlockN", 0, 0, 1, 0, 2, 0) + ";" + Away + ";click " + Grid + "BlockLJ;click " + Grid + "BlockLJ/BlockLJSub/BlockRJ;" + Cell(23, 15)
-			+ ";" + Paint("Coin", 2, 2) + ";" + Paint("Player", 0, 1) + ";" + Paint("Goal", 0, 3) + ";click " + Menu + "TestPlay;wait 2;click " + Menu + "Upload"
-			+ ";type " + Popup + "InputMapName/MapNameInputField Grid Order;click " + Popup + "InputMapName/OK;type " + Popup + "InputUserName/UserNameInputField Maker;click " + Popup + "InputUserName/OK;wait 1"
-			+ ";click " + Popup + "Info/OK;click " + Menu + "BackButton;wait 0.5;click " + Menu + "BackButton;wait 1.5;click " + Rows + "01;wait 1;show Stage/Block2315/BlockRJ;show Stage/Block0202/Coin");
-		JsonElement map = Stored().GetProperty("maps")[0];
-		string[] block = map.GetProperty("block").EnumerateArray().Select(b => b.GetString()).ToArray();
-		Assert.Equal(384, block.Length);
-		Dictionary<int, string> placed = new Dictionary<int, string> { [0] = "BlockN", [16] = "BlockN", [32] = "BlockN", [34] = "Coin", [383] = "BlockRJ" };
-		for (int k = 0; k < 384; k++) Assert.Equal(placed.ContainsKey(k) ? placed[k] : "-", block[k]);
-		Assert.Equal(new[] { -8.75f, -3.75f, 0f }, map.GetProperty("player").EnumerateArray().Select(v => v.GetSingle()).ToArray());
-		Assert.Equal(new[] { -8.75f, -2.25f, 0f }, map.GetProperty("goal").EnumerateArray().Select(v => v.GetSingle()).ToArray());
-		Assert.Equal("user", map.GetProperty("creator").GetString());
-		Assert.True(Active(output, "Stage/Block2315/BlockRJ"));
-		Assert.True(Active(output, "Stage/Block0202/Coin"));
 	}
 }
