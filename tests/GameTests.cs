@@ -74,28 +74,23 @@ public class GameTests
 	[Fact]
 	public void ExitWindowReplaysAndLeaves()
 	{
-		string o = Play.Clean(Stage1 + ";" + CloseTutorial + ";wait 1;click UI Root/Panel/Buttons/Exit;wait 0.5;show " + Window + "Exit;show " + Window
-			+ "Exit/Button/ReplayButton/Background;state;click " + Window + "Exit/Button/ReplayButton;wait 1;show " + Window + "Exit;tree Stage;prefs heart;prefs Tutorial"
-			+ ";click UI Root/Panel/Buttons/Exit;click " + Window + "Exit/Button/ExitButton;wait 2;state;prefs heart");
-		string open = Before(o, "state scene=");
-		Assert.True(Active(open, Window + "Exit"));
-		Assert.Contains("spriteName=\"button_replay3\"", Play.Show(open, Window + "Exit/Button/ReplayButton/Background"));
-		Assert.Equal("0", Play.Value(o, "state time=" + Play.Value(o, "state time").Split(' ')[0] + " timeScale"));
-		string replayed = o.Substring(o.IndexOf("state scene="));
-		Assert.False(Active(replayed, Window + "Exit"));
-		Assert.Contains("tree     respawn", replayed);
-		Assert.Contains("tree       Player(Clone)", replayed);
-		Assert.Equal("5", Play.Value(replayed, "prefs heart"));
-		string left = o.Substring(o.LastIndexOf("state scene="));
-		Assert.Equal("03_opening", Play.Value(left, "state scene"));
-		Assert.Equal("4", Play.Value(left, "prefs heart"));
-
 		// Replayed with the hero over the first coin: the old hero is gone before the new stage's
 		// first physics step, so the new coin is not eaten and the items are set.
-		o = Play.Clean(Stage1 + ";" + CloseTutorial + ";wait 1;axis Horizontal 1;wait 0.3;axis Horizontal 0;click UI Root/Panel/Buttons/Exit;click "
-			+ Window + "Exit/Button/ReplayButton;wait 1;state;tree Stage/Stage1/Coin");
-		Assert.Equal("", Play.Value(o, "state CSData.eatenItem"));
-		Assert.Contains("tree   Coin1", o);
+		string o = Play.Clean(Stage1 + ";" + CloseTutorial + ";wait 1;axis Horizontal 1;wait 0.3;axis Horizontal 0;click UI Root/Panel/Buttons/Exit;wait 0.5;show " + Window + "Exit;show "
+			+ Window + "Exit/Button/ReplayButton/Background;state;click " + Window + "Exit/Button/ReplayButton;wait 1;show " + Window + "Exit;tree Stage;prefs heart;state"
+			+ ";click UI Root/Panel/Buttons/Exit;click " + Window + "Exit/Button/ExitButton;wait 2;state;prefs heart");
+		string[] at = o.Split("\nstate scene=");
+		Assert.True(Active(at[0], Window + "Exit"));
+		Assert.Contains("spriteName=\"button_replay3\"", Play.Show(at[0], Window + "Exit/Button/ReplayButton/Background"));
+		Assert.Equal("0", Play.Value(o, "state time=" + Play.Value(o, "state time").Split(' ')[0] + " timeScale"));
+		Assert.False(Active(at[1], Window + "Exit"));
+		Assert.Contains("tree     respawn", at[1]);
+		Assert.Contains("tree       Player(Clone)", at[1]);
+		Assert.Contains("tree       Coin1", at[1]);
+		Assert.Equal("5", Play.Value(at[1], "prefs heart"));
+		Assert.Equal("", Play.Value(at[2], "state CSData.eatenItem"));
+		Assert.StartsWith("03_opening", at[3]);
+		Assert.Equal("4", Play.Value(at[3], "prefs heart"));
 	}
 
 	[Fact]

@@ -18,9 +18,7 @@ public class OpeningTests
 
 	static string Sprite(string output, string path)
 	{
-		string show = Play.Show(output, path);
-		int at = show.IndexOf("spriteName=\"");
-		return show.Substring(at + 12, show.IndexOf('"', at + 12) - at - 12);
+		return Field(output, path, "spriteName").Trim('"');
 	}
 
 	[Fact]
