@@ -190,8 +190,7 @@ public class GameTests
 	public void StarsByDeathsAndCoinsAndTheBestKept()
 	{
 		const string Stars = "show SuccessCamera/Success/Score/Star1;show SuccessCamera/Success/Score/Star2;show SuccessCamera/Success/Score/Star3;";
-		const string Again = ";click UI Root/Panel/Buttons/Exit;click " + Window + "Exit/Button/ExitButton;wait 2;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;"
-			+ "click UI Root/Map/UIPanel/Page01/List_Stage01;wait 1;show UI Root/Panel/Tutorial/Tutorial_s01-1;";
+		const string Again = ";click UI Root/Panel/Buttons/Exit;click " + Window + "Exit/Button/ExitButton;wait 2;" + FirstPlay + ";show UI Root/Panel/Tutorial/Tutorial_s01-1;";
 		string o = Play.Clean(Stage1 + ";" + CloseTutorial + ";" + ToSpikes + ";wait 3;" + ToGoal + ";wait 1;" + Stars + "wait 2;prefs StarScore"
 			+ Again + "wait 0.8;axis Horizontal 1;wait 5.5;axis Horizontal 0;wait 1.5;" + Stars + "wait 2.5;prefs StarScore"
 			+ Again + "wait 0.4;axis Horizontal 1;wait 5.5;axis Horizontal 0;wait 1.5;" + Stars + "wait 2.5;prefs StarScore");

@@ -113,7 +113,7 @@ public class MapTests
 			"click " + Map + "/Popup/Window/CheckStage/Close;" + Shows("Popup/Window/CheckStage"),
 			"click " + Map + "/Buttons/Back;wait 0.5;" + Cam,
 			"click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;key Escape;wait 0.5;" + Cam,
-			"click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click " + Map + "/Page01/List_Stage01;wait 0.5;state;prefs PlayCount;prefs LastPlayPage");
+			FirstPlay + ";state;prefs PlayCount;prefs LastPlayPage");
 
 		Assert.Equal("1/9", Text(p[0], "Page"));
 		Assert.Contains("stage_nbg_on", Show(p[0], "Page01/List_Stage01"));
@@ -142,6 +142,12 @@ public class MapTests
 		Assert.Equal("NORMAL", Play.Value(p[5], "state CSData.gameMode"));
 		Assert.Equal("1", Play.Value(p[5], "prefs PlayCount"));
 		Assert.Equal("1", Play.Value(p[5], "prefs LastPlayPage"));
+
+		// One heart and an ad ready: the ad gives three hearts and starts the stage.
+		string o = Play.Clean(Open + ";click " + Map + "/Page01/List_Stage01;wait 1;state;prefs heart;prefs PlayCount", Play.Saved("heart", 1), "GAME_ADS", "finished");
+		Assert.Equal("04_game", Play.Value(o, "state scene"));
+		Assert.Equal("4", Play.Value(o, "prefs heart"));
+		Assert.Equal("1", Play.Value(o, "prefs PlayCount"));
 	}
 
 	[Fact]
@@ -196,17 +202,5 @@ public class MapTests
 		Assert.Equal("108", Play.Value(p[4], "prefs PlayCount"));
 		Assert.Equal("2", Play.Value(p[4], "prefs LastPlayPage"));
 		Assert.Equal("7", Play.Value(p[4], "prefs heart"));
-	}
-
-	[Fact]
-	public void OneHeartAndAnAdReady_TheAdGivesThreeHeartsAndStartsTheStage()
-	{
-		string data = Play.Saved("heart", 1);
-		string[] p = Steps(data, new[] { "GAME_ADS", "finished" },
-			Open + ";click " + Map + "/Page01/List_Stage01;wait 1;state;prefs heart;prefs PlayCount");
-
-		Assert.Equal("04_game", Play.Value(p[0], "state scene"));
-		Assert.Equal("4", Play.Value(p[0], "prefs heart"));
-		Assert.Equal("1", Play.Value(p[0], "prefs PlayCount"));
 	}
 }

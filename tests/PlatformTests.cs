@@ -208,12 +208,9 @@ public class PlatformTests
 		data = Play.Saved("heart", 5, "maxHeart", 6, "LastPlayTime", SecondsAgo(1000));
 		output = Play.Clean("wait 1;resume;prefs heart", data, "GAME_PLATFORM", "Android");
 		Assert.Equal("6", Play.Value(output, "prefs heart"));
-	}
 
-	[Fact]
-	public void NoReminderOffAndroid()
-	{
-		string output = Play.Clean("wait 1;pause;state;resume;state", null, "GAME_PLATFORM", "IPhonePlayer");
+		// No reminder off Android; the pause still stops the time and the resume starts it.
+		output = Play.Clean("wait 1;pause;state;resume;state", null, "GAME_PLATFORM", "IPhonePlayer");
 		Assert.DoesNotContain("[Android]", output);
 		Assert.Contains("timeScale=0", output);
 		Assert.Equal("1", Play.Value(output, "state time=1.017 timeScale"));
