@@ -10,8 +10,6 @@ public class GameTests
 	// Holding left this long from the spawn rolls the hero into the pit; longer lands it on the spikes.
 	const string ToPit = "wait 1;axis Horizontal -1;wait 0.7;axis Horizontal 0;wait 4";
 	const string ToSpikes = "wait 1;axis Horizontal -1;wait 2;axis Horizontal 0";
-	// Holding right carries the hero over the coins and the blocks to the goal.
-	const string ToGoal = "axis Horizontal 1;wait 6;axis Horizontal 0";
 
 	/// <summary>The output up to the first line that starts with marker.</summary>
 	static string Before(string output, string marker)

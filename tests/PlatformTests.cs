@@ -93,7 +93,7 @@ public class PlatformTests
 	public void StageClearsUnlockAchievementsAndTheChallengeBestGoesToTheLeaderboard()
 	{
 		// Clearing while the saved best stage is 3, then a challenge clear, signed in by the saved login.
-		const string Clear = "wait 1;axis Horizontal 1;wait 6;axis Horizontal 0;wait 4";
+		const string Clear = "wait 1;" + ToGoal + ";wait 4";
 		const string Stage3 = Open + ";click UI Root/Map/UIPanel/Page01/List_Stage03;" + Clear;
 		string data = Play.Saved("PlayStage", 3, "isFistGoogleLogin", 100);
 		string output = Play.Clean(Stage3 + ";prefs PlayStage", data, "GAME_PLATFORM", "Android");
@@ -134,7 +134,7 @@ public class PlatformTests
 
 		// On the goal, while the stage-clear screen plays, the key opens nothing and the next
 		// stage still loads.
-		output = Play.Clean(Stage1 + ";wait 0.2;key Escape;key Escape;wait 1;axis Horizontal 1;wait 6;axis Horizontal 0;wait 0.5;key Escape;wait 0.2;show " + Exit + ";wait 5;state");
+		output = Play.Clean(Stage1 + ";wait 0.2;key Escape;key Escape;wait 1;" + ToGoal + ";wait 0.5;key Escape;wait 0.2;show " + Exit + ";wait 5;state");
 		Assert.Contains("Exit: active=False", Play.Show(output, Exit));
 		Assert.Equal("2", Play.Value(output, "state CSData.nextlevel"));
 	}

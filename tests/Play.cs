@@ -1,5 +1,6 @@
 // Test helper: runs the built host as a separate process, as a player would, feeding it typed
 // commands, and returns everything it printed. Each run gets a fresh data folder unless given one.
+// Also the commands and the readers of "show" blocks that the test files share.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -14,9 +15,12 @@ using Xunit;
 
 public static class Play
 {
+	// From the start: the stage map, stage 1 (or, from the opening, its first play), the challenge, the map store.
 	public const string Open = "wait 15;click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5";
 	public const string FirstPlay = "click UI Root/Opening/UIPanel/Button_Plus/Play;wait 0.5;click UI Root/Map/UIPanel/Page01/List_Stage01;wait 1";
 	public const string Stage1 = "wait 15;" + FirstPlay;
+	// Holding right carries the hero over stage 1's coins and blocks to the goal.
+	public const string ToGoal = "axis Horizontal 1;wait 6;axis Horizontal 0";
 	public const string CloseTutorial = "click UI Root/Panel/Tutorial/Tutorial_s01-1/Close;click UI Root/Panel/Tutorial/Tutorial_s01-2/Close";
 	public const string Challenge = "wait 15;click UI Root/Opening/UIPanel/Button_Plus/Plus;wait 1;click UI Root/Opening/UIPanel/Button_Plus/ItemGroup/Item04";
 	public const string ToStore = "wait 16;click UI Root/Opening/UIPanel/Buttons/MapStore;wait 2";
