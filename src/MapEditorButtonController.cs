@@ -385,6 +385,7 @@ public class MapEditorButtonController : MonoBehaviour
 
         transform.FindChild("ScrollView/Grid/BlockT").gameObject.SetActive(true);
         transform.FindChild("ScrollView/Grid/BlockT/BlockTSub").gameObject.SetActive(false);
+        GameObject.Find("Stage").transform.FindChild("Collider").gameObject.SetActive(false);
 
         gos = GameObject.FindGameObjectsWithTag("Slot");
         for (int i = 0; i < gos.Length; i++)
@@ -418,7 +419,7 @@ public class MapEditorButtonController : MonoBehaviour
     }
 
     /// <summary>
-    /// Only resets the named sub-palette's toggle flag; "All" changes nothing.
+    /// "All" resets both sub-palettes' toggle flags; "BlockLJ" resets BlockT's and "BlockT" BlockLJ's.
     /// </summary>
     void InitToggle(string value)
     {

@@ -268,7 +268,7 @@ public class EditorTests : IDisposable
 			+ ";" + Away + ";click " + Grid + "BlockLJ;show Stage/Collider;" + Cell(7, 0) + ";show Stage/Block0700/BlockN;" + Away + ";click " + Grid + "BlockLJ/BlockLJSub/BlockRJ;show " + Grid + "BlockLJ/Image;show Stage/Collider;" + Cell(3, 0)
 			+ ";" + Away + ";click " + Grid + "BlockT;click " + Grid + "BlockT/BlockTSub/BlockDT;" + Cell(4, 0)
 			+ ";" + Away + ";click " + Grid + "BlockT;show " + Grid + "BlockT/BlockTSub;click " + Grid + "BlockT;show " + Grid + "BlockT/BlockTSub;show Stage/Collider"
-			+ ";" + Paint("BlockSPB", 5, 0) + ";" + Paint("BloodA", 6, 2) + ";" + Paint("Coin", 2, 2) + ";show " + Menu + "TestPlay"
+			+ ";" + Paint("BlockSPB", 5, 0) + ";" + Paint("BloodA", 6, 2) + ";click " + Grid + "BlockLJ;" + Paint("Coin", 2, 2) + ";show " + Menu + "TestPlay"
 			+ ";" + Paint("Player", 0, 1) + ";" + Paint("Goal", 5, 3) + ";click " + Menu + "Eraser;show " + Menu + "Eraser/Slot;" + Cell(1, 0) + ";" + Away
 			+ ";show " + Menu + "TestPlay;show UI Root/MapEditorPanel/SideMenu/CoinCount/Count;click " + Menu + "BackButton;wait 1;show UI Root/MapStorePanel;prefs MapCreatorCount"
 			+ ";click " + Sort + "Create;show " + Popup + "LoadMap;show Stage/Block0300/BlockRJ;click " + Popup + "LoadMap/Load"
@@ -279,7 +279,8 @@ public class EditorTests : IDisposable
 		// The open sub-palette's cover, in front of the cells, takes the pointer: nothing is painted.
 		Assert.False(Active(output, "Stage/Block0700/BlockN"));
 		Assert.Contains("scale=(-1,1,1)", Play.Show(output, Grid + "BlockLJ/Image"));
-		// After a variant the next tap opens the sub-palette again, the one after closes it and the grid cover.
+		// After a variant the next tap opens the sub-palette again, the one after closes it and the grid cover;
+		// another entry tapped while LJ is open closes the cover too: the coin is painted (its cell is checked after the reload).
 		Assert.Equal(new[] { "True", "False" }, output.Split('\n').Where(l => l.StartsWith("show " + Grid + "BlockT/BlockTSub:")).Select(l => l.Split("active=")[1].Split(' ')[0]).ToArray());
 		Assert.False(Active(output, "Stage/Collider"));
 		Assert.Contains("spriteName=\"button_crt_test_off\"", output);
