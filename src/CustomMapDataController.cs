@@ -381,7 +381,7 @@ public class CustomMapDataController : MonoBehaviour {
 							}	
 							
 							if (CSData.isFavorateSearch) {							
-								if (SecurityPlayerPrefs.GetString("Favorate", " ").Contains("," + customMapItem.MapID)) {
+								if ((SecurityPlayerPrefs.GetString("Favorate", " ") + ",").Contains("," + customMapItem.MapID + ",")) {
 									GameObject.Find("UI Root/MapStorePanel").GetComponent<csCustomMap>().customMapItemList.Add(customMapItem);
 								}
 							} else {

@@ -99,7 +99,7 @@ public class csCustomMapItem : MonoBehaviour
 		if(gameObject.transform.FindChild ("FavorateStar").FindChild ("Star").GetComponent<UISprite> ().alpha == 1)
 		{
 			string list = SecurityPlayerPrefs.GetString ("Favorate", " ");
-			list = list.Replace ( ("," + gameObject.transform.FindChild ("MapID").GetComponent<UILabel> ().text), string.Empty);
+			list = (list + ",").Replace ( ("," + gameObject.transform.FindChild ("MapID").GetComponent<UILabel> ().text + ","), ",").TrimEnd (',');
 			SecurityPlayerPrefs.SetString ("Favorate", list);
 			gameObject.transform.FindChild ("FavorateStar").FindChild ("Star").GetComponent<UISprite> ().alpha = 0.1f;
 		}

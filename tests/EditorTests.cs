@@ -149,15 +149,16 @@ public class EditorTests : IDisposable
 	[Fact]
 	public void PreviewShowsTheMapsBlocksNamesCountsAndMyStarsAndMarksAFavourite()
 	{
-		Map("Bridge", "dora", "2024-01-01 10:00:00", 1234, new[] { 2, 3 }, new[] { 20, 5 }, 4, 0, "BlockF", 5, 0, "Block2J", 6, 1, "BlockRJ", 7, 2, "Coin");
-		likes.Add(Mark("000001", "x", 1));
-		scores.Add(Mark("000001", "me", 2));
+		// Its id, 12, begins the id of a favourite not listed, 123.
+		Map("Bridge", "dora", "2024-01-01 10:00:00", 1234, new[] { 2, 3 }, new[] { 20, 5 }, 4, 0, "BlockF", 5, 0, "Block2J", 6, 1, "BlockRJ", 7, 2, "Coin")["mapid"] = "12";
+		likes.Add(Mark("12", "x", 1));
+		scores.Add(Mark("12", "me", 2));
 		Start();
-		string data = Play.NewData();
+		string data = Play.Saved("Favorate", " ,123");
 		File.WriteAllText(Path.Combine(data, "device-id.txt"), "me");
 		string output = Run(ToStore + ";click " + Rows + "01;wait 1;show " + Preview + "MapName;show " + Preview + "Creator;show " + Preview + "PlayCount/Count;show " + Preview + "LikeCount/Count;show Stage/Block0400/BlockF;show Stage/Block0500/Block2J;show Stage/Block0601/BlockRJ"
 			+ ";show Stage/Block0702/Coin;show Stage/Block0702/BlockN;show Stage/PlayerSprite;show Stage/Goal;tree " + Preview + "Star"
-			+ ";click " + Rows + "01/FavorateStar;prefs Favorate;show " + Rows + "01/FavorateStar/Star;click " + Rows + "01/FavorateStar;prefs Favorate", data);
+			+ ";click " + Rows + "01/FavorateStar;prefs Favorate;show " + Rows + "01/FavorateStar/Star;click " + Rows + "01/FavorateStar;prefs Favorate;click " + Sort + "Favorate;wait 1;tree " + Rows, data);
 		Assert.Equal("Bridge", Text(output, Preview + "MapName"));
 		Assert.Equal("by dora", Text(output, Preview + "Creator"));
 		Assert.Equal("1,234", Text(output, Preview + "PlayCount/Count"));
@@ -169,9 +170,10 @@ public class EditorTests : IDisposable
 		Assert.Matches("tree   Star01\r?\n", output);
 		Assert.Matches("tree   Star02\r?\n", output);
 		Assert.Contains("tree   Star03 (inactive)", output);
-		Assert.Equal(" ,000001", Play.Value(output, "prefs Favorate"));
+		Assert.Equal(" ,123,12", Play.Value(output, "prefs Favorate"));
 		Assert.Contains("alpha=1 ", Play.Show(output, Rows + "01/FavorateStar/Star"));
-		Assert.Equal(" ", Last(output, "prefs Favorate"));
+		Assert.Equal(" ,123", Last(output, "prefs Favorate"));
+		Assert.DoesNotContain("tree   01", output.Split("tree UIWrap Content")[1]);
 	}
 
 	[Fact]
