@@ -412,13 +412,13 @@ public class MapEditorStageController : MonoBehaviour
 				t.transform.parent = transform;
 			}
 			GameObject.FindWithTag("nextlevel").transform.localPosition = new Vector3(-100f, 0f, 0f);
-			// The coin count is reset only for a new map; loading a map counts its coins on top of
-			// the current value.
+			// The coin count starts from 0 for a new map; loading a map counts its coins from 0 too.
 			CSData.useMapCoinCount = 0;
 		}
 		else
 		{
 			CustomMapItem m = CSData.selectedCustomMapItem;
+			CSData.useMapCoinCount = 0;
 			if (GameObject.FindWithTag("nextlevel") == null)
 			{
 				t = (Instantiate(goal, transform.position, transform.rotation) as GameObject).transform;

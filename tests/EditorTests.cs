@@ -304,9 +304,9 @@ public class EditorTests : IDisposable
 		Start();
 		string output = Run(ToStore + ";click " + Sort + "Create;" + Away + ";click " + Grid + "BlockT;click " + Grid + "BlockT/BlockTSub/BlockUT;" + Cell(0, 0)
 			+ ";" + Paint("Player", 0, 3) + ";" + Paint("Goal", 0, 3) + ";show " + Menu + "TestPlay;show Stage/PlayerSprite;" + Paint("Player", 0, 3) + ";show Stage/Goal"
-			+ ";" + Paint("Goal", 8, 8) + ";click " + Menu + "TestPlay;wait 3;show Player(Clone);show Stage/Grid_50;show " + Menu + "Eraser"
+			+ ";" + Paint("Goal", 8, 8) + ";" + Paint("Coin", 10, 10) + ";click " + Menu + "TestPlay;wait 3;show Player(Clone);show Stage/Grid_50;show " + Menu + "Eraser"
 			+ ";click " + Menu + "BackButton;wait 0.5;show Player(Clone);show Stage/Grid_50;show " + Menu + "Eraser;show " + Menu + "TestPlay;show Stage/PlayerSprite"
-			+ ";" + Paint("BlockN", 0, 0) + ";" + Paint("Goal", 0, 5) + ";click " + Menu + "TestPlay;wait 2;show " + Menu + "Upload;show " + Menu + "TestPlay;state");
+			+ ";" + Paint("BlockN", 0, 0) + ";" + Paint("Goal", 0, 5) + ";show UI Root/MapEditorPanel/SideMenu/CoinCount/Count;click " + Menu + "TestPlay;wait 2;show " + Menu + "Upload;show " + Menu + "TestPlay;state");
 		// A goal placed on the player parks the player, and a player on the goal parks the goal: no test play.
 		string parked = output.Substring(0, output.IndexOf("show Player(Clone)", StringComparison.Ordinal));
 		Assert.Contains("button_crt_test_off", Play.Show(parked, Menu + "TestPlay"));
@@ -323,6 +323,8 @@ public class EditorTests : IDisposable
 		Assert.True(Active(output, Menu + "Upload"));
 		Assert.False(Active(output, Menu + "TestPlay"));
 		Assert.Equal("True", Play.Value(output, "state CSData.isTestDone"));
+		// The restarts and the way back rebuild the map without counting its coin again.
+		Assert.Equal("9", Text(output, "UI Root/MapEditorPanel/SideMenu/CoinCount/Count"));
 	}
 
 	[Fact]
