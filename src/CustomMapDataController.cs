@@ -393,6 +393,8 @@ public class CustomMapDataController : MonoBehaviour {
 						GameObject.Find("UI Root").transform.FindChild("MapStorePanel/Vertical/Scroll View").GetComponent<UIScrollView>().ResetPosition();
 						GameObject.Find("UI Root").transform.FindChild("MapStorePanel/Vertical/Scroll View").localPosition = new Vector3(-274f, 20f - GameObject.Find("UI Root").transform.FindChild("MapStorePanel/Vertical/Scroll View").GetComponent<UIPanel>().clipOffset.y, 0f);
 						GameObject.Find("UI Root").transform.FindChild("MapStorePanel/Vertical/Scroll View").GetComponent<UIPanel>().clipOffset = new Vector2(0f, 0f);
+					} else {
+						GameObject.Find("UIWrap Content").GetComponent<MapStoreController>().Init();
 					}
 					CSData.isFavorateSearch = false;
 					break;

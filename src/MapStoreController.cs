@@ -17,12 +17,13 @@ public class MapStoreController : MonoBehaviour {
 	}
 	
 	IEnumerator DelayLoadingData() {
-		// Waits one frame before looking up Stage.
+		// Waits one frame, then a frame at a time until Stage is active, before loading the list.
 		yield return null;
 		while (true) {
-			if (GameObject.Find("Stage").activeSelf) {
+			if (GameObject.Find("Stage") != null) {
 				break;
 			}
+			yield return null;
 		}
 		GameObject.Find("Stage").GetComponent<CustomMapDataController>().LoadBlockDataByNew();
 	}
