@@ -274,7 +274,7 @@ public class MapEditorPlayerMovement : MonoBehaviour {
 					{
 						if(!dead)
 						{
-							gameObject.GetComponent<PlayerMovement>().dead = true;
+							dead = true;
 							gameObject.SendMessage("showGhost");
 						}
 					}
@@ -373,7 +373,7 @@ public class MapEditorPlayerMovement : MonoBehaviour {
 			{
 				if(!dead) 
 				{
-					gameObject.GetComponent<PlayerMovement>().dead = true;
+					dead = true;
 					gameObject.SendMessage("showGhost");
 				}
 			}
@@ -453,7 +453,7 @@ public class MapEditorPlayerMovement : MonoBehaviour {
 			{
 				if(!dead) 
 				{
-					gameObject.GetComponent<PlayerMovement>().dead = true;
+					dead = true;
 					gameObject.SendMessage("showGhost");
 				}
 			}
@@ -562,6 +562,7 @@ public class MapEditorPlayerMovement : MonoBehaviour {
 				{
 					Destroy(GameObject.Find(CSData.eatenItem[s]));
 					CSData.eatenItem.RemoveAt(s);
+					this.isBloodA = false;
 					break;
 				}
 				else
