@@ -201,7 +201,8 @@ public class SerializableCustomMapItem
             MapName = item.MapName,
             Rating = item.Rating,
             PlayCount = item.PlayCount,
-            RatingCount = item.PlayCount,
+            LikeCount = item.LikeCount,
+            RatingCount = item.RatingCount,
             PlayerPos = new Vector3(item.PlayerPosX, item.PlayerPosY, item.PlayerPosZ),
             GoalPos = new Vector3(item.GoalPosX, item.GoalPosY, item.GoalPosZ),
             Block = item.Block,
@@ -220,7 +221,7 @@ public class SerializableCustomMapItem
         MapName = item.MapName; ;
         Rating = item.Rating;
         PlayCount = item.PlayCount;
-        RatingCount = item.PlayCount;
+        RatingCount = item.RatingCount;
         LikeCount = item.LikeCount;
         PlayerPosX = item.PlayerPos.x;
         PlayerPosY = item.PlayerPos.y;
