@@ -149,15 +149,16 @@ public class EditorTests : IDisposable
 	[Fact]
 	public void PreviewShowsTheMapsBlocksNamesCountsAndMyStarsAndMarksAFavourite()
 	{
-		Map("Bridge", "dora", "2024-01-01 10:00:00", 1234, new[] { 2, 3 }, new[] { 20, 5 }, 4, 0, "BlockF", 5, 0, "Block2J", 6, 1, "BlockRJ", 7, 2, "Coin");
-		likes.Add(Mark("000001", "x", 1));
-		scores.Add(Mark("000001", "me", 2));
+		// Its id, 12, begins the id of a favourite not listed, 123.
+		Map("Bridge", "dora", "2024-01-01 10:00:00", 1234, new[] { 2, 3 }, new[] { 20, 5 }, 4, 0, "BlockF", 5, 0, "Block2J", 6, 1, "BlockRJ", 7, 2, "Coin")["mapid"] = "12";
+		likes.Add(Mark("12", "x", 1));
+		scores.Add(Mark("12", "me", 2));
 		Start();
-		string data = Play.NewData();
+		string data = Play.Saved("Favorate", " ,123");
 		File.WriteAllText(Path.Combine(data, "device-id.txt"), "me");
 		string output = Run(ToStore + ";click " + Rows + "01;wait 1;show " + Preview + "MapName;show " + Preview + "Creator;show " + Preview + "PlayCount/Count;show " + Preview + "LikeCount/Count;show Stage/Block0400/BlockF;show Stage/Block0500/Block2J;show Stage/Block0601/BlockRJ"
 			+ ";show Stage/Block0702/Coin;show Stage/Block0702/BlockN;show Stage/PlayerSprite;show Stage/Goal;tree " + Preview + "Star"
-			+ ";click " + Rows + "01/FavorateStar;prefs Favorate;show " + Rows + "01/FavorateStar/Star;click " + Rows + "01/FavorateStar;prefs Favorate", data);
+			+ ";click " + Rows + "01/FavorateStar;prefs Favorate;show " + Rows + "01/FavorateStar/Star;click " + Rows + "01/FavorateStar;prefs Favorate;click " + Sort + "Favorate;wait 1;tree " + Rows, data);
 		Assert.Equal("Bridge", Text(output, Preview + "MapName"));
 		Assert.Equal("by dora", Text(output, Preview + "Creator"));
 		Assert.Equal("1,234", Text(output, Preview + "PlayCount/Count"));
@@ -169,9 +170,10 @@ public class EditorTests : IDisposable
 		Assert.Matches("tree   Star01\r?\n", output);
 		Assert.Matches("tree   Star02\r?\n", output);
 		Assert.Contains("tree   Star03 (inactive)", output);
-		Assert.Equal(" ,000001", Play.Value(output, "prefs Favorate"));
+		Assert.Equal(" ,123,12", Play.Value(output, "prefs Favorate"));
 		Assert.Contains("alpha=1 ", Play.Show(output, Rows + "01/FavorateStar/Star"));
-		Assert.Equal(" ", Last(output, "prefs Favorate"));
+		Assert.Equal(" ,123", Last(output, "prefs Favorate"));
+		Assert.DoesNotContain("tree   01", output.Split("tree UIWrap Content")[1]);
 	}
 
 	[Fact]
@@ -302,9 +304,9 @@ public class EditorTests : IDisposable
 		Start();
 		string output = Run(ToStore + ";click " + Sort + "Create;" + Away + ";click " + Grid + "BlockT;click " + Grid + "BlockT/BlockTSub/BlockUT;" + Cell(0, 0)
 			+ ";" + Paint("Player", 0, 3) + ";" + Paint("Goal", 0, 3) + ";show " + Menu + "TestPlay;show Stage/PlayerSprite;" + Paint("Player", 0, 3) + ";show Stage/Goal"
-			+ ";" + Paint("Goal", 8, 8) + ";click " + Menu + "TestPlay;wait 3;show Player(Clone);show Stage/Grid_50;show " + Menu + "Eraser"
+			+ ";" + Paint("Goal", 8, 8) + ";" + Paint("Coin", 10, 10) + ";click " + Menu + "TestPlay;wait 3;show Player(Clone);show Stage/Grid_50;show " + Menu + "Eraser"
 			+ ";click " + Menu + "BackButton;wait 0.5;show Player(Clone);show Stage/Grid_50;show " + Menu + "Eraser;show " + Menu + "TestPlay;show Stage/PlayerSprite"
-			+ ";" + Paint("BlockN", 0, 0) + ";" + Paint("Goal", 0, 5) + ";click " + Menu + "TestPlay;wait 2;show " + Menu + "Upload;show " + Menu + "TestPlay;state");
+			+ ";" + Paint("BlockN", 0, 0) + ";" + Paint("Goal", 0, 5) + ";show UI Root/MapEditorPanel/SideMenu/CoinCount/Count;click " + Menu + "TestPlay;wait 2;show " + Menu + "Upload;show " + Menu + "TestPlay;state");
 		// A goal placed on the player parks the player, and a player on the goal parks the goal: no test play.
 		string parked = output.Substring(0, output.IndexOf("show Player(Clone)", StringComparison.Ordinal));
 		Assert.Contains("button_crt_test_off", Play.Show(parked, Menu + "TestPlay"));
@@ -321,6 +323,8 @@ public class EditorTests : IDisposable
 		Assert.True(Active(output, Menu + "Upload"));
 		Assert.False(Active(output, Menu + "TestPlay"));
 		Assert.Equal("True", Play.Value(output, "state CSData.isTestDone"));
+		// The restarts and the way back rebuild the map without counting its coin again.
+		Assert.Equal("9", Text(output, "UI Root/MapEditorPanel/SideMenu/CoinCount/Count"));
 	}
 
 	[Fact]
