@@ -275,14 +275,14 @@ public class ButtonController : MonoBehaviour {
         CSData.playSound ("snd_click");
         Log.Write(string.Format("[click]OnClickPlus : Item{0}", stage));
         switch (stage) {
-        // The 5 option charges 100 coins but starts stage 41. The 15 and 30 options start the
-        // stage with their own number. When coins are short, the game is paused and the LackCoin
+        // The 5, 15 and 30 options charge 100, 250 and 750 coins and start the stage with their
+        // own number. When coins are short, the game is paused and the LackCoin
         // window is shown instead.
         case 5:
             if (CSData.checkGold(100)) {
                 CSData.calculateCoin(false, 100);
                 GameObject.Find("DataManager").SendMessage("updateData");
-                _OnPressPlay(41);
+                _OnPressPlay(stage);
             } else {
                 Time.timeScale = 0f;
                 GameObject.Find("Opening/UIPanel/Popup/Window").transform.FindChild("LackCoin").gameObject.SetActive(true);

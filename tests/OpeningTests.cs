@@ -183,11 +183,11 @@ public class OpeningTests
 		Assert.Contains("position=(0,-0.46,0)", Play.Show(o, Plus + "/Play"));
 		Assert.Contains("position=(0.575,-0.463,0)", Play.Show(o, Plus + "/Plus"));
 		Assert.Contains("show " + Plus + "/ItemGroup: active=False", o);
-		// 250 coins for stage 15 are more than 200: LackCoin pauses; 100 coins start stage 41.
+		// 250 coins for stage 15 are more than 200: LackCoin pauses; 100 coins start stage 5.
 		Assert.True(Active(o, Window + "/LackCoin"));
 		Assert.Contains("timeScale=0", o);
 		Assert.Contains("[LOG] Loaded scene 04_game", o);
-		Assert.Contains("state CSData.currStage=41", o);
+		Assert.Contains("state CSData.currStage=5\n", o);
 		Assert.Equal("100", Play.Value(o, "prefs coin"));
 		Assert.Equal("1", Play.Value(o, "prefs PlayCount"));
 	}
