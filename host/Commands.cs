@@ -108,8 +108,9 @@ static class Commands
 		GameObject go = Engine.FindAny(path.Trim('"'));
 		if (go == null) { Console.WriteLine("show " + path + ": none"); return; }
 		Transform t = go.transform;
-		Console.WriteLine(string.Format(Inv, "show {0}: active={1} self={2} tag={3} layer={4} position={5} local={6} scale={7}",
-			path, go.activeInHierarchy, go.activeSelf, go.tag, go.layer, Vec(t.position), Vec(t.localPosition), Vec(t.localScale)));
+		Console.WriteLine(string.Format(Inv, "show {0}: active={1} self={2} tag={3} layer={4} position={5} local={6} scale={7} rotation={8}",
+			path, go.activeInHierarchy, go.activeSelf, go.tag, go.layer, Vec(t.position), Vec(t.localPosition), Vec(t.localScale),
+			string.Format(Inv, "({0:0.###},{1:0.###},{2:0.###},{3:0.###})", t.localRotation.x, t.localRotation.y, t.localRotation.z, t.localRotation.w)));
 		foreach (Component c in go.GetComponents<Component>())
 		{
 			if (c is Transform) continue;

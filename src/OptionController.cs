@@ -58,7 +58,7 @@ public class OptionController : MonoBehaviour {
 	{
 		if(clicked)
 		{
-			ico.localRotation = new Quaternion(0, 0, 0, 0);
+			ico.localRotation = Quaternion.identity;
 			ico.GetComponent<UISprite>().spriteName = "button_back";
 		}
 		else

@@ -33,9 +33,10 @@ public class OpeningTests
 		Assert.Equal("button_fx_off", Sprite(o, Buttons + "/Sound/background/ico"));
 		Assert.Equal("button_cf", Sprite(o, Buttons + "/Music/background"));
 		Assert.Contains("show Audio: bgm: none", o);
-		// Open shows the back sprite at the end of the menu clip, close the option sprite again.
+		// Open shows the back sprite at the end of the menu clip, its rotation reset; close the option sprite again.
 		Assert.Contains("spriteName=\"button_option\"", Play.Show(o, Buttons + "/Option/background/ico"));
 		Assert.Contains("spriteName=\"button_back\"", o);
+		Assert.DoesNotContain("rotation=(0,0,0,0)", o);
 
 		// After a restart the menu shows both off, and no title music plays.
 		o = Play.Clean(Start + "show Audio: bgm;click " + Buttons + "/Option;wait 1;show " + Buttons + "/Sound/background/ico;show "
