@@ -34,6 +34,8 @@ public class CrossShockListController : MonoBehaviour
 			{
 				Destroy(transform.GetChild(i).gameObject);
 			}
+			// Destroy waits for the frame's end: detached now, so the wrap init sees only the new items.
+			transform.DetachChildren();
 		}
 		
 		// 이미지 리스트 할당

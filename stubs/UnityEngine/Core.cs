@@ -423,6 +423,11 @@ namespace UnityEngine
 
 		public int childCount { get { return children.Count; } }
 
+		public void DetachChildren()
+		{
+			foreach (Transform c in Children()) c.SetParent(null);
+		}
+
 		public Transform GetChild(int index)
 		{
 			return children[index];
