@@ -186,7 +186,7 @@ public class csCrossShock : MonoBehaviour
                         string filename = Application.persistentDataPath + '/' + AdList[AdList.Count() - 1].IconName;
                         if (!System.IO.File.Exists(filename))
                         {
-                            RevEventImage(i - 1, AdList[AdList.Count() - 1].IconName);
+                            RevEventImage(AdList.Count() - 1, AdList[AdList.Count() - 1].IconName);
                         }
                         else
                         {
