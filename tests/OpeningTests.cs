@@ -33,9 +33,10 @@ public class OpeningTests
 		Assert.Equal("button_fx_off", Sprite(o, Buttons + "/Sound/background/ico"));
 		Assert.Equal("button_cf", Sprite(o, Buttons + "/Music/background"));
 		Assert.Contains("show Audio: bgm: none", o);
-		// Open shows the back sprite at the end of the menu clip, close the option sprite again.
+		// Open shows the back sprite at the end of the menu clip, its rotation reset; close the option sprite again.
 		Assert.Contains("spriteName=\"button_option\"", Play.Show(o, Buttons + "/Option/background/ico"));
 		Assert.Contains("spriteName=\"button_back\"", o);
+		Assert.DoesNotContain("rotation=(0,0,0,0)", o);
 
 		// After a restart the menu shows both off, and no title music plays.
 		o = Play.Clean(Start + "show Audio: bgm;click " + Buttons + "/Option;wait 1;show " + Buttons + "/Sound/background/ico;show "
@@ -183,11 +184,11 @@ public class OpeningTests
 		Assert.Contains("position=(0,-0.46,0)", Play.Show(o, Plus + "/Play"));
 		Assert.Contains("position=(0.575,-0.463,0)", Play.Show(o, Plus + "/Plus"));
 		Assert.Contains("show " + Plus + "/ItemGroup: active=False", o);
-		// 250 coins for stage 15 are more than 200: LackCoin pauses; 100 coins start stage 41.
+		// 250 coins for stage 15 are more than 200: LackCoin pauses; 100 coins start stage 5.
 		Assert.True(Active(o, Window + "/LackCoin"));
 		Assert.Contains("timeScale=0", o);
 		Assert.Contains("[LOG] Loaded scene 04_game", o);
-		Assert.Contains("state CSData.currStage=41", o);
+		Assert.Contains("state CSData.currStage=5\n", o);
 		Assert.Equal("100", Play.Value(o, "prefs coin"));
 		Assert.Equal("1", Play.Value(o, "prefs PlayCount"));
 	}
