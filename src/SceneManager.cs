@@ -417,8 +417,8 @@ public class SceneManager : MonoBehaviour
 			
 			Time.timeScale = 0;
 			
-			// Stores only the day of the year, so the value repeats every year.
-			SecurityPlayerPrefs.SetInt ("LastPlayTime", System.DateTime.Now.DayOfYear);
+			// Stores the pause time in seconds since 1970 (UTC), as the resume's heart recharge reads it.
+			SecurityPlayerPrefs.SetInt ("LastPlayTime", (int)(System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc)).TotalSeconds);
 		}
 		else
 		{

@@ -209,9 +209,11 @@ public class PlatformTests
 		output = Play.Clean("wait 1;resume;prefs heart", data, "GAME_PLATFORM", "Android");
 		Assert.Equal("6", Play.Value(output, "prefs heart"));
 
-		// No reminder off Android; the pause still stops the time and the resume starts it.
-		output = Play.Clean("wait 1;pause;state;resume;state", null, "GAME_PLATFORM", "IPhonePlayer");
+		// No reminder off Android; the pause still stops the time and the resume starts it, and a
+		// resume at once adds no heart.
+		output = Play.Clean("wait 1;pause;state;resume;state;prefs heart", Play.Saved("heart", 2), "GAME_PLATFORM", "IPhonePlayer");
 		Assert.DoesNotContain("[Android]", output);
+		Assert.Equal("2", Play.Value(output, "prefs heart"));
 		Assert.Contains("timeScale=0", output);
 		Assert.Equal("1", Play.Value(output, "state time=1.017 timeScale"));
 	}
