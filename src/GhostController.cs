@@ -81,8 +81,7 @@ public class GhostController : MonoBehaviour {
 	IEnumerator _DieStepComplete()
 	{
 		yield return new WaitForSeconds (0f);
-		// Sent every frame while alpha stays at or below zero, so setDieByTrap can arrive many
-		// times.
+		// Sent once: Update clears isFade when it starts this.
 		GameObject.FindWithTag ("Player").gameObject.SendMessage ("setDieByTrap");
 	}
 
@@ -119,9 +118,11 @@ public class GhostController : MonoBehaviour {
 		}
 
 		// Absolute tween over 2 s to 1.5 scale; SetFade runs at the same time, so the fade
-		// overlaps the growth.
+		// overlaps the growth. The fade may destroy the ghost before the tween ends, so the
+		// death is reported after the tween's 2 s here, not by the tween.
 		HOTween.To (go.transform, 2f, new TweenParms ().Prop ("localScale", new Vector3 (1.5f, 1.5f, 1.5f), false)
-			.Prop ("position", new Vector3 (0f, 0.2f, 0), false).OnStepComplete (DieStepComplete2));
+			.Prop ("position", new Vector3 (0f, 0.2f, 0), false));
+		Invoke ("DieStepComplete2", 2f);
 		go.SendMessage ("SetFade");
 
 	}
@@ -154,6 +155,7 @@ public class GhostController : MonoBehaviour {
 			TempAlpha-= Time.deltaTime * alphaSpeed;
 			_sr.color = new Color (255, 255, 255, TempAlpha);
 		} else {
+			isFade = false;
 			StartCoroutine (_DieStepComplete());
 		}
 

@@ -52,7 +52,7 @@ public class GameTests
 	{
 		string spike = ";" + ToSpikes + ";show Player(Clone)/Sprite;wait 3;prefs heart";
 		string o = Play.Clean(Stage1 + ";" + CloseTutorial + ";" + ToPit + ";prefs heart;prefs DieCount;tree Stage" + spike + ";prefs DieCount;show Player(Clone)"
-			+ spike + spike + spike + ";show " + Window + "GameOver;show " + Window + "GameOver/TextGroup/Text_Pelmeni;click " + Window + "GameOver/Button/ExitButton;wait 1;state;prefs heart");
+			+ spike + spike + spike + ";show " + Window + "GameOver;show " + Window + "GameOver/TextGroup/Text_Pelmeni;show Stage1/respawn/Player(Clone);click " + Window + "GameOver/Button/ExitButton;wait 1;state;prefs heart");
 		Assert.Equal("4", Play.Value(o, "prefs heart"));
 		Assert.Equal("1", Play.Value(o, "prefs DieCount"));
 		Assert.Contains("tree   Stage1", o);
@@ -65,6 +65,8 @@ public class GameTests
 		Assert.Equal("0", Play.Value(last, "prefs heart"));
 		Assert.True(Active(last, Window + "GameOver"));
 		Assert.Contains("text=\"0\"", Play.Show(last, Window + "GameOver/TextGroup/Text_Pelmeni"));
+		// The faded ghost reported the death once and stopped.
+		Assert.Equal("False", Field(last, "Stage1/respawn/Player(Clone)", "isFade"));
 		Assert.Equal("03_opening", Play.Value(last, "state scene"));
 		Assert.Equal("5", Play.Value(last.Substring(last.IndexOf("state scene")), "prefs heart"));
 	}

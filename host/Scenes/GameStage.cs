@@ -47,8 +47,6 @@ static partial class Scenes
 			sprite.spriteName = "ghost";
 			FadeOutController fade = go.AddComponent<FadeOutController>();
 			fade._sr = sprite;
-			// Fades slower than its 2 s growth, so the growth completes and reports the death.
-			fade.alphaSpeed = 0.45f;
 		});
 		return Engine.Prefab(name, go =>
 		{
