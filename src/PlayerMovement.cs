@@ -118,10 +118,11 @@ public class PlayerMovement : MonoBehaviour {
                 {
                     initSPBMovement(up);
                 }
-
-                // This runs even on the step that ended the launch, so the hero leaves that step
-                // moving up at 14. Gravity (reset to 1) then takes over on the next step.
-                this.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 14f);
+                else
+                {
+                    // Until the launch ends, the hero rises at 14.
+                    this.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 14f);
+                }
             }
             //발판옆이라서 발판만 딛고있는 상황임.
             else if (isFlying)
@@ -413,7 +414,7 @@ public class PlayerMovement : MonoBehaviour {
                                 }
 
                                 //직접 만든 맵 테스트 플레이인 경우 Die 상황시 재시작
-                                if (CSData.currScene == SceneName.MAP_EDIT && CSData.gameMode == GameMode.MAP_EDIT_PLAY)
+                                else if (CSData.currScene == SceneName.MAP_EDIT && CSData.gameMode == GameMode.MAP_EDIT_PLAY)
                                 {
                                     gameObject.GetComponent<PlayerMovement>().dead = true;
                                     GameObject.Find("Stage").GetComponent<MapEditorStageController>().RestartGame();
@@ -516,8 +517,8 @@ public class PlayerMovement : MonoBehaviour {
         {
             if(CSData.eatenItem[i].Contains("BloodA"))
             {
-                // isBloodA is never reset to false in this class. Once the double-jump pickup has
-                // been seen, the alternate sprites stay in use.
+                // isBloodA is reset when the pickup is used (runDoubleTouchProcess), so the
+                // alternate sprites show only while one is held.
                 isBloodA = true;
                 break;
             }
@@ -542,9 +543,8 @@ public class PlayerMovement : MonoBehaviour {
             {
                 if (!dead)
                 {
-                    // This repeats the spike death rules from FixedUpdate. Here the three scene
-                    // cases are proper else-ifs. Normal play also spends a heart at this point,
-                    // which the FixedUpdate spike path does not.
+                    // This repeats the spike death rules from FixedUpdate. Normal and challenge
+                    // play spend their heart or life in setDieByTrap, after the ghost.
                     if (CSData.currScene == SceneName.MAP_SHARE)
                     {
                         CSData.dieCountOnStage++;
@@ -594,7 +594,6 @@ public class PlayerMovement : MonoBehaviour {
                     {
                         CSData.dieCountOnStage++;
                         gameObject.GetComponent<PlayerMovement>().dead = true;
-                        SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("heart", 5) - 1);
                         GameObject.Find("DataManager").SendMessage("updateData");
                         gameObject.SendMessage("showGhost");
                     }
@@ -1085,6 +1084,7 @@ public class PlayerMovement : MonoBehaviour {
                 {
                     Destroy(GameObject.Find(CSData.eatenItem[i]));
                     CSData.eatenItem.RemoveAt(i);
+                    isBloodA = false;
                     break;
                 }
             }

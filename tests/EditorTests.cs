@@ -82,10 +82,10 @@ public class EditorTests : IDisposable
 		return Map(name, "anna", "2024-01-01 10:00:00", 5, new[] { 0, 1 }, new[] { 0, 4 }, 0, 0, "BlockN", 1, 0, "BlockN", 0, 2, "Coin");
 	}
 
-	// The hero starts above spikes and dies on every landing.
+	// The hero starts above spikes and dies on every landing; steered right, on the spikes beside.
 	JsonObject Spikes()
 	{
-		return Map("Spikes", "bob", "2024-01-02 10:00:00", 9, new[] { 0, 3 }, new[] { 5, 8 }, 0, 0, "BlockUT", 1, 0, "BlockN");
+		return Map("Spikes", "bob", "2024-01-02 10:00:00", 9, new[] { 0, 3 }, new[] { 5, 8 }, 0, 0, "BlockUT", 1, 0, "BlockN", 2, 1, "BlockLT", 2, 2, "BlockLT", 2, 3, "BlockLT", 2, 4, "BlockLT");
 	}
 
 	string Start()
@@ -180,8 +180,8 @@ public class EditorTests : IDisposable
 		Tower();
 		Spikes();
 		Start();
-		string output = Run(ToStore + ";click " + Rows + "02;click " + Preview + "Play;wait 0.5;state;prefs heart;show UI Root_Top/Panel/StageTitle/MapName;wait 5"
-			+ ";prefs heart;show " + Result + "ResultTitle;show " + Result + "Buttons/ReplayButton/Background;click " + Result + "Buttons/ReplayButton;wait 0.2;show " + Result
+		string output = Run(ToStore + ";click " + Rows + "02;click " + Preview + "Play;wait 0.5;state;prefs heart;show UI Root_Top/Panel/StageTitle/MapName;axis Horizontal 1;wait 5"
+			+ ";axis Horizontal 0;prefs heart;state;show " + Result + "ResultTitle;show " + Result + "Buttons/ReplayButton/Background;click " + Result + "Buttons/ReplayButton;wait 0.2;show " + Result
 			+ ";click UI Root/BackButton;show " + Popup + "Exit;state;click " + Popup + "Exit/Button/ExitButton;wait 1;prefs heart;state"
 			+ ";click " + Rows + "01;click " + Preview + "Play;wait 6;show " + Result + "ResultTitle;tree " + Result + "Stars;show " + Result + "MapNameLabel"
 			+ ";click " + Result + "Buttons/LikeButton;wait 1;show " + Popup + "Info;click " + Popup + "Info/OK;wait 1;state"
@@ -189,6 +189,8 @@ public class EditorTests : IDisposable
 		string[] hearts = output.Split('\n').Where(l => l.StartsWith("prefs heart=")).Select(l => l.Substring(12).Trim()).ToArray();
 		Assert.InRange(int.Parse(hearts[0]), 1, 4);
 		Assert.Equal("0", hearts[1]);
+		// Each death, on the spikes below or beside, is counted once.
+		Assert.Equal("5", Play.Value(output.Split("\nstate scene=")[2], "state CSData.dieCountOnStage"));
 		// Leaving with no heart left refills them; the half second before the store comes back may
 		// cost one more.
 		Assert.InRange(int.Parse(hearts[2]), 4, 5);
