@@ -88,6 +88,7 @@ public class SuccessControl : MonoBehaviour {
 			GameObject.FindWithTag("MainCamera").BroadcastMessage("ChangeType", SendMessageOptions.DontRequireReceiver);
 		} else {
 			
+			CSData.coinCountOnStage = 0;
 			CSData.nextlevel = CSData.lastStage;
 			GameObject.Find("Buttons").SendMessage("OnExitGame");
 		}
@@ -97,10 +98,12 @@ public class SuccessControl : MonoBehaviour {
 		// Touch input is ignored until successProcess sets isReady.
 		if(!isReady) return;
 		
-		// GetMouseButton stays true while held, so GoToNextStage can run on several frames before
-		// the level load happens.
+		// GetMouseButton stays true while held, so the first tap clears isReady and stops the
+		// pending StartSuccessProcess: GoToNextStage runs once.
 		if(Input.touchCount > 0 || Input.GetMouseButton(0)) {
 			if(CSData.gameMode == GameMode.NORMAL || CSData.gameMode == GameMode.CHALLENGE) {
+				isReady = false;
+				StopAllCoroutines();
 				GoToNextStage();
 			} else {
 			}

@@ -225,6 +225,12 @@ public class GameTests
 		Assert.Equal("108", Play.Value(end, "prefs PlayStage"));
 		Assert.EndsWith(",1070,1083", Play.Value(end, "prefs StarScore"));
 		Assert.Equal("4", Play.Value(end, "prefs heart"));
+
+		// At the last heart with an ad ready, a touch held through the clear leaves once (the ad
+		// replays the stage): the three coins are credited once.
+		o = Play.Clean(Open + ";click UI Root/Map/UIPanel/Page09/List_Stage12;wait 1;" + ToSpikes + ";wait 4;axis Horizontal 1;wait 2.4;touch 1200 400;wait 6;untouch;prefs",
+			Play.Saved("PlayStage", 108, "LastPlayPage", 9, "heart", 2), "GAME_ADS", "finished");
+		Assert.Equal("230", Play.Value(o, "prefs coin"));
 	}
 
 	/// <summary>

@@ -359,6 +359,11 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, e);
 		}
 
+		public void StopAllCoroutines()
+		{
+			Engine.StopCoroutines(this);
+		}
+
 		public void Invoke(string methodName, float time)
 		{
 			Engine.Invoke(this, methodName, time);
