@@ -34,7 +34,8 @@ public class Player: MonoBehaviour
     transform.Translate(direction * speed * Time.deltaTime);
 
     // Runs after the input move so the snap can push the player back out within the same frame.
-    // IsRighted is only ever set to true in this class.
+    // IsRighted holds this frame's wall contact.
+    IsRighted = false;
     if(RaycastCollideHorizontal(Vector2.right))
     {
       IsRighted = true;
@@ -75,27 +76,28 @@ public class Player: MonoBehaviour
   /// </summary>
   bool RaycastCollideHorizontal(Vector2 direction)
   {
-    var directionNormalized = direction == Vector2.up ? 1 : -1;
-    var collisionRayDepth = direction == Vector2.up ? collisionRayDepthLeft : collisionRayDepthRight;
+    var directionNormalized = direction == Vector2.right ? 1 : -1;
+    var collisionRayDepth = direction == Vector2.right ? collisionRayDepthRight : collisionRayDepthLeft;
 
     RaycastHit2D hitUpper;
     RaycastHit2D hitLower;
     // An empty layer name casts against every layer.
     if(playerLayerName.Length == 0)
     {
-      hitUpper = Physics2D.Raycast((Vector2)transform.position + collisionRayUpOffset, direction, GetComponent<Renderer>().bounds.extents.y + collisionRayDepth);
-      hitLower = Physics2D.Raycast((Vector2)transform.position + collisionRayDownOffset, direction, GetComponent<Renderer>().bounds.extents.y + collisionRayDepth);
+      hitUpper = Physics2D.Raycast((Vector2)transform.position + collisionRayUpOffset, direction, GetComponent<Renderer>().bounds.extents.x + collisionRayDepth);
+      hitLower = Physics2D.Raycast((Vector2)transform.position + collisionRayDownOffset, direction, GetComponent<Renderer>().bounds.extents.x + collisionRayDepth);
     }
     else
     {
-      // An unknown layer is only logged, and the casts still run.
+      // An unknown layer is only logged, and the casts still run. The mask takes every layer but
+      // the player's, so the rays skip the player's own collider.
       if(LayerMask.NameToLayer(playerLayerName) == -1)
       {
         Debug.LogError("[Jump Physics] Player Layer Name is not a real layer.");
       }
 
-      hitUpper = Physics2D.Raycast((Vector2)transform.position + collisionRayUpOffset, direction, GetComponent<Renderer>().bounds.extents.y + collisionRayDepth, LayerMask.NameToLayer(playerLayerName));
-      hitLower = Physics2D.Raycast((Vector2)transform.position + collisionRayDownOffset, direction, GetComponent<Renderer>().bounds.extents.y + collisionRayDepth, LayerMask.NameToLayer(playerLayerName));
+      hitUpper = Physics2D.Raycast((Vector2)transform.position + collisionRayUpOffset, direction, GetComponent<Renderer>().bounds.extents.x + collisionRayDepth, ~(1 << LayerMask.NameToLayer(playerLayerName)));
+      hitLower = Physics2D.Raycast((Vector2)transform.position + collisionRayDownOffset, direction, GetComponent<Renderer>().bounds.extents.x + collisionRayDepth, ~(1 << LayerMask.NameToLayer(playerLayerName)));
     }
 
     // The lower ray is checked only when the upper ray hits nothing. An upper hit on an unlisted
@@ -104,8 +106,8 @@ public class Player: MonoBehaviour
     {
       if(HitTagOrLayerObject(hitUpper.collider.gameObject))
       {
-        // With Vector2.right the sign is -1. A hit at x=5 with extents.x=0.5 puts the centre at
-        // x=5.5.
+        // With Vector2.right the sign is 1. A hit at x=5 with extents.x=0.5 puts the centre at
+        // x=4.5, flush against the wall.
         transform.position = new Vector2(hitUpper.point.x + -directionNormalized * GetComponent<Renderer>().bounds.extents.x, transform.position.y);
                 
         return true;
