@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Coin spin that always expects exactly 8 sprites in _coin.
+/// Coin spin through the sprites in _coin (8 by default).
 /// </summary>
 public class CoinController : MonoBehaviour {
 	private int mIndex;
@@ -20,8 +20,7 @@ public class CoinController : MonoBehaviour {
 		rate = 1f / (float)mFPS;
 		if (rate < mDelta) {
 			mDelta = (rate > 0f) ? mDelta - rate : 0f;
-		// The bound is fixed at 8 and does not follow _coin.Length.
-		if (mIndex < 8){
+		if (mIndex < _coin.Length){
 			transform.GetComponent<SpriteRenderer>().sprite = _coin[mIndex];
 			mIndex ++;
 		}

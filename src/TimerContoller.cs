@@ -19,11 +19,11 @@ public class TimerContoller : MonoBehaviour {
 		if(min > 60)
 			return;
 
-		if(sec> 60){
-			sec = 0;
+		sec+=Time.deltaTime;
+		if(sec>= 60){
+			sec -= 60;
 			min++;
-		}else
-			sec+=Time.deltaTime;
+		}
 
 		timeText.text = min.ToString("00")+":"+sec.ToString("00.00");
 	}

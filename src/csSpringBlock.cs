@@ -38,7 +38,8 @@ public class csSpringBlock : MonoBehaviour {
 				}
 			}else if(dirL){
 				if (mIndex < _sp.Length) {
-					((SpriteRenderer)transform.GetComponent<SpriteRenderer>()).sprite = _sp[dirL_sp[mIndex]];
+					// Reverse order starts at the last sprite there is, for fewer than four too.
+					((SpriteRenderer)transform.GetComponent<SpriteRenderer>()).sprite = _sp[dirL_sp[dirL_sp.Length - _sp.Length + mIndex]];
 					mIndex++;
 				} else {
 					mIndex = 0;
