@@ -69,6 +69,10 @@ public class GameTests
 		Assert.Equal("False", Field(last, "Stage1/respawn/Player(Clone)", "isFade"));
 		Assert.Equal("03_opening", Play.Value(last, "state scene"));
 		Assert.Equal("5", Play.Value(last.Substring(last.IndexOf("state scene")), "prefs heart"));
+
+		// Risen into the gourd, the hero flies under its ceiling into the left wall's top spike: one heart.
+		o = Play.Clean(Stage1 + ";" + CloseTutorial + ";axis Horizontal 1;wait 3.7;axis Horizontal 0;wait 3;axis Horizontal 1;wait 0.3;axis Horizontal 0;wait 5;prefs heart");
+		Assert.Equal("4", Play.Value(o, "prefs heart"));
 	}
 
 	[Fact]

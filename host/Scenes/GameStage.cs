@@ -120,7 +120,7 @@ static partial class Scenes
 	/// two springs, the double-jump item, the gourd bottle under two blocks, the ButtonZone, the jump
 	/// pad Block2J, the spring BlockSPB under a ceiling, and the goal before a wall. Left of it: a pit,
 	/// spikes, then the cannons BlockRJ and BlockLJ facing each other one step up over pits, and a
-	/// wall; the gourd's level flight to the left ends at that wall, over BlockRJ.
+	/// wall topped by a spike; the gourd's level flight to the left ends at that wall, over BlockRJ.
 	/// The Border lies below everything.
 	/// </summary>
 	static GameObject StagePrefab()
@@ -146,6 +146,9 @@ static partial class Scenes
 			GameObject spikes = B.Child(stage, "Spikes");
 			Block(spikes, "BlockT1", "BlockT", -3f, -2f, "block_t");
 			Block(spikes, "BlockT2", "BlockT", -4f, -2f, "block_t");
+			// The left wall's top block is a spike too: the gourd's flight ends on it when the hero
+			// rose into the gourd (the rise stops under its ceiling blocks).
+			B.Child(blocks, "WallL4").tag = "BlockT";
 
 			// The cannons face each other one step up over pits, past the spikes (the hero, hidden while
 			// a cannon loads, falls into the pit and is set back on it): each sends the hero flying
