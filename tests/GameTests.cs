@@ -52,7 +52,7 @@ public class GameTests
 	{
 		string spike = ";" + ToSpikes + ";show Player(Clone)/Sprite;wait 3;prefs heart";
 		string o = Play.Clean(Stage1 + ";" + CloseTutorial + ";" + ToPit + ";prefs heart;prefs DieCount;tree Stage" + spike + ";prefs DieCount;show Player(Clone)"
-			+ spike + spike + spike + ";show " + Window + "GameOver;show " + Window + "GameOver/TextGroup/Text_Pelmeni;click " + Window + "GameOver/Button/ExitButton;wait 1;state;prefs heart");
+			+ spike + spike + spike + ";show " + Window + "GameOver;show " + Window + "GameOver/TextGroup/Text_Pelmeni;show Stage1/respawn/Player(Clone);click " + Window + "GameOver/Button/ExitButton;wait 1;state;prefs heart");
 		Assert.Equal("4", Play.Value(o, "prefs heart"));
 		Assert.Equal("1", Play.Value(o, "prefs DieCount"));
 		Assert.Contains("tree   Stage1", o);
@@ -65,8 +65,14 @@ public class GameTests
 		Assert.Equal("0", Play.Value(last, "prefs heart"));
 		Assert.True(Active(last, Window + "GameOver"));
 		Assert.Contains("text=\"0\"", Play.Show(last, Window + "GameOver/TextGroup/Text_Pelmeni"));
+		// The faded ghost reported the death once and stopped.
+		Assert.Equal("False", Field(last, "Stage1/respawn/Player(Clone)", "isFade"));
 		Assert.Equal("03_opening", Play.Value(last, "state scene"));
 		Assert.Equal("5", Play.Value(last.Substring(last.IndexOf("state scene")), "prefs heart"));
+
+		// Risen into the gourd, the hero flies under its ceiling into the left wall's top spike: one heart.
+		o = Play.Clean(Stage1 + ";" + CloseTutorial + ";axis Horizontal 1;wait 3.7;axis Horizontal 0;wait 3;axis Horizontal 1;wait 0.3;axis Horizontal 0;wait 5;prefs heart");
+		Assert.Equal("4", Play.Value(o, "prefs heart"));
 	}
 
 	[Fact]
@@ -223,6 +229,12 @@ public class GameTests
 		Assert.Equal("108", Play.Value(end, "prefs PlayStage"));
 		Assert.EndsWith(",1070,1083", Play.Value(end, "prefs StarScore"));
 		Assert.Equal("4", Play.Value(end, "prefs heart"));
+
+		// At the last heart with an ad ready, a touch held through the clear leaves once (the ad
+		// replays the stage): the three coins are credited once.
+		o = Play.Clean(Open + ";click UI Root/Map/UIPanel/Page09/List_Stage12;wait 1;" + ToSpikes + ";wait 4;axis Horizontal 1;wait 2.4;touch 1200 400;wait 6;untouch;prefs",
+			Play.Saved("PlayStage", 108, "LastPlayPage", 9, "heart", 2), "GAME_ADS", "finished");
+		Assert.Equal("230", Play.Value(o, "prefs coin"));
 	}
 
 	/// <summary>
