@@ -51,7 +51,7 @@ public class MapEditorPlayerMovement : MonoBehaviour {
 
 	public void Awake()
 	{
-		this._halfWidth = (float) Screen.width * 0.5f;
+		this._halfWidth = Screen.width * 0.5f;
 		if (!this.dirRight)
 		{
 			this.Flip();
@@ -334,16 +334,16 @@ public class MapEditorPlayerMovement : MonoBehaviour {
 		GetComponent<Rigidbody2D>().gravityScale = 1;
 
 		if (GameObject.FindGameObjectsWithTag ("BlockLJ").Length > 0) {
-			GameObject[] s = GameObject.FindGameObjectsWithTag ("BlockLJ");
-			foreach (GameObject blockTxt in s) {
-				blockTxt.GetComponent<Collider2D> ().enabled = true;
+			GameObject[] blocks = GameObject.FindGameObjectsWithTag ("BlockLJ");
+			foreach (GameObject block in blocks) {
+				block.GetComponent<Collider2D> ().enabled = true;
 			}
 		}
 
 		if (GameObject.FindGameObjectsWithTag ("BlockRJ").Length > 0) {
-			GameObject[] s = GameObject.FindGameObjectsWithTag ("BlockRJ");
-			foreach (GameObject blockTxt in s) {
-				blockTxt.GetComponent<Collider2D> ().enabled = true;
+			GameObject[] blocks = GameObject.FindGameObjectsWithTag ("BlockRJ");
+			foreach (GameObject block in blocks) {
+				block.GetComponent<Collider2D> ().enabled = true;
 			}
 		}
 
@@ -441,9 +441,9 @@ public class MapEditorPlayerMovement : MonoBehaviour {
 		GetComponent<Rigidbody2D>().gravityScale = 1;
 
 		if (GameObject.FindGameObjectsWithTag ("BlockSPB").Length > 0) {
-			GameObject[] s = GameObject.FindGameObjectsWithTag ("BlockSPB");
-			foreach (GameObject blockTxt in s) {
-				blockTxt.GetComponent<Collider2D> ().enabled = true;
+			GameObject[] blocks = GameObject.FindGameObjectsWithTag ("BlockSPB");
+			foreach (GameObject block in blocks) {
+				block.GetComponent<Collider2D> ().enabled = true;
 			}
 		}
 
@@ -508,7 +508,7 @@ public class MapEditorPlayerMovement : MonoBehaviour {
 			other.gameObject.GetComponent<FadeObjectController>().isFade = true;
 			other.GetComponent<Collider2D>().enabled = false;
 			// Coin value is added only in game mode 0, but the stage coin count always rises.
-			if ((int) CSData.gameMode == 0)
+			if (CSData.gameMode == GameMode.NORMAL)
 			{
 				CSData.obtainedCoin += 10;
 			}
@@ -550,24 +550,24 @@ public class MapEditorPlayerMovement : MonoBehaviour {
 		}
 		// The horizontal push is applied on top of the vertical velocity just set, so direction
 		// follows facingRight at the moment of the double tap.
-		base.GetComponent<Rigidbody2D>().AddForce(new Vector2((float) (!this.facingRight ? -320 : 320), 0f));
+		base.GetComponent<Rigidbody2D>().AddForce(new Vector2(!this.facingRight ? -320 : 320, 0f));
 		// Only the first eaten item whose name contains "BloodA" is consumed: its object is
 		// destroyed and its entry removed, so a second pickup needs a new item.
 		if (CSData.eatenItem.Count > 0)
 		{
-			int s = 0;
-			while (s < CSData.eatenItem.Count)
+			int i = 0;
+			while (i < CSData.eatenItem.Count)
 			{
-				if (CSData.eatenItem[s].Contains("BloodA"))
+				if (CSData.eatenItem[i].Contains("BloodA"))
 				{
-					Destroy(GameObject.Find(CSData.eatenItem[s]));
-					CSData.eatenItem.RemoveAt(s);
+					Destroy(GameObject.Find(CSData.eatenItem[i]));
+					CSData.eatenItem.RemoveAt(i);
 					this.isBloodA = false;
 					break;
 				}
 				else
 				{
-					s++;
+					i++;
 				}
 			}
 		}
@@ -725,7 +725,7 @@ public class MapEditorPlayerMovement : MonoBehaviour {
 		{
 			dead = false;
 			
-			if ((int) CSData.gameMode == 0)
+			if (CSData.gameMode == GameMode.NORMAL)
 			{				
 				CSData.dieCountOnStage ++;
 				// Die counts are kept as strings and parsed to a 64-bit integer before adding 1.
