@@ -66,8 +66,8 @@ public class MapEditorBlock : MonoBehaviour {
 						// Recreates the goal when none exists so the position checks below find
 						// it.
 						if(GameObject.FindWithTag("nextlevel") == null){
-							GameObject test = Instantiate(GameObject.Find("Stage").GetComponent<MapEditorStageController>().goal , transform.position , transform.rotation) as GameObject;
-							test.transform.parent = GameObject.Find("Stage").transform;
+							GameObject newGoal = Instantiate(GameObject.Find("Stage").GetComponent<MapEditorStageController>().goal , transform.position , transform.rotation) as GameObject;
+							newGoal.transform.parent = GameObject.Find("Stage").transform;
 							
 							
 						}

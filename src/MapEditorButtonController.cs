@@ -13,13 +13,13 @@ public class MapEditorButtonController : MonoBehaviour
     public GameObject showADWindow;
     public UILabel useCoinCount;
 
-    private Transform tran;
+    private Transform cell;
     private CustomMapItem customMapItem;
 
-    private int none;
+    private int activeCount;
     private string blockInfo = string.Empty;
 
-    private GameObject[] gos;
+    private GameObject[] slots;
     static Dictionary<string, int> dt;
 
     void OnBtnMsg(int btn_id)
@@ -326,24 +326,24 @@ public class MapEditorButtonController : MonoBehaviour
         {
             for (int j = 0; j < 16; j++)
             {
-                tran = GameObject.Find(string.Format("Stage/Block{0:d2}{1:d2}", i, j)).transform;
-                none = 0;
+                cell = GameObject.Find(string.Format("Stage/Block{0:d2}{1:d2}", i, j)).transform;
+                activeCount = 0;
                 // Only the first active child counts, and its GameObject name becomes the block
                 // type. Any later active children in the same cell are ignored.
-                for (int k = 0; k < tran.childCount; k++)
+                for (int k = 0; k < cell.childCount; k++)
                 {
-                    if (tran.GetChild(k).gameObject.activeSelf)
+                    if (cell.GetChild(k).gameObject.activeSelf)
                     {
-                        customMapItem.Block[i, j] = tran.GetChild(k).gameObject.name;
-                        blockInfo += "{" + string.Format("type:{0}", tran.GetChild(k).gameObject.name) + "}";
-                        none++;
+                        customMapItem.Block[i, j] = cell.GetChild(k).gameObject.name;
+                        blockInfo += "{" + string.Format("type:{0}", cell.GetChild(k).gameObject.name) + "}";
+                        activeCount++;
                         break;
                     }
                 }
                 
                 // Empty cells are stored and serialized as "-". This keeps the string at exactly
                 // 384 entries, one per cell, in grid order.
-                if (none == 0)
+                if (activeCount == 0)
                 {                    
                     customMapItem.Block[i, j] = "-";
                     blockInfo += "{type:-}";                                    
@@ -387,10 +387,10 @@ public class MapEditorButtonController : MonoBehaviour
         transform.FindChild("ScrollView/Grid/BlockT/BlockTSub").gameObject.SetActive(false);
         GameObject.Find("Stage").transform.FindChild("Collider").gameObject.SetActive(false);
 
-        gos = GameObject.FindGameObjectsWithTag("Slot");
-        for (int i = 0; i < gos.Length; i++)
+        slots = GameObject.FindGameObjectsWithTag("Slot");
+        for (int i = 0; i < slots.Length; i++)
         {
-            gos[i].GetComponent<UISprite>().alpha = 0.0f;
+            slots[i].GetComponent<UISprite>().alpha = 0.0f;
         }
     }
 

@@ -363,11 +363,11 @@ public class MapEditorStageController : MonoBehaviour
 			{
 				for (int y = 0; y < 16; y++)
 				{
-					Transform g = GameObject.Find(string.Format("Stage/Block{0:d2}{1:d2}", x, y)).transform;
+					Transform cell = GameObject.Find(string.Format("Stage/Block{0:d2}{1:d2}", x, y)).transform;
 
-					for (int i = 0; i < g.childCount; i++)
+					for (int i = 0; i < cell.childCount; i++)
 					{
-						if (g.GetChild(i).gameObject.activeSelf)
+						if (cell.GetChild(i).gameObject.activeSelf)
 						{
 							result = true;
 							// This only leaves the child loop; the cell loops keep scanning, and
@@ -417,7 +417,7 @@ public class MapEditorStageController : MonoBehaviour
 		}
 		else
 		{
-			CustomMapItem m = CSData.selectedCustomMapItem;
+			CustomMapItem map = CSData.selectedCustomMapItem;
 			CSData.useMapCoinCount = 0;
 			if (GameObject.FindWithTag("nextlevel") == null)
 			{
@@ -429,13 +429,13 @@ public class MapEditorStageController : MonoBehaviour
 			{
 				for (int y = 0; y < 16; y++)
 				{
-					if (!string.Equals(m.Block[x, y], "-"))
+					if (!string.Equals(map.Block[x, y], "-"))
 					{
 						// A block name with no matching child under the slot makes t null here.
-						t = GameObject.Find(string.Format("Stage/Block{0:d2}{1:d2}", x, y)).transform.FindChild(m.Block[x, y]);
+						t = GameObject.Find(string.Format("Stage/Block{0:d2}{1:d2}", x, y)).transform.FindChild(map.Block[x, y]);
 						t.gameObject.SetActive(true);
 
-						switch (m.Block[x, y])
+						switch (map.Block[x, y])
 						{
 							case "BlockF":
 								t.GetComponent<SpriteRenderer>().sprite = t.GetComponent<csFBlock>()._sprite[0];
@@ -477,22 +477,22 @@ public class MapEditorStageController : MonoBehaviour
 			// player in shared play and test play.
 			if (CSData.currScene == SceneName.MAP_STORE)
 			{
-				GameObject.FindWithTag("PlayerSprite").transform.localPosition = m.PlayerPos;
+				GameObject.FindWithTag("PlayerSprite").transform.localPosition = map.PlayerPos;
 			}
 			else if (CSData.currScene == SceneName.MAP_SHARE || (CSData.currScene == SceneName.MAP_EDIT && CSData.gameMode == GameMode.MAP_EDIT_PLAY))
 			{
 				if (GameObject.FindWithTag("Player") != null)
 					Destroy(GameObject.FindWithTag("Player").gameObject);
 
-				GameObject.Find("Stage").GetComponent<MapEditorStageController>().AddPlayer(m.PlayerPos);
+				GameObject.Find("Stage").GetComponent<MapEditorStageController>().AddPlayer(map.PlayerPos);
 
 			}
 			else if (CSData.currScene == SceneName.MAP_EDIT && CSData.gameMode == GameMode.MAP_EDIT)
 			{
-				GameObject.FindWithTag("PlayerSprite").transform.localPosition = m.PlayerPos;
+				GameObject.FindWithTag("PlayerSprite").transform.localPosition = map.PlayerPos;
 			}
 
-			GameObject.FindWithTag("nextlevel").transform.localPosition = m.GoalPos;
+			GameObject.FindWithTag("nextlevel").transform.localPosition = map.GoalPos;
 		}
 	}
 	/// <summary>
