@@ -103,9 +103,9 @@ public class MapStoreController : MonoBehaviour {
 			CustomMapItem customMapItem = customMapList[tempRealIndex];
 			go.transform.FindChild("MapID").GetComponent<UILabel>().text = customMapItem.MapID;
 			go.transform.FindChild("MapName").GetComponent<UILabel>().text = customMapItem.MapName;
-			string[] favoType = SecurityPlayerPrefs.GetString("Favorate",  " ").Split(',');
-			for (int i=0; i<favoType.Length; i++) {
-				if (customMapItem.MapID.Equals(favoType[i])) {
+			string[] favorateIds = SecurityPlayerPrefs.GetString("Favorate",  " ").Split(',');
+			for (int i=0; i<favorateIds.Length; i++) {
+				if (customMapItem.MapID.Equals(favorateIds[i])) {
 					go.transform.FindChild("FavorateStar").FindChild("Star").GetComponent<UISprite>().alpha = 1f;
 					break;
 				}else {

@@ -275,15 +275,15 @@ public class MapStorePopupController : MonoBehaviour {
 	}
 	
 	private int CalculatorRating() {
-		int calcultorRating = 1;
+		int rating = 1;
 		for (int i = stars.Length - 1; i > 0; i--) {
 			if (stars[i].GetComponent<UISprite>().alpha == 1f) {
-				calcultorRating = (i + 1);
+				rating = (i + 1);
 				break;
 			}
 		}
 		
-		return calcultorRating;
+		return rating;
 	}
 	
 	private bool CheckString(string value) {
@@ -291,12 +291,12 @@ public class MapStorePopupController : MonoBehaviour {
 		string str = value;
 
 		System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("[^0-9a-zA-Z-_ ]+");
-		bool isSpecialString = !regex.IsMatch(str);
+		bool isValid = !regex.IsMatch(str);
 		
 		if (str.Length < 1) {
-			isSpecialString = false;
+			isValid = false;
 		}
 
-		return isSpecialString;
+		return isValid;
 	}
 }

@@ -195,7 +195,7 @@ public class SerializableCustomMapItem
     /// </summary>
     public CustomMapItem ToNomalObject(SerializableCustomMapItem item)
     {
-        CustomMapItem normalItem = new CustomMapItem
+        return new CustomMapItem
         {
             MapID = item.MapID,
             MapName = item.MapName,
@@ -209,7 +209,6 @@ public class SerializableCustomMapItem
             Creator = item.Creator,
             MakeDate = item.MakeDate
         };
-        return normalItem;
     }
 
     /// <summary>
@@ -218,7 +217,7 @@ public class SerializableCustomMapItem
     public void ToSerializableObject(CustomMapItem item)
     {
         MapID = item.MapID;
-        MapName = item.MapName; ;
+        MapName = item.MapName;
         Rating = item.Rating;
         PlayCount = item.PlayCount;
         RatingCount = item.RatingCount;
