@@ -287,9 +287,9 @@ public class CustomMapDataController : MonoBehaviour {
 						CSData.selectedCustomMapItem.PlayCount = json["mapdata"][0]["playcount"].AsInt;
 						CSData.selectedCustomMapItem.PlayerPos = new Vector3(json["mapdata"][0]["player"]["x"].AsFloat, json["mapdata"][0]["player"]["y"].AsFloat, json["mapdata"][0]["player"]["z"].AsFloat);
 						CSData.selectedCustomMapItem.GoalPos = new Vector3(json["mapdata"][0]["goal"]["x"].AsFloat, json["mapdata"][0]["goal"]["y"].AsFloat, json["mapdata"][0]["goal"]["z"].AsFloat);
-						for (int x = 0; x < 24; x++) {
-							for (int y = 0; y < 16; y++) {							
-								CSData.selectedCustomMapItem.Block[x,y] = json["mapdata"][0]["block"][(x * 16 + y)]["type"];
+						for (int x = 0; x < CSData.MAX_WIDTH; x++) {
+							for (int y = 0; y < CSData.MAX_HEIGHT; y++) {							
+								CSData.selectedCustomMapItem.Block[x,y] = json["mapdata"][0]["block"][(x * CSData.MAX_HEIGHT + y)]["type"];
 							}
 						}
 						GameObject.Find("UI Root").transform.FindChild("MapStorePanel/Vertical/Preview/LikeCount/Count").GetComponent<UILabel>().text = json["mapdata"][0]["likecount"];
@@ -374,9 +374,9 @@ public class CustomMapDataController : MonoBehaviour {
 							customMapItem = new CustomMapItem(tempData);						
 							customMapItem.PlayerPos = new Vector3(json["mapdata"][i]["player"]["x"].AsFloat, json["mapdata"][i]["player"]["y"].AsFloat, json["mapdata"][i]["player"]["z"].AsFloat);
 							customMapItem.GoalPos = new Vector3(json["mapdata"][i]["goal"]["x"].AsFloat, json["mapdata"][i]["goal"]["y"].AsFloat, json["mapdata"][i]["goal"]["z"].AsFloat);
-							for (int x = 0; x < 24; x++) {
-								for (int y = 0; y < 16; y++) {							
-									customMapItem.Block[x,y] = json["mapdata"][i]["block"][(x * 16 + y)]["type"];
+							for (int x = 0; x < CSData.MAX_WIDTH; x++) {
+								for (int y = 0; y < CSData.MAX_HEIGHT; y++) {							
+									customMapItem.Block[x,y] = json["mapdata"][i]["block"][(x * CSData.MAX_HEIGHT + y)]["type"];
 								}
 							}	
 							

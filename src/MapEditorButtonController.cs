@@ -100,13 +100,13 @@ public class MapEditorButtonController : MonoBehaviour
                     // The first two maps upload directly. After that, an ad is offered while one
                     // is ready and fewer than 10 ad views have been counted; otherwise the upload
                     // goes straight through.
-                    if (SecurityPlayerPrefs.GetInt("MapCreatorCount", 0) < 2)
+                    if (SecurityPlayerPrefs.GetInt("MapCreatorCount", 0) < CSData.MAX_FREE_CREATE_MAP_COUNT)
                         ReadyUpload();
                     else
                     {
                         Debug.Log("isready:" + GameObject.Find("ADManager").GetComponent<LoadAds>().IsReady() + "," 
                             + SecurityPlayerPrefs.GetInt("ADCountMap", 0));
-                        if (GameObject.Find("ADManager").GetComponent<LoadAds>().IsReady() && SecurityPlayerPrefs.GetInt("ADCountMap", 0) < 10)
+                        if (GameObject.Find("ADManager").GetComponent<LoadAds>().IsReady() && SecurityPlayerPrefs.GetInt("ADCountMap", 0) < CSData.MAX_CREATE_ADCOUNT)
                         {
                             showADWindow.SetActive(true);
                         }
@@ -322,9 +322,9 @@ public class MapEditorButtonController : MonoBehaviour
         // Walks the whole 24 x 16 grid by row then column. Each cell must exist as Stage/BlockIIJJ
         // with two-digit indices, e.g. i=3, j=7 gives "Stage/Block0307"; a missing cell makes the
         // Find return null and the call throw.
-        for (int i = 0; i < 24; i++)
+        for (int i = 0; i < CSData.MAX_WIDTH; i++)
         {
-            for (int j = 0; j < 16; j++)
+            for (int j = 0; j < CSData.MAX_HEIGHT; j++)
             {
                 cell = GameObject.Find(string.Format("Stage/Block{0:d2}{1:d2}", i, j)).transform;
                 activeCount = 0;

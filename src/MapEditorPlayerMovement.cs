@@ -766,7 +766,7 @@ public class MapEditorPlayerMovement : MonoBehaviour {
 					// The replay-for-video popup is offered only below 20 recorded ads, when no ad
 					// is already showing and a rewarded video is ready; otherwise the challenge
 					// game-over popup appears.
-					if ( SecurityPlayerPrefs.GetInt("ADCount", 0) < 20 && !CSData.IsShowingUnityADOnGame )
+					if ( SecurityPlayerPrefs.GetInt("ADCount", 0) < CSData.MAXADCOUNT && !CSData.IsShowingUnityADOnGame )
 					{
 						if ( Advertisement.IsReady ( "rewardedVideoZone" ) )
 						{

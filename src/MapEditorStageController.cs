@@ -22,7 +22,7 @@ public class MapEditorStageController : MonoBehaviour
 	/// InitStage and IsChangedBlockPlacement loop over 24 by 16 and look slots up by name, so
 	/// changing these sizes needs those loops changed too.
 	/// </summary>
-	int hSize = 24, vSize = 16;
+	int hSize = CSData.MAX_WIDTH, vSize = CSData.MAX_HEIGHT;
 	float yOffset = 0.0f, hOffset = -0.125f;
 
 	MemoryPool pool = new MemoryPool();
@@ -359,9 +359,9 @@ public class MapEditorStageController : MonoBehaviour
 		else
 		{
 
-			for (int x = 0; x < 24; x++)
+			for (int x = 0; x < CSData.MAX_WIDTH; x++)
 			{
-				for (int y = 0; y < 16; y++)
+				for (int y = 0; y < CSData.MAX_HEIGHT; y++)
 				{
 					Transform cell = GameObject.Find(string.Format("Stage/Block{0:d2}{1:d2}", x, y)).transform;
 
@@ -390,9 +390,9 @@ public class MapEditorStageController : MonoBehaviour
 	public void InitStage(bool isNew)
 	{
 		Transform t;
-		for (int x = 0; x < 24; x++)
+		for (int x = 0; x < CSData.MAX_WIDTH; x++)
 		{
-			for (int y = 0; y < 16; y++)
+			for (int y = 0; y < CSData.MAX_HEIGHT; y++)
 			{
 				t = GameObject.Find(string.Format("Stage/Block{0:d2}{1:d2}", x, y)).transform;
 
@@ -425,9 +425,9 @@ public class MapEditorStageController : MonoBehaviour
 				t.transform.parent = transform;
 			}
 
-			for (int x = 0; x < 24; x++)
+			for (int x = 0; x < CSData.MAX_WIDTH; x++)
 			{
-				for (int y = 0; y < 16; y++)
+				for (int y = 0; y < CSData.MAX_HEIGHT; y++)
 				{
 					if (!string.Equals(map.Block[x, y], "-"))
 					{

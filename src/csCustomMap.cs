@@ -136,7 +136,7 @@ public class CustomMapItem
 
     public CustomMapItem()
     {
-        Block = new string[24, 16];
+        Block = new string[CSData.MAX_WIDTH, CSData.MAX_HEIGHT];
     }
 
     /// <summary>
@@ -157,7 +157,7 @@ public class CustomMapItem
         LikeCount = int.Parse(items[3]);
         PlayCount = int.Parse(items[4]);
         MakeDate = items[5];
-        Block = new string[24, 16];
+        Block = new string[CSData.MAX_WIDTH, CSData.MAX_HEIGHT];
     }
 }
 

@@ -29,9 +29,9 @@ public class csCustomMapItem : MonoBehaviour
 		Transform block;
 		// Every child of all 24x16 cells is hidden first, so no block from the previously
 		// previewed map stays visible.
-		for(int i = 0; i < 24; i++)
+		for(int i = 0; i < CSData.MAX_WIDTH; i++)
 		{
-			for(int j = 0; j < 16; j++)
+			for(int j = 0; j < CSData.MAX_HEIGHT; j++)
 			{
 				/***erase stage item***/
 				block = GameObject.Find (string.Format ("Stage/Block{0:d2}{1:d2}", i, j)).transform;
@@ -42,9 +42,9 @@ public class csCustomMapItem : MonoBehaviour
 			}
 		}
 		/***add stage item***/
-		for(int i = 0; i < 24; i++)
+		for(int i = 0; i < CSData.MAX_WIDTH; i++)
 		{
-			for(int j = 0; j < 16; j++)
+			for(int j = 0; j < CSData.MAX_HEIGHT; j++)
 			{
 				// "-" marks an empty cell. Any other value must be the name of a child of that
 				// cell.
