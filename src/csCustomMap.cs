@@ -136,7 +136,7 @@ public class CustomMapItem
 
     public CustomMapItem()
     {
-        Block = new string[24, 16];
+        Block = new string[CSData.MAX_WIDTH, CSData.MAX_HEIGHT];
     }
 
     /// <summary>
@@ -157,7 +157,7 @@ public class CustomMapItem
         LikeCount = int.Parse(items[3]);
         PlayCount = int.Parse(items[4]);
         MakeDate = items[5];
-        Block = new string[24, 16];
+        Block = new string[CSData.MAX_WIDTH, CSData.MAX_HEIGHT];
     }
 }
 
@@ -195,7 +195,7 @@ public class SerializableCustomMapItem
     /// </summary>
     public CustomMapItem ToNomalObject(SerializableCustomMapItem item)
     {
-        CustomMapItem normalItem = new CustomMapItem
+        return new CustomMapItem
         {
             MapID = item.MapID,
             MapName = item.MapName,
@@ -209,7 +209,6 @@ public class SerializableCustomMapItem
             Creator = item.Creator,
             MakeDate = item.MakeDate
         };
-        return normalItem;
     }
 
     /// <summary>
@@ -218,7 +217,7 @@ public class SerializableCustomMapItem
     public void ToSerializableObject(CustomMapItem item)
     {
         MapID = item.MapID;
-        MapName = item.MapName; ;
+        MapName = item.MapName;
         Rating = item.Rating;
         PlayCount = item.PlayCount;
         RatingCount = item.RatingCount;
