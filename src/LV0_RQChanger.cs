@@ -14,7 +14,7 @@ public class LV0_RQChanger : MonoBehaviour {
 	void Update() {
 		
 		if(_meshRender != null)
-			_mat = _meshRender.materials[0] as Material;
+			_mat = _meshRender.materials[0];
 		
 		if(_mat != null) {
 			if(Time.timeSinceLevelLoad > 0) {	// Destroys this component after the Scene loads.

@@ -122,11 +122,9 @@ public class LevelController : MonoBehaviour {
 	/// Spawns the player under the "respawn" object at its local origin and ends the loading state.
 	/// </summary>
 	public void setPlayer(){
-        GameObject go1 = _playerPrefab[1];
         respawn = GameObject.Find("respawn").transform;
-		go1 = _playerPrefab[1];
 		
-		go = Object.Instantiate(go1) as GameObject;
+		go = Object.Instantiate(_playerPrefab[1]);
 		go.transform.SetParent(respawn.transform);
 		go.transform.localPosition = Vector3.zero;
 		go.GetComponent<PlayerMovement>().jump = false;
@@ -136,7 +134,7 @@ public class LevelController : MonoBehaviour {
 	public void makeStage(){
         // Stage numbers start at 1, so stage N uses prefab index N-1; a level of 0 or above the
         // array length throws.
-        go = Object.Instantiate(_stagePrefab[level - 1]) as GameObject;
+        go = Object.Instantiate(_stagePrefab[level - 1]);
 		go.transform.SetParent(_stage.transform);
 		go.name="Stage"+CSData.nextlevel;
 		

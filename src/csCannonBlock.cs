@@ -29,11 +29,11 @@ public class csCannonBlock : MonoBehaviour {
 						mDelta = (rate > 0f) ? mDelta - rate : 0f;
 
 			if (mIndex < _cannon.Length) {
-				((SpriteRenderer)transform.GetComponent<SpriteRenderer>()).sprite = _cannon[mIndex];
+				transform.GetComponent<SpriteRenderer>().sprite = _cannon[mIndex];
 				mIndex++;
 			} else {
 				mIndex = 0;
-				((SpriteRenderer)transform.GetComponent<SpriteRenderer>()).sprite = _cannon[mIndex];
+				transform.GetComponent<SpriteRenderer>().sprite = _cannon[mIndex];
 				IsActive = false;
 			}
 		} 

@@ -26,7 +26,7 @@ public class csFBlock : MonoBehaviour {
 			
 			// Plays once and stays on the last sprite; mIndex is never reset.
 			if (mIndex < _sprite.Length) {
-				((SpriteRenderer)transform.GetComponent<SpriteRenderer> ()).sprite = _sprite [mIndex];
+				transform.GetComponent<SpriteRenderer> ().sprite = _sprite [mIndex];
 				mIndex++;
 					} 
 		} 

@@ -31,7 +31,7 @@ public class csSpringBlock : MonoBehaviour {
 			if(dirR){
 				// Indexes through dirR_sp and dirL_sp, so _sp must have at most four sprites.
 				if (mIndex < _sp.Length) {
-					((SpriteRenderer)transform.GetComponent<SpriteRenderer>()).sprite = _sp[dirR_sp[mIndex]];
+					transform.GetComponent<SpriteRenderer>().sprite = _sp[dirR_sp[mIndex]];
 					mIndex++;
 				} else {
 					mIndex = 0;
@@ -39,7 +39,7 @@ public class csSpringBlock : MonoBehaviour {
 			}else if(dirL){
 				if (mIndex < _sp.Length) {
 					// Reverse order starts at the last sprite there is, for fewer than four too.
-					((SpriteRenderer)transform.GetComponent<SpriteRenderer>()).sprite = _sp[dirL_sp[dirL_sp.Length - _sp.Length + mIndex]];
+					transform.GetComponent<SpriteRenderer>().sprite = _sp[dirL_sp[dirL_sp.Length - _sp.Length + mIndex]];
 					mIndex++;
 				} else {
 					mIndex = 0;
