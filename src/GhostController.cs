@@ -99,8 +99,7 @@ public class GhostController : MonoBehaviour {
 			go.transform.SetParent (GameObject.Find ("UI Root/Panel").transform);
 			go.name = "Ghost";
 		}
-		Vector3 pos = new Vector3 (0f, -300f, 0);
-		go.transform.localPosition = pos;
+		go.transform.localPosition = new Vector3 (0f, -300f, 0);
 		go.transform.localScale = Vector3.zero;
 		transform.FindChild ("Sprite").gameObject.SetActive (false);
 		Destroy(transform.GetComponent<Jump2D> ());

@@ -44,8 +44,6 @@ public class Movement2D : MonoBehaviour {
     public bool isJumped;
     public bool isBroken;
 
-    static Dictionary<string, int> dw;
-
     public void Awake() {    
         _halfWidth = (float)Screen.width * 0.5f;
         // Flip toggles facingRight, so the starting facing depends on both dirRight and the

@@ -26,9 +26,9 @@ public class csMoveBlock : MonoBehaviour {
 	void changeDirection(int direction){
 		dir = direction;
 		GetComponent<Rigidbody2D> ().velocity = new Vector2 (0, 0);
-		GameObject[] go = GameObject.FindGameObjectsWithTag("BlockSP");
-		foreach(GameObject g in go){
-			g.SendMessage("changeDirection");
+		GameObject[] springs = GameObject.FindGameObjectsWithTag("BlockSP");
+		foreach(GameObject spring in springs){
+			spring.SendMessage("changeDirection");
 		}
 	}
 }
