@@ -351,7 +351,7 @@ public class PlayerMovement : MonoBehaviour {
                     // either facing.
                     righted = Physics2D.OverlapCircle(rightcheck.position, rightRadius, ground);
 
-                    if ((righted != null))
+                    if (righted != null)
                     {
                         if (righted.tag.Equals("BlockT"))
                         {
@@ -482,10 +482,10 @@ public class PlayerMovement : MonoBehaviour {
 
     /// <summary>
     /// Ends a wall cling or slide. Restores gravity, re-enables every wall block's collider so it
-    /// can be grabbed again, restores the normal sprite, then decides what happens next. Collision
+    /// can be grabbed again, restores the normal sprite, then decides what happens next. The block
     /// is null when the player broke the cling with input.
     /// </summary>
-    private void initMovement(Collider2D Collision)
+    private void initMovement(Collider2D block)
     {
         isFlying = false;
 
@@ -537,9 +537,9 @@ public class PlayerMovement : MonoBehaviour {
         }
 
 
-        if ((Collision != null))
+        if (block != null)
         {
-            if(Collision.tag.Equals("BlockT"))
+            if(block.tag.Equals("BlockT"))
             {
                 if (!dead)
                 {
@@ -671,7 +671,7 @@ public class PlayerMovement : MonoBehaviour {
     /// Ends a spring launch: restores gravity and re-enables all spring colliders. Only a spike
     /// overhead kills; other blocks simply end the launch.
     /// </summary>
-    private void initSPBMovement(Collider2D Collision)
+    private void initSPBMovement(Collider2D block)
     {
         isSPBing = false;
 
@@ -688,9 +688,9 @@ public class PlayerMovement : MonoBehaviour {
         }
 
 
-        if ((Collision != null))
+        if (block != null)
         {
-            if (Collision.tag.Equals("BlockT"))
+            if (block.tag.Equals("BlockT"))
             {
                 if (!dead)
                 {
