@@ -90,7 +90,7 @@ public class PlayerJump : MonoBehaviour {
 								// A heart is spent either way; with 20 or more ADCount or more
 								// than one heart the map restarts at once, otherwise the Game Over
 								// window opens with time frozen.
-								if(SecurityPlayerPrefs.GetInt("ADCount", 0) >= 20 || SecurityPlayerPrefs.GetInt("heart", 5) > 1) {
+								if(SecurityPlayerPrefs.GetInt("ADCount", 0) >= CSData.MAXADCOUNT || SecurityPlayerPrefs.GetInt("heart", 5) > 1) {
 									SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("heart", 5) - 1);
 									GameObject.Find("DataManager").SendMessage("updateData");
 									GameObject.Find("Stage").GetComponent<MapEditorStageController>().RestartGame();

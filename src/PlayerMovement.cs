@@ -372,7 +372,7 @@ public class PlayerMovement : MonoBehaviour {
                                     // means the heart being lost now is not the last one. For
                                     // example, 2 hearts gives a restart with 1 left, while 1 heart
                                     // gives game over with 0 left.
-                                    if (SecurityPlayerPrefs.GetInt("ADCount", 0) >= 20 || SecurityPlayerPrefs.GetInt("heart", 5) > 1)
+                                    if (SecurityPlayerPrefs.GetInt("ADCount", 0) >= CSData.MAXADCOUNT || SecurityPlayerPrefs.GetInt("heart", 5) > 1)
                                     {
                                         SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("heart", 5) - 1);
                                         GameObject.Find("DataManager").SendMessage("updateData");
@@ -550,7 +550,7 @@ public class PlayerMovement : MonoBehaviour {
                         CSData.dieCountOnStage++;
                         gameObject.GetComponent<PlayerMovement>().dead = true;
 
-                        if (SecurityPlayerPrefs.GetInt("ADCount", 0) >= 20 || SecurityPlayerPrefs.GetInt("heart", 5) > 1)
+                        if (SecurityPlayerPrefs.GetInt("ADCount", 0) >= CSData.MAXADCOUNT || SecurityPlayerPrefs.GetInt("heart", 5) > 1)
                         {
                             SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("heart", 5) - 1);
                             GameObject.Find("DataManager").SendMessage("updateData");
@@ -962,7 +962,7 @@ public class PlayerMovement : MonoBehaviour {
 
                                 // This uses the same heart rule as spike deaths. Hearts are read
                                 // before the decrement, so "> 1" means this is not the last heart.
-                                if (SecurityPlayerPrefs.GetInt("ADCount", 0) >= 20 || SecurityPlayerPrefs.GetInt("heart", 5) > 1)
+                                if (SecurityPlayerPrefs.GetInt("ADCount", 0) >= CSData.MAXADCOUNT || SecurityPlayerPrefs.GetInt("heart", 5) > 1)
                                 {
                                     SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("heart", 5) - 1);
                                     GameObject.Find("DataManager").SendMessage("updateData");
@@ -1273,7 +1273,7 @@ public class PlayerMovement : MonoBehaviour {
 
                 // Unlike shared maps, this check runs after the decrement, so "> 0" restarts
                 // whenever at least one heart remains.
-                if (SecurityPlayerPrefs.GetInt("ADCount", 0) >= 20 || SecurityPlayerPrefs.GetInt("heart", 5) > 0)
+                if (SecurityPlayerPrefs.GetInt("ADCount", 0) >= CSData.MAXADCOUNT || SecurityPlayerPrefs.GetInt("heart", 5) > 0)
                 {
                     // Rebuilding means destroying the object named "Stage" plus the current stage
                     // number and letting LevelController create it again.
@@ -1304,7 +1304,7 @@ public class PlayerMovement : MonoBehaviour {
                 }
                 else
                 {
-                    if(SecurityPlayerPrefs.GetInt("ADCount", 0) >= 20 || CSData.IsShowingUnityADOnGame)
+                    if(SecurityPlayerPrefs.GetInt("ADCount", 0) >= CSData.MAXADCOUNT || CSData.IsShowingUnityADOnGame)
                     {
                         GameObject.Find("UI Root/Panel/Popup/Window").transform.FindChild("GameOver_Challenge").gameObject.SetActive(true);
                         GameObject.Find("UI Root/Panel/Popup/Window/GameOver_Challenge/TextGroup/Text_Stage").GetComponent<UILabel>().text = (CSData.nextlevel - 1).ToString();
