@@ -5,7 +5,6 @@ using System.Collections.Generic;
 /// A map-editor cell; hovering paints the currently selected block type into it.
 /// </summary>
 public class MapEditorBlock : MonoBehaviour {
-	private static Dictionary<string, int> ds;
 	private string blockState = string.Empty;
 	
 	void OnMouseOver () {

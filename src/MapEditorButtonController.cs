@@ -20,7 +20,6 @@ public class MapEditorButtonController : MonoBehaviour
     private string blockInfo = string.Empty;
 
     private GameObject[] slots;
-    static Dictionary<string, int> dt;
 
     void OnBtnMsg(int btn_id)
     {
