@@ -108,11 +108,11 @@ public class ButtonController : MonoBehaviour {
             Log.Write ("[click]Event1ButtonOK");
             // The list is hidden first, then its generated entries are destroyed so that the next
             // open rebuilds them without duplicates.
-			Transform item = GameObject.Find ("UI Root/Opening/UIPanel/Popup/Window/CrossShockList/Vertical/Scroll View/UIWrap Content").transform;
+			Transform wrapContent = GameObject.Find ("UI Root/Opening/UIPanel/Popup/Window/CrossShockList/Vertical/Scroll View/UIWrap Content").transform;
             GameObject.Find ("UI Root/Opening/UIPanel/Popup/Window/CrossShockList").SetActive (false);
-            for (int i = 0; i < item.childCount; i++)
+            for (int i = 0; i < wrapContent.childCount; i++)
             {
-                Destroy(item.GetChild(i).gameObject);
+                Destroy(wrapContent.GetChild(i).gameObject);
             }
             OnCheckShowingAD ();
             break;
@@ -492,8 +492,8 @@ public class ButtonController : MonoBehaviour {
                 // The stage's position on the current play page is found with modulo 12. When
                 // PlayStage is a multiple of 12 this gives 0, so no stage on this page is filled
                 // in by this loop.
-                int stage_i = SecurityPlayerPrefs.GetInt("PlayStage", 1) % 12;
-                for (int j = 0; j < stage_i; j++)
+                int stageOnPage = SecurityPlayerPrefs.GetInt("PlayStage", 1) % 12;
+                for (int j = 0; j < stageOnPage; j++)
                 {
                     GameObject.Find("Page" + i.ToString("00")).transform.FindChild("List_Stage" + (j + 1).ToString("00")).GetComponent<UISprite>().spriteName = "stage_nbg_on";
                     GameObject.Find("Page" + i.ToString("00")).transform.FindChild("List_Stage" + (j + 1).ToString("00")).FindChild("Stage").GetComponent<UILabel>().text = ((j + 1) + ((i - 1) * 12)).ToString();
@@ -501,7 +501,7 @@ public class ButtonController : MonoBehaviour {
                     // Only the last unlocked stage with zero stars gets the inverted colours and
                     // no star row. Every other unlocked stage gets the normal colours and its
                     // stars.
-                    if (j == (stage_i - 1) && score[j + ((i - 1) * 12)].Substring(3,1).Equals("0")){
+                    if (j == (stageOnPage - 1) && score[j + ((i - 1) * 12)].Substring(3,1).Equals("0")){
                         GameObject.Find("Page" + i.ToString("00")).transform.FindChild("List_Stage" + (j + 1).ToString("00")).FindChild("Stage").GetComponent<UILabel>().effectColor = new Color32(168, 37, 41, 255);
                         GameObject.Find("Page" + i.ToString("00")).transform.FindChild("List_Stage" + (j + 1).ToString("00")).FindChild("Stage").GetComponent<UILabel>().color = new Color32(255, 255, 255, 255);
                     }

@@ -182,11 +182,11 @@ public class HotweenController : MonoBehaviour
 
 		// StarScore packs 5 chars per stage: a 3-digit stage number, 1 star digit, then one more
 		// char. Stage index starts at 1, so stage 2 reads its star digit at (2-1)*5+3 = 8.
-		int oldSC = Convert.ToInt32(oldScore.Substring((index - 1) * 5 + 3, 1));
+		int oldStars = Convert.ToInt32(oldScore.Substring((index - 1) * 5 + 3, 1));
 
 		// Only a strictly higher star count is written, so replaying a stage never lowers the
 		// saved best.
-		if(oldSC < score)
+		if(oldStars < score)
 		{
 			// Builds the new 4-char block, e.g. stage 7 with 3 stars gives "0073".
 			string starScore = string.Format("{0:000}{1}", index, score);
@@ -283,10 +283,10 @@ public class HotweenController : MonoBehaviour
 	{
 		// The effect is placed beside the star under the star's parent, not under the star, so the
 		// star's scale tween does not scale it.
-		GameObject Prefab = Instantiate(starEffect, Vector3.zero, transform.rotation) as GameObject;
-		Prefab.name = parent.name + "_effect";
-		Prefab.transform.parent = parent.parent;
-		Prefab.transform.localPosition = parent.localPosition;
+		GameObject effect = Instantiate(starEffect, Vector3.zero, transform.rotation) as GameObject;
+		effect.name = parent.name + "_effect";
+		effect.transform.parent = parent.parent;
+		effect.transform.localPosition = parent.localPosition;
 		yield return true;
 	}
 }

@@ -107,15 +107,15 @@ public class SceneManager : MonoBehaviour
 						}else{
 							// Leaves the map by switching cameras inside the same loaded level
 							// rather than loading a new scene.
-							GameObject[] note05s = GameObject.FindGameObjectsWithTag("opening");
+							GameObject[] openings = GameObject.FindGameObjectsWithTag("opening");
 							
-							foreach( GameObject note05 in note05s )
-								note05.transform.FindChild("Camera").gameObject.SetActive(true);
+							foreach( GameObject opening in openings )
+								opening.transform.FindChild("Camera").gameObject.SetActive(true);
 							
-							GameObject[] map0s = GameObject.FindGameObjectsWithTag("map");
+							GameObject[] maps = GameObject.FindGameObjectsWithTag("map");
 							
-							foreach( GameObject map0 in map0s )
-								map0.transform.FindChild("Camera").gameObject.SetActive(false);
+							foreach( GameObject map in maps )
+								map.transform.FindChild("Camera").gameObject.SetActive(false);
 							
 							if(CSData.adGGOn){
 								GameObject.Find ("ADManager").SendMessage("OnHideBannerAd");

@@ -10,7 +10,7 @@ public class StarGaugeController : MonoBehaviour {
 	string[] score;
 	int from;
 	int to;
-	float hap;
+	float starTotal;
 	
 	string oldData;
 	string newData = string.Empty;
@@ -31,7 +31,7 @@ public class StarGaugeController : MonoBehaviour {
 	/// maximum is 36.
 	/// </summary>
 	void UpdateGaugeData() {
-		hap = 0.0f;
+		starTotal = 0.0f;
 		
 		score = SecurityPlayerPrefs.GetString("StarScore", CSData.defaultScore).Split(',');
 		// For page 2, from = 12 and to = 23, the zero-based indices of that page's stages.
@@ -39,13 +39,13 @@ public class StarGaugeController : MonoBehaviour {
 		to = 12 * CSData.currStagePage - 1;
 		for(int j = from; j <= to; j++) {
 			// Only the fourth character of each entry is read as the star count.
-			hap += System.Convert.ToInt32(score[j].Substring(3, 1));
+			starTotal += System.Convert.ToInt32(score[j].Substring(3, 1));
 		}
 		
-		_gauge.fillAmount = hap / 36.0f;
-		_gaugeText.text = string.Format("( {0}/36 )", hap);
+		_gauge.fillAmount = starTotal / 36.0f;
+		_gaugeText.text = string.Format("( {0}/36 )", starTotal);
 
-		if (hap >= 36.0f) {
+		if (starTotal >= 36.0f) {
 			// ObtainBonus has one "page digit, flag" pair per page, three characters per entry;
 			// index (page-1)*3+1 is the flag, and "0" means not yet claimed.
 			if(SecurityPlayerPrefs.GetString("ObtainBonus", "10,20,30,40,50,60,70,80,90").Substring((CSData.currStagePage - 1) * 3 + 1,1).Equals("0")) {
