@@ -16,10 +16,10 @@ public class ButtonAnimController : MonoBehaviour {
 	
 	}
 
-	void OnPress(bool b)
+	void OnPress(bool pressed)
 	{
 		// The release is ignored.
-		if (b)
+		if (pressed)
 		{
 			HOTween.To(tr, 0.1f, new TweenParms()
 			           .Prop("localScale", new Vector3(0.7f,0.7f,0.7f), false)

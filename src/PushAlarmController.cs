@@ -54,8 +54,8 @@ public class PushAlarmController : MonoBehaviour {
 	}
 
 
-	void OnApplicationPause(bool b){
-		if(b)
+	void OnApplicationPause(bool pause){
+		if(pause)
 		{
 			Log.Write("[Push] pause game.");
 			sendAlarm();

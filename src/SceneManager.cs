@@ -408,9 +408,9 @@ public class SceneManager : MonoBehaviour
 		Application.LoadLevel("03_opening");
 	}
 
-	void OnApplicationPause(bool b)
+	void OnApplicationPause(bool pause)
 	{
-		if(b)
+		if(pause)
 		{
 			Log.Write("[APP] pause game.");
 			//현재 게임 시간을 0으로 셋팅하여 일시정지.
