@@ -582,7 +582,7 @@ public class ButtonController : MonoBehaviour {
             GameObject.Find("ADManager").SendMessage("showAdsOnLoaded");
             GameObject.Find ("UI Root/Map").transform.FindChild ("UIPanel/Popup/Loading").gameObject.SetActive (true);
         } else {
-            SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("maxHeart", 5));
+            SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("maxHeart", CSData.MAXHEART));
             GameObject.Find("DataManager").SendMessage("updateData");
             GameObject.Find ("UI Root/Map").transform.FindChild ("UIPanel/Popup/Loading").gameObject.SetActive (true);
             ReadyPlayChallengeGame ();
@@ -721,7 +721,7 @@ public class ButtonController : MonoBehaviour {
         GameObject target = null;
         // Once maxHeart reaches 99, the Limit window is shown instead of Purchase. target stays
         // null when the scene is neither OPENING nor MAP, and SetActive then throws.
-        if (SecurityPlayerPrefs.GetInt("maxHeart", 5) >= 99)
+        if (SecurityPlayerPrefs.GetInt("maxHeart", CSData.MAXHEART) >= 99)
         {
             if (CSData.currScene == SceneName.OPENING)
             {
@@ -792,15 +792,15 @@ public class ButtonController : MonoBehaviour {
         int price = GetPriceByMaxHeart();
         // The displayed price is multiplied by 1000 to get the coin cost. With GetPriceByMaxHeart
         // returning 10, each purchase costs 10000 coins and raises both maxHeart and heart by one.
-        if (CSData.checkGold(price * 1000))
+        if (CSData.checkGold(price * CSData.BASEMONEYUNIT))
         {
             Time.timeScale = 1;
-            CSData.calculateCoin(false,price * 1000);
-            SecurityPlayerPrefs.SetInt("maxHeart", SecurityPlayerPrefs.GetInt("maxHeart", 5) + 1);
+            CSData.calculateCoin(false,price * CSData.BASEMONEYUNIT);
+            SecurityPlayerPrefs.SetInt("maxHeart", SecurityPlayerPrefs.GetInt("maxHeart", CSData.MAXHEART) + 1);
             SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("heart", 5) + 1);
             // At 99 max hearts the plus button is greyed out, and its collider and tween are
             // turned off, so it can no longer be pressed.
-            if (SecurityPlayerPrefs.GetInt("maxHeart", 5) >= 99)
+            if (SecurityPlayerPrefs.GetInt("maxHeart", CSData.MAXHEART) >= 99)
             {
                 if (CSData.currScene == SceneName.OPENING)
                 {
@@ -832,7 +832,7 @@ public class ButtonController : MonoBehaviour {
     {
         // The Earn button is offered only while fewer than 3 main ads have been watched, no ad is
         // already showing, and an ad is ready. Otherwise the banner is shown again.
-        if (SecurityPlayerPrefs.GetInt ("ADCountMain", 0) < 3 && CSData.ISShowingUnityAD == false && CSData.IsShowingUnityADOnGame == false && GameObject.Find ("ADManager").GetComponent<LoadAds> ().IsReady ()) {
+        if (SecurityPlayerPrefs.GetInt ("ADCountMain", 0) < CSData.MAX_MAIN_ADCOUNT && CSData.ISShowingUnityAD == false && CSData.IsShowingUnityADOnGame == false && GameObject.Find ("ADManager").GetComponent<LoadAds> ().IsReady ()) {
             GameObject.Find ("UI Root/Opening/UIPanel/Buttons").transform.FindChild ("Earn").gameObject.SetActive (true);
             if(CSData.adGGOn){
                 GameObject.Find("ADManager").SendMessage("OnHideBannerAd");
@@ -1155,7 +1155,7 @@ public class ButtonController : MonoBehaviour {
         }
         else
         {
-            SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("maxHeart", 5));
+            SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("maxHeart", CSData.MAXHEART));
             GameOverProcess();
         }
     }
@@ -1170,7 +1170,7 @@ public class ButtonController : MonoBehaviour {
             // are refilled to maxHeart and a full-screen ad is shown.
             if (SecurityPlayerPrefs.GetInt("heart", 5) <= 0)
             {
-                SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("maxHeart", 5));
+                SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("maxHeart", CSData.MAXHEART));
                 GameObject.Find("ADManager").SendMessage("OnShowFullAd");
             }
         }

@@ -91,7 +91,7 @@ public class DataManager : MonoBehaviour
 			}
 			else
 			{
-				if(SecurityPlayerPrefs.GetInt("ADCount", 0) < 20)
+				if(SecurityPlayerPrefs.GetInt("ADCount", 0) < CSData.MAXADCOUNT)
 				{
 					_heart[i].text = SecurityPlayerPrefs.GetInt("heart", 0).ToString();
 				}
@@ -111,9 +111,9 @@ public class DataManager : MonoBehaviour
 			}
 			else
 			{
-				if(SecurityPlayerPrefs.GetInt("ADCount", 0) < 20)
+				if(SecurityPlayerPrefs.GetInt("ADCount", 0) < CSData.MAXADCOUNT)
 				{
-					_maxHeart[i].text = "/" + SecurityPlayerPrefs.GetInt("maxHeart", 5);
+					_maxHeart[i].text = "/" + SecurityPlayerPrefs.GetInt("maxHeart", CSData.MAXHEART);
 				}
 				else
 				{
@@ -189,7 +189,7 @@ public class DataManager : MonoBehaviour
 		}
 				
 		Log.Write(string.Format("Heart:{0}, maxHeart:{1}, gold:{2:#,##0}, coin:{3:#,##0}", SecurityPlayerPrefs.GetInt("heart", 5),
-		                                                                                SecurityPlayerPrefs.GetInt("maxHeart", 5), 
+		                                                                                SecurityPlayerPrefs.GetInt("maxHeart", CSData.MAXHEART), 
 		                                                                                SecurityPlayerPrefs.GetInt("gold", 0), 
 		                                                                                SecurityPlayerPrefs.GetInt("coin", 0)));
 	}

@@ -34,7 +34,7 @@ public class HeartController : MonoBehaviour
             SecurityPlayerPrefs.SetInt("coin", 200);
             SecurityPlayerPrefs.SetInt("gold", 0);
             SecurityPlayerPrefs.SetInt("heart", 5);
-            SecurityPlayerPrefs.SetInt("maxHeart", 5);
+            SecurityPlayerPrefs.SetInt("maxHeart", CSData.MAXHEART);
             SecurityPlayerPrefs.SetInt("PlayStage", 1);
             SecurityPlayerPrefs.SetInt("PlayChallengeStage", 1);
             SecurityPlayerPrefs.SetInt("LastPlayPage", 1);

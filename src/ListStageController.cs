@@ -45,7 +45,7 @@ public class ListStageController : MonoBehaviour {
 			{
 				// When no ad is ready, hearts are refilled to the maximum so play is never
 				// blocked.
-				SecurityPlayerPrefs.SetInt("heart",SecurityPlayerPrefs.GetInt("maxHeart",5));
+				SecurityPlayerPrefs.SetInt("heart",SecurityPlayerPrefs.GetInt("maxHeart",CSData.MAXHEART));
 				GameObject.Find("DataManager").SendMessage("updateData");
 				GameObject.Find("UI Root/Map").transform.FindChild("UIPanel/Popup/Loading").gameObject.SetActive(true);
 				

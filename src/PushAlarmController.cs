@@ -36,9 +36,9 @@ public class PushAlarmController : MonoBehaviour {
 			Log.Write("[Push] pushTimer start.");
 			// Seconds until hearts are full, e.g. maxHeart 5, heart 2, chargeUnitTime 600 gives
 			// (5-2)*600 = 1800.
-			CSData.chargeTime = ((SecurityPlayerPrefs.GetInt("maxHeart",5) - SecurityPlayerPrefs.GetInt ("heart",0)) * CSData.chargeUnitTime);
+			CSData.chargeTime = ((SecurityPlayerPrefs.GetInt("maxHeart",CSData.MAXHEART) - SecurityPlayerPrefs.GetInt ("heart",0)) * CSData.chargeUnitTime);
 			nativeObj.CallStatic("startAlarm", "BCZ", "BCZ", "하트가 모두 충전되었어요.\n 빨리 와 주세요~!!", CSData.chargeTime);
-			Log.Write("[Push] chargeTime: " + CSData.chargeTime  + "=(" + SecurityPlayerPrefs.GetInt("maxHeart",5) + "-" + SecurityPlayerPrefs.GetInt ("heart",0) + ")*" + CSData.chargeUnitTime);
+			Log.Write("[Push] chargeTime: " + CSData.chargeTime  + "=(" + SecurityPlayerPrefs.GetInt("maxHeart",CSData.MAXHEART) + "-" + SecurityPlayerPrefs.GetInt ("heart",0) + ")*" + CSData.chargeUnitTime);
 		}
 	}
 
@@ -78,14 +78,14 @@ public class PushAlarmController : MonoBehaviour {
 		int timeSpanInSecond = (int)timeoffset.TotalSeconds;
 		
 		// A maxHeart below 1 is reset to 5 before any heart math.
-		if(SecurityPlayerPrefs.GetInt("maxHeart",5)<1)
-			SecurityPlayerPrefs.SetInt("maxHeart",5);
+		if(SecurityPlayerPrefs.GetInt("maxHeart",CSData.MAXHEART)<1)
+			SecurityPlayerPrefs.SetInt("maxHeart",CSData.MAXHEART);
 		
-		CSData.chargeTime = ((SecurityPlayerPrefs.GetInt("maxHeart",5) - SecurityPlayerPrefs.GetInt ("heart",0)) * CSData.chargeUnitTime);
+		CSData.chargeTime = ((SecurityPlayerPrefs.GetInt("maxHeart",CSData.MAXHEART) - SecurityPlayerPrefs.GetInt ("heart",0)) * CSData.chargeUnitTime);
 		if(timeSpanInSecond >= CSData.chargeTime){
 			
-			if(SecurityPlayerPrefs.GetInt ("heart",0) < SecurityPlayerPrefs.GetInt ("maxHeart",5) )
-				SecurityPlayerPrefs.SetInt ("heart",SecurityPlayerPrefs.GetInt("maxHeart",5));
+			if(SecurityPlayerPrefs.GetInt ("heart",0) < SecurityPlayerPrefs.GetInt ("maxHeart",CSData.MAXHEART) )
+				SecurityPlayerPrefs.SetInt ("heart",SecurityPlayerPrefs.GetInt("maxHeart",CSData.MAXHEART));
 			
 			
 		}
@@ -94,8 +94,8 @@ public class PushAlarmController : MonoBehaviour {
 			// capped at maxHeart below.
 			int additionalHeart = Mathf.FloorToInt((float)(timeSpanInSecond / CSData.chargeUnitTime)); 
 			int heart = SecurityPlayerPrefs.GetInt ("heart",0) + additionalHeart;
-			SecurityPlayerPrefs.SetInt ("heart",(heart>SecurityPlayerPrefs.GetInt("maxHeart",5)?
-			                                     SecurityPlayerPrefs.GetInt("maxHeart",5):heart)  );
+			SecurityPlayerPrefs.SetInt ("heart",(heart>SecurityPlayerPrefs.GetInt("maxHeart",CSData.MAXHEART)?
+			                                     SecurityPlayerPrefs.GetInt("maxHeart",CSData.MAXHEART):heart)  );
 		}
 		
 		// Only these scenes get a data refresh, and DataManager must exist there.

@@ -117,10 +117,10 @@ public class csCrossShock : MonoBehaviour
             return;
         }
 
-        string filename = Application.persistentDataPath + '/' + AdList[ReturnIndex - 10000].IconName;
+        string filename = Application.persistentDataPath + '/' + AdList[ReturnIndex - (int)eWebText._ADTexture].IconName;
         SaveTextureFile(filename, (Texture2D)ReturnValue);
 
-        AdList[ReturnIndex - 10000].Texture = ReturnValue as Texture2D;
+        AdList[ReturnIndex - (int)eWebText._ADTexture].Texture = ReturnValue as Texture2D;
     }
 
     public static void SaveTextureFile(string fileName, Texture2D SaveImage)
