@@ -92,7 +92,7 @@ public class PushAlarmController : MonoBehaviour {
 		else{
 			// One heart for each full chargeUnitTime elapsed: 1500 s at 600 per heart adds 2,
 			// capped at maxHeart below.
-			int additionalHeart = Mathf.FloorToInt((float)(timeSpanInSecond / CSData.chargeUnitTime)); 
+			int additionalHeart = Mathf.FloorToInt(timeSpanInSecond / CSData.chargeUnitTime); 
 			int heart = SecurityPlayerPrefs.GetInt ("heart",0) + additionalHeart;
 			SecurityPlayerPrefs.SetInt ("heart",(heart>SecurityPlayerPrefs.GetInt("maxHeart",CSData.MAXHEART)?
 			                                     SecurityPlayerPrefs.GetInt("maxHeart",CSData.MAXHEART):heart)  );

@@ -109,7 +109,7 @@ public class csCrossShock : MonoBehaviour
     void OnLoadWebTexture(bool Sucess, int ReturnIndex, object ReturnValue)
     {
         eWebText WebText = (eWebText)ReturnIndex;
-        Log.Write(string.Format("{0}] OnLoadWebTexture:{1}", Sucess, (eWebText)ReturnIndex));
+        Log.Write(string.Format("{0}] OnLoadWebTexture:{1}", Sucess, WebText));
 
         if (Sucess == false)
         {
