@@ -47,7 +47,7 @@ public class BackgroundController : MonoBehaviour {
 	}
 
 	public void makeStage(){
-		go = (GameObject)Instantiate (_stagePrefab);
+		go = Instantiate (_stagePrefab);
 		go.transform.SetParent (_stage.transform);
 		// The stage object is named from CSData.nextlevel at the moment it is built.
 		go.name = "Stage" + CSData.nextlevel;
@@ -58,7 +58,7 @@ public class BackgroundController : MonoBehaviour {
 		// Builds a 27 by 16 grid at 0.5 spacing: x from -6.5 to 6.5, y from -4 to 3.5.
 		for (int i = 0; i < 27; i++) {
 				for (int j = 0; j < 16; j++) {
-						go = (GameObject)Instantiate (_block);
+						go = Instantiate (_block);
 						go.transform.SetParent (this.transform);
 						go.transform.localPosition = new Vector3 (i * 0.5f - 6.5f, j*0.5f-4f,0);
 						// Two-digit indices, e.g. BlockN(03,12).

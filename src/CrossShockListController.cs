@@ -46,7 +46,7 @@ public class CrossShockListController : MonoBehaviour
 		
 		for(int i = 0; i < count; i++)
 		{
-			go = Instantiate(itemPrefab) as GameObject;
+			go = Instantiate(itemPrefab);
 			go.transform.SetParent(transform);
 			go.name = (i + 1).ToString("00");
 			go.transform.localPosition = new Vector3(0, (i + 1) * 124, 0);
