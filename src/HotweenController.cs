@@ -210,11 +210,7 @@ public class HotweenController : MonoBehaviour
 			if(CSData.coinCountOnStage >= CSData.levelCoinCount)
 			{ 
 				// Shared play shows stars but never writes a score.
-				if(CSData.gameMode == GameMode.SHARE_PLAY)
-				{
-					
-				}
-				else
+				if(CSData.gameMode != GameMode.SHARE_PLAY)
 				{
 					StartCoroutine (saveScore (3));
 				}
@@ -229,11 +225,7 @@ public class HotweenController : MonoBehaviour
 			}
 			else
 			{
-				if(CSData.gameMode == GameMode.SHARE_PLAY)
-				{
-					
-				}
-				else
+				if(CSData.gameMode != GameMode.SHARE_PLAY)
 				{
 					StartCoroutine (saveScore (2));
 				}
@@ -246,11 +238,7 @@ public class HotweenController : MonoBehaviour
 		}
 		else
 		{
-			if(CSData.gameMode == GameMode.SHARE_PLAY)
-			{
-					
-			}
-			else
+			if(CSData.gameMode != GameMode.SHARE_PLAY)
 			{
 				StartCoroutine (saveScore (1));
 			}
