@@ -109,7 +109,7 @@ public class csCrossShock : MonoBehaviour
     void OnLoadWebTexture(bool Sucess, int ReturnIndex, object ReturnValue)
     {
         eWebText WebText = (eWebText)ReturnIndex;
-        Log.Write(string.Format("{0}] OnLoadWebTexture:{1}", Sucess, (eWebText)ReturnIndex));
+        Log.Write(string.Format("{0}] OnLoadWebTexture:{1}", Sucess, WebText));
 
         if (Sucess == false)
         {
@@ -117,10 +117,10 @@ public class csCrossShock : MonoBehaviour
             return;
         }
 
-        string filename = Application.persistentDataPath + '/' + AdList[ReturnIndex - 10000].IconName;
+        string filename = Application.persistentDataPath + '/' + AdList[ReturnIndex - (int)eWebText._ADTexture].IconName;
         SaveTextureFile(filename, (Texture2D)ReturnValue);
 
-        AdList[ReturnIndex - 10000].Texture = ReturnValue as Texture2D;
+        AdList[ReturnIndex - (int)eWebText._ADTexture].Texture = ReturnValue as Texture2D;
     }
 
     public static void SaveTextureFile(string fileName, Texture2D SaveImage)
