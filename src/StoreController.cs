@@ -9,7 +9,6 @@ public class StoreController : MonoBehaviour {
 	public GameObject[] purchaseType;
 	public GameObject attention;
 
-	static Dictionary<string, int> dx;
 
 	string purType = "Heart";
 	

@@ -15,7 +15,6 @@ public class WindowController : MonoBehaviour {
 	
 	private string 							purchaseType = string.Empty;
 	private int 							iPrice;
-	private static Dictionary<string, int> 	dr;
 	
 	private void setItemImage(string Image){
 		for(int i=0; i<_imagePos.childCount; i++){
