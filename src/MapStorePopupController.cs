@@ -199,7 +199,7 @@ public class MapStorePopupController : MonoBehaviour {
 			}else if (GameObject.Find ("ADManager").GetComponent<LoadAds>().IsReady()){
 				GameObject.Find("ADManager").SendMessage("showAdsOnLoaded");
 			}else{
-				SecurityPlayerPrefs.SetInt("heart",SecurityPlayerPrefs.GetInt("maxHeart",5));
+				SecurityPlayerPrefs.SetInt("heart",SecurityPlayerPrefs.GetInt("maxHeart", CSData.MAXHEART));
 				GameObject.Find("Stage").GetComponent<MapEditorStageController>().GotoMapStore(GameMode.SHARE_PLAY);
 				Time.timeScale = 1f;
 			}

@@ -36,7 +36,7 @@ public class MapStoreResultController : MonoBehaviour
                     }
                     else 
                     {
-                        SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("maxHeart",5));
+                        SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("maxHeart", CSData.MAXHEART));
                         GameObject.Find("Stage").GetComponent<MapEditorStageController>().GotoMapStore (GameMode.SHARE_PLAY);//exit game to map store.
                     }
                 }

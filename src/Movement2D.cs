@@ -225,7 +225,7 @@ public class Movement2D : MonoBehaviour {
                     GameObject.Find("DataManager").SendMessage("updateData");
                     // Example: maxHeart 5, heart 3 after the loss, chargeUnitTime 300 and
                     // timeValue 120 give (5 - 3) * 300 - 120 = 480.
-                    CSData.timeValue = ((SecurityPlayerPrefs.GetInt("maxHeart", 5) - SecurityPlayerPrefs.GetInt("heart", 0))*CSData.chargeUnitTime) - CSData.timeValue;
+                    CSData.timeValue = ((SecurityPlayerPrefs.GetInt("maxHeart", CSData.MAXHEART) - SecurityPlayerPrefs.GetInt("heart", 0))*CSData.chargeUnitTime) - CSData.timeValue;
                     Log.Write(string.Format("[Die]heart:{0}", SecurityPlayerPrefs.GetInt("heart", 0)));
                 }
                 // With hearts left, the current stage object is destroyed and LevelController
@@ -247,7 +247,7 @@ public class Movement2D : MonoBehaviour {
                 if (GameObject.Find("DataManager").GetComponent<DataManager>().indexHeartFree < 0) {
                     SecurityPlayerPrefs.SetInt("heart", SecurityPlayerPrefs.GetInt("heart", 0) - 1);
                     GameObject.Find("DataManager").SendMessage("updateData");
-                    CSData.timeValue = ((SecurityPlayerPrefs.GetInt("maxHeart", 5) - SecurityPlayerPrefs.GetInt("heart", 0)) * CSData.chargeUnitTime) - CSData.timeValue;
+                    CSData.timeValue = ((SecurityPlayerPrefs.GetInt("maxHeart", CSData.MAXHEART) - SecurityPlayerPrefs.GetInt("heart", 0)) * CSData.chargeUnitTime) - CSData.timeValue;
                     Log.Write(string.Format("[Die]heart:{0}", SecurityPlayerPrefs.GetInt("heart", 0)));
                 }
                 if (SecurityPlayerPrefs.GetInt("heart", 0) > 0){
