@@ -18,7 +18,7 @@ public class AnimController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		mDelta += Time.deltaTime;
-		rate = 1f / (float)mFPS;
+		rate = 1f / mFPS;
 		if (rate < mDelta) {
 			// Subtracts one frame's time instead of zeroing it, so leftover time carries over. An
 			// mFPS of 0 gives an infinite rate, and no frame is ever shown.

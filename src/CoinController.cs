@@ -17,7 +17,7 @@ public class CoinController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		mDelta += Time.deltaTime;
-		rate = 1f / (float)mFPS;
+		rate = 1f / mFPS;
 		if (rate < mDelta) {
 			mDelta = (rate > 0f) ? mDelta - rate : 0f;
 		if (mIndex < _coin.Length){

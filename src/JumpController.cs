@@ -37,7 +37,7 @@ public class JumpController : MonoBehaviour {
 			return;
 
 		mDelta += Time.deltaTime;
-		rate = 1f / (float)mFPS;
+		rate = 1f / mFPS;
 		if (rate < mDelta) {
 			if (idx < jSprite.Length){
 				mDelta = (rate > 0f) ? mDelta - rate : 0f;

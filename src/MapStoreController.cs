@@ -52,7 +52,7 @@ public class MapStoreController : MonoBehaviour {
 		count = customMapList.Count;
 		GameObject go = null;
 		for (int i = 0; i < count; i++) {
-			go = Instantiate(itemPrefab) as GameObject;
+			go = Instantiate(itemPrefab);
 			go.transform.parent = transform;
 			go.name = (i+1).ToString("00");
 			// Rows sit 124 units apart, the first at 124.

@@ -45,7 +45,7 @@ public class Movement2D : MonoBehaviour {
     public bool isBroken;
 
     public void Awake() {    
-        _halfWidth = (float)Screen.width * 0.5f;
+        _halfWidth = Screen.width * 0.5f;
         // Flip toggles facingRight, so the starting facing depends on both dirRight and the
         // serialized facingRight.
         if ( dirRight == false) { Flip(); }  //초기화할 때 Flip

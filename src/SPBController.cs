@@ -28,7 +28,7 @@ public class SPBController : MonoBehaviour {
 			return;
 		
 		mDelta += Time.deltaTime;
-		rate = 1f / (float)mFPS;
+		rate = 1f / mFPS;
 		if (rate < mDelta) {
 		if (idx < _sp.Length){
 			mDelta = (rate > 0f) ? mDelta - rate : 0f;
