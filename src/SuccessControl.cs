@@ -105,7 +105,6 @@ public class SuccessControl : MonoBehaviour {
 				isReady = false;
 				StopAllCoroutines();
 				GoToNextStage();
-			} else {
 			}
 		}
 	}
